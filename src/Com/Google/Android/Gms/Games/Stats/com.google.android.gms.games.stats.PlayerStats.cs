@@ -1,0 +1,30 @@
+using UnityEngine;
+
+namespace Com.Google.Android.Gms.Games.Stats
+{
+	/// <summary>
+	/// Read-only player statistics. Every member is a getter with no parameters.
+	/// </summary>
+	public interface PlayerStats
+	{
+		float getAverageSessionLength();
+
+		float getChurnProbability();
+
+		int getDaysSinceLastPlayed();
+
+		int getNumberOfPurchases();
+
+		int getNumberOfSessions();
+
+		float getSessionPercentile();
+
+		float getSpendPercentile();
+
+		float getSpendProbability();
+
+		float getHighSpenderProbability();
+
+		float getTotalSpendNext28Days();
+	}
+}

@@ -1,0 +1,13 @@
+using Com.Google.Android.Gms.Common.Api;
+using UnityEngine;
+
+namespace Com.Google.Android.Gms.Games.Stats
+{
+	public interface Stats
+	{
+		/// <summary>
+		/// Loads player statistics through a GoogleApiClient and returns a pending result.
+		/// </summary>
+		PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace DragRacing
+{
+    public class AiTextureManager : MonoBehaviour
+    {
+        void Start()
+        {
+           
+        }
+
+        void Update()
+        {
+
+        }
+    }
+}

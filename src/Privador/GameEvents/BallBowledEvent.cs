@@ -1,0 +1,13 @@
+namespace Privador.GameEvents
+{
+    /// <summary>
+    /// No payload; listeners react to the event type alone.
+    /// </summary>
+    public class BallBowledEvent : GameEvent
+    {
+        public BallBowledEvent()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Privador.GameEvents
+{
+    /// <summary>
+    /// No payload; listeners react to the event type alone.
+    /// </summary>
+    public class TeamSessionComplete : GameEvent
+    {
+        public TeamSessionComplete()
+        { }
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ReporterGUI : MonoBehaviour {
+	Reporter reporter;
+
+	void Awake()
+	{
+		// Reporter must be on this same GameObject, or OnGUI throws.
+		reporter=gameObject.GetComponent<Reporter>();
+	}
+
+	void OnGUI () {
+		reporter.OnGUIDraw();
+	}
+}

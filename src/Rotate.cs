@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Used to rotate the cube used in the demo. Has nothing to do with the reporter
+/// </summary>
+public class Rotate : MonoBehaviour {
+	
+	private Vector3 angle;
+	
+	// Use this for initialization
+	void Start () {
+		angle = transform.eulerAngles;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Spins 100 degrees per second about Y, regardless of frame rate.
+		angle.y += Time.deltaTime * 100.0f;
+		transform.eulerAngles = angle;
+	}
+}
