@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Privador.GameConsts;
 using Privador;
-using Enums = Privador.GameConsts.Enums;
 
 
 /// <summary>

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using static Privador.GameConsts.Enums;
+using Privador.GameConsts.Enums;
 
 [Serializable]
 public class BallData

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Privador;
-using static Privador.GameConsts.Enums;
+using Privador.GameConsts.Enums;
 
 /// <summary>
 /// Shows one randomly chosen match statistic for a few seconds; reached through the static Instance

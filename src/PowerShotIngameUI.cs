@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Privador;
-using static Privador.GameConsts.Enums;
+using Privador.GameConsts.Enums;
 
 /// <summary>
 /// Power-shot toggle and remaining-count label for the in-game HUD.

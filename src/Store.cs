@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using System.Collections;
 using Privador.UI;
 using Privador;
-using Enums = Privador.GameConsts.Enums;
 
 public class Store : UIScreen
 {

@@ -6,7 +6,7 @@ using SimpleJSON;
 using Privador;
 using Privador.GameEvents;
 
-using static Privador.GameConsts.Enums;
+using Privador.GameConsts.Enums;
 
 public class StoryModeManager : SingleTon<StoryModeManager>
 {

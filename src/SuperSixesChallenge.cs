@@ -5,7 +5,7 @@ using UnityEngine;
 using Privador;
 using Privador.GameEvents;
 
-using static Privador.GameConsts.Enums;
+using Privador.GameConsts.Enums;
 
 
 [System.Serializable]

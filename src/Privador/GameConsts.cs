@@ -1,10 +1,11 @@
+global using Enums = Privador.GameConsts.Enums;
 namespace Privador
 {
     /// <summary>
     /// Fixed game-wide tables; changing a value here changes behaviour everywhere it is used, with
     /// no migration.
     /// </summary>
-    public class GameConsts
+    namespace GameConsts
     {
         public class Consts
         {
@@ -132,7 +133,7 @@ namespace Privador
             #endregion
         }
 
-        public class Enums
+        namespace Enums
         {
             #region Enums
 

@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
-using GameConsts;
-using GameConsts.Enums;
+using Privador.GameConsts;
+using Privador.GameConsts.Enums;
 
 namespace Privador
 {

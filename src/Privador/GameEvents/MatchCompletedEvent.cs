@@ -1,6 +1,6 @@
 namespace Privador.GameEvents
 {
-    using static GameConsts.Enums;
+    using GameConsts.Enums;
 
     /// <summary>
     /// All fields are public and start at defaults. The sender fills them after construction.

@@ -1,6 +1,6 @@
 namespace Privador.GameEvents
 {
-    using static GameConsts.Enums;
+    using GameConsts.Enums;
 
     /// <summary>
     /// Identifies which tutorial action the player completed.

@@ -5,7 +5,7 @@ namespace Privador.UI
     /// <summary>
     /// UIEnums handles the definition of various states the game milestone can be and various IDs of screens and popups
     /// </summary>
-    public class UIEnums
+    namespace UIEnums
     {
         //Screen IDs
         public enum UIScreenID
