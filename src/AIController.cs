@@ -534,7 +534,7 @@ public class AIController : MonoBehaviour
 				timingPerfect = timingGood + (rating * GameParameters.Instance.GetParamterValue(SingleTon<GameManager>.Instance.GameDifficulty, GameParameters.eType.AIPerfect));
 				timingLateButGood = timingPerfect + (rating * GameParameters.Instance.GetParamterValue(SingleTon<GameManager>.Instance.GameDifficulty, GameParameters.eType.AILate));
 			}
-			else if(SingleTon<GameManager>.Instance.GameDifficulty == DifficultyType.EASY)
+			else if(SingleTon<GameManager>.Instance.GameDifficulty == Enums.GameDiffulty.Easy)
             {
 				timingGood  = timingEarly + (rating * 0.4f);
 				timingPerfect = timingGood + (rating * 0.2f);
@@ -570,7 +570,7 @@ public class AIController : MonoBehaviour
 
 		public Enums.SwipeDirection PickDirection(AIController aicontroller)
 		{
-			Enums.SwipeDirection dir = Enums.SwipeDirection.NONE;
+			Enums.SwipeDirection dir = Enums.SwipeDirection.None;
 			
 			// A non-empty playable-shot list takes priority; otherwise a direction value is drawn
 			// from the configured range and cast.

@@ -26,20 +26,20 @@ public class AudioManager : SingleTon<AudioManager>
 		CheckForAppQuitting = false;
 
 		// On first run, the default false is written so the key exists afterwards.
-		if (SaveManager.HasKey (GameConsts.MuteMusic)) {
-			MuteMusic = SaveManager.GetBool (GameConsts.MuteMusic);
+		if (SaveManager.HasKey (GameConsts.Prefs.muteMusic)) {
+			MuteMusic = SaveManager.GetBool (GameConsts.Prefs.muteMusic);
 		} else {
 			MuteMusic = false;
-			SaveManager.SetBool(GameConsts.MuteMusic, MuteMusic);
+			SaveManager.SetBool(GameConsts.Prefs.muteMusic, MuteMusic);
 		}
-		if (SaveManager.HasKey (GameConsts.MuteSFX))
+		if (SaveManager.HasKey (GameConsts.Prefs.muteSFX))
         {
-            MuteSFX = SaveManager.GetBool(GameConsts.MuteSFX);
+            MuteSFX = SaveManager.GetBool(GameConsts.Prefs.muteSFX);
         }
         else
         {
             MuteSFX = false;
-            SaveManager.SetBool(GameConsts.MuteSFX, MuteSFX);
+            SaveManager.SetBool(GameConsts.Prefs.muteSFX, MuteSFX);
         }
         // Despite the name, this follows MuteSFX and silences all audio through the global
         // listener.
@@ -57,7 +57,7 @@ public class AudioManager : SingleTon<AudioManager>
 	public void SaveInstance()
 	{
 		// Only MuteSFX is persisted here; MuteMusic is written only in Awake.
-		SaveManager.SetBool(GameConsts.MuteSFX, MuteSFX);
+		SaveManager.SetBool(GameConsts.Prefs.muteSFX, MuteSFX);
     }
     /// <summary>
     /// Mute the instance of the Audio Manager Volume

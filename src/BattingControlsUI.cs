@@ -337,7 +337,7 @@ public class BattingControlsUI : MonoBehaviour {
                         GameMechanics.Instance.SelectedShotType = GameMechanics.ShotType.GROUNDED;
                         if (ParticleManager.Instance)
                         {
-                            ParticleManager.Instance.ShowTapParticle(Input.mousePosition, 10);
+                            ParticleManager.Instance.ShowTapParticle(Input.mousePosition, 10, false);
                         }
                     }
                     else
@@ -369,7 +369,7 @@ public class BattingControlsUI : MonoBehaviour {
 
         if (SingleTon<GameManager>.Instance.IsTutorialActive && SingleTon<TutorialManager>.Instance.IsBattingTutorial())
         {
-            GameConsts.Enums.TutorialActions action = GameMechanics.Instance.SelectedShotType == GameMechanics.ShotType.GROUNDED ? GameConsts.Enums.TutorialActions.SelectShotTypeAsGrounded : GameConsts.Enums.TutorialActions.SelectShotTypeAsLoft;
+            GameConsts.Enums.TutorialActions action = GameMechanics.Instance.SelectedShotType == GameMechanics.ShotType.GROUNDED ? GameConsts.Enums.TutorialActions.SetShotTypeGround : GameConsts.Enums.TutorialActions.SetShotTypeLoft;
             EventManager.Instance.QueueEvent(new TutorialActionDoneEvent(action));
 
             // On the third visit to the PlayShot state the defend action is also reported.
@@ -401,7 +401,7 @@ public class BattingControlsUI : MonoBehaviour {
             case "ShotSelection":
                 if (SingleTon<GameManager>.Instance.IsTutorialActive && SingleTon<TutorialManager>.Instance.IsBattingTutorial())
                 {
-                    GameConsts.Enums.TutorialActions action = !val ? GameConsts.Enums.TutorialActions.SelectShotTypeAsGrounded : GameConsts.Enums.TutorialActions.SelectShotTypeAsLoft;
+                    GameConsts.Enums.TutorialActions action = !val ? GameConsts.Enums.TutorialActions.SetShotTypeGround : GameConsts.Enums.TutorialActions.SetShotTypeLoft;
                     EventManager.Instance.QueueEvent(new TutorialActionDoneEvent(action));
                 }
                 GameMechanics.Instance.SelectedShotType = val ? GameMechanics.ShotType.LOFT : GameMechanics.ShotType.GROUNDED;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Privador.GameplayData;
 using Privador;
 
 public class Bm_SoundKeeperMode : MonoBehaviour

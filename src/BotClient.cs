@@ -262,7 +262,7 @@ public class BotClient
 
             default:
                 var e = (int)netManager.CurentEvent;
-                PostMessage("DPK#" + netManager.CurentEvent);
+                PostMessage("DPK#" + e);
                 UnityEngine.Debug.Log("BOT : Recv - " + msg);
                 break;
         }

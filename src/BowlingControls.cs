@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Privador;
 using Privador.GameConsts;
 using Privador.GameConsts.Enums;
-using ProjectConfiguration;
+using static ProjectConfiguration;
 
 /// <summary>
 /// Drives the bowling HUD: a swing meter that bounces between a min and max, and a speed meter that

@@ -1398,12 +1398,12 @@ public class Challenge
             }
 
             // Only legal balls advance the over count, while runs and dots count on every ball.
-            if (eventInfo.Balldata.BallType == BallType.LegalBall)
+            if (eventInfo.Balldata.BallType == BallType.Valid)
             {
                 ballsBowled++;
             }
 
-            if (eventInfo.Balldata.WicketInfo.WicketType != WicketType.Out_NoWicket)
+            if (eventInfo.Balldata.WicketInfo.WicketType != WicketType.None)
             {
                 noOfWickets++;
                 // This is overwritten on each wicket, so it reflects only the latest dismissal.
@@ -1465,7 +1465,7 @@ public class Challenge
                 ballsBowled = (matchData.oversBowled * 6);
                 runsScored = matchData.teamScore;
                 noOfWickets = matchData.wicketsFallen;
-                specificPlayerScored = matchData.dhoniScore;
+                specificPlayerScored = matchData.pelrirenScore;
             }
 
             noOfFours = 0;
@@ -1484,7 +1484,7 @@ public class Challenge
     {
         public int teamScore = -1;
         public int wicketsFallen = -1;
-        public int dhoniScore = -1;
+        public int pelrirenScore = -1;
         public int runnerScore = -1;
         public int oversBowled = -1;
         public int mileStone = -1;
@@ -1510,7 +1510,7 @@ public class Challenge
                 }
                 else if (matchData[i].Contains("PS"))
                 {
-                    dhoniScore = Convert.ToInt16(matchData[i].Split('-')[1]);
+                    pelrirenScore = Convert.ToInt16(matchData[i].Split('-')[1]);
                 }
                 else if (matchData[i].Contains("RS"))
                 {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Privador.AdManager;
-using Privador.Sponserships;
 
 /// <summary>
 /// Helper class for Controls help. controls the controls item and the dots on top of it

@@ -38,7 +38,7 @@ public class DailyRewardManager : SingleTon<DailyRewardManager> {
     private List<DailyRewardType> upcomingDaysRewardType;
 
     string[] rewardNodes      = new string[] {"Day", "RewardType", "RewardItem", "RewardDisplayName", "Desc"};
-    string[] alternativeNodes = new string[] {"Day", "AlternativeType", "AlterDisplayName", "AlterDesc"};
+    string[] alternativeNodes = new string[] {"Day", "AlternativeType", "AlterRewardItem", "AlterDisplayName", "AlterDesc"};
 
     public bool IsInitialized { get; private set; }
     public bool IsRewardsScreenDisplayed { get; set; }

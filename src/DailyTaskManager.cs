@@ -6,7 +6,6 @@ using UnityEngine;
 using Privador;
 using Privador.GameConsts;
 using Privador.GameConsts.Enums;
-using Privador.GameUI.InGame;
 
 public class DailyTaskManager : SingleTon<DailyTaskManager> {
     public int rewardsPerTask { get { return 100;} }

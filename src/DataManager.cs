@@ -6,7 +6,7 @@ using SimpleJSON;
 using UnityEngine;
 using Privador;
 using Privador.GameConsts.Enums;
-using WorldCup;
+using static WorldCup;
 
 public class DataManager : SingleTon<DataManager>
 {
@@ -661,7 +661,7 @@ public class DataManager : SingleTon<DataManager>
                 Nation nation = GetNation(key);
                 // The Big Bash range depends on enum order: it runs from just after ZimbabweBears
                 // up to and including BigBashHobartRiders.
-                if ((nation > Nation.ZimbabweBears) && (nation <= Nation.BigBashHobartRiders))
+                if ((nation > Nation.GujaratTigers) && (nation <= Nation.HobartRiders))
                 {
                     nations.Add(nation);
                 }
@@ -719,7 +719,7 @@ public class DataManager : SingleTon<DataManager>
                 Nation nation = GetNation(key);
                 // The beach range runs from just after BigBashHobartRiders up to and including
                 // BeachSydneyFighter. Custom is always appended at the end.
-                if ((nation > Nation.BigBashHobartRiders) && (nation <= Nation.BeachSydneyFighter))
+                if ((nation > Nation.HobartRiders) && (nation <= Nation.HobartRiders))
                 {
                     nations.Add(nation);
                 }
@@ -814,7 +814,7 @@ public class DataManager : SingleTon<DataManager>
     /// Returns the full squad ID list, or just a playing eleven when elevenOnly is set. The result
     /// can be null or empty if no squad could be built.
     /// </summary>
-    public List<int> GetPlayerIDsInTeam(Nation nation, bool elevenOnly)
+    public List<int> GetPlayerIDsInTeam(Nation nation, bool elevenOnly = true)
     {
         List<int> list = null;
         List<int> list2 = new List<int>();

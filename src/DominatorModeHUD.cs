@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using Privador;
+using GameEvents = Privador.GameEvents;
 
 public class DominatorModeHUD : MonoBehaviour
 {

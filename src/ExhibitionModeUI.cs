@@ -16,7 +16,7 @@ public class ExhibitionModeUI : MonoBehaviour
 
     private Dictionary<Nation, GameObject> _playerTeams = new Dictionary<Nation, GameObject>();
     private Dictionary<Nation, GameObject> _opponentTeams = new Dictionary<Nation, GameObject>();
-    private Dictionary<Overs, GameObject> _Overs = new Dictionary<Overs, GameObject>();
+    private Dictionary<Enums.Overs, GameObject> _Overs = new Dictionary<Enums.Overs, GameObject>();
     public List<int> uniqueNumbers = new List<int>();
     public List<int> finishedList = new List<int>();
 
@@ -106,9 +106,9 @@ public class ExhibitionModeUI : MonoBehaviour
         // decide which lists are built.
         if (OverSelection || TournamentOverSelection)
         {
-            foreach (Overs overs in Enum.GetValues(typeof(Overs)))
+            foreach (Enums.Overs overs in Enum.GetValues(typeof(Enums.Overs)))
             {
-                if (isThreeOvers && GameManager.Instance.GameMode == GameMode.TestMatch && overs == Overs.Three)
+                if (isThreeOvers && GameManager.Instance.GameMode == GameMode.TestMatch && overs == Enums.Overs.Three)
                 {
                     continue;
                 }
@@ -422,11 +422,11 @@ public class ExhibitionModeUI : MonoBehaviour
     /// </summary>
     void UpdateOvers(CircularItem[] OverObj)
     {
-        foreach (Overs overs in Enum.GetValues(typeof(Overs)))
+        foreach (Enums.Overs overs in Enum.GetValues(typeof(Enums.Overs)))
         {
             // In a test match, when isThreeOvers is set, Three is left out. This skip must match
             // the one in Awake and in UpdateOversDup, or the item indexes drift apart.
-            if (isThreeOvers && GameManager.Instance.GameMode == GameMode.TestMatch && overs == Overs.Three)
+            if (isThreeOvers && GameManager.Instance.GameMode == GameMode.TestMatch && overs == Enums.Overs.Three)
             {
                 continue;
             }
@@ -440,9 +440,9 @@ public class ExhibitionModeUI : MonoBehaviour
     }
     void UpdateOversDup(CircularItem[] OversObj)
     {
-        foreach (Overs overs in Enum.GetValues(typeof(Overs)))
+        foreach (Enums.Overs overs in Enum.GetValues(typeof(Enums.Overs)))
         {
-            if (isThreeOvers && GameManager.Instance.GameMode == GameMode.TestMatch && overs == Overs.Three)
+            if (isThreeOvers && GameManager.Instance.GameMode == GameMode.TestMatch && overs == Enums.Overs.Three)
             {
                 continue;
             }
@@ -504,7 +504,7 @@ public class ExhibitionModeUI : MonoBehaviour
         }
     }
 
-    GameObject CreateOverToggle(Overs overs, GameObject parent)
+    GameObject CreateOverToggle(Enums.Overs overs, GameObject parent)
     {
         if (teamTogglePrefab != null)
         {
@@ -513,7 +513,7 @@ public class ExhibitionModeUI : MonoBehaviour
 
         return null;
     }
-    void UpdateOverToggle(Overs overs, GameObject teamobj)
+    void UpdateOverToggle(Enums.Overs overs, GameObject teamobj)
     {
         if (teamobj != null)
         {
@@ -544,19 +544,19 @@ public class ExhibitionModeUI : MonoBehaviour
     /// <summary>
     /// Overs values not listed here map to 0.
     /// </summary>
-    public int ChangeOverNameintoNo(Overs overs)
+    public int ChangeOverNameintoNo(Enums.Overs overs)
     {
         switch (overs)
         {
-            case Overs.Three:
+            case Enums.Overs.Three:
                 return 3;
-            case Overs.Ten:
+            case Enums.Overs.Ten:
                 return 10;
-            case Overs.Twenty:
+            case Enums.Overs.Twenty:
                 return 20;
-            case Overs.Thirty:
+            case Enums.Overs.Thirty:
                 return 30;
-            case Overs.Fifty:
+            case Enums.Overs.Fifty:
                 return 50;
         }
         return 0;
@@ -737,23 +737,23 @@ public class ExhibitionModeUI : MonoBehaviour
         }
     }
 
-    private void ChangeOver(Overs noovers)
+    private void ChangeOver(Enums.Overs noovers)
     {
         switch (noovers)
         {
-            case Overs.Three:
+            case Enums.Overs.Three:
                 this.GetComponent<Button_Click>().NoOfOvers(3);
                 break;
-            case Overs.Ten:
+            case Enums.Overs.Ten:
                 this.GetComponent<Button_Click>().NoOfOvers(10);
                 break;
-            case Overs.Twenty:
+            case Enums.Overs.Twenty:
                 this.GetComponent<Button_Click>().NoOfOvers(20);
                 break;
-            case Overs.Thirty:
+            case Enums.Overs.Thirty:
                 this.GetComponent<Button_Click>().NoOfOvers(30);
                 break;
-            case Overs.Fifty:
+            case Enums.Overs.Fifty:
                 this.GetComponent<Button_Click>().NoOfOvers(50);
                 break;
         }

@@ -40,7 +40,7 @@ public class Exibition : UIScreen
         base.Awake();
         _ResourceItem = GameObject.Find("Resources");
 
-        SingleTon<GameManager>.Instance.SetTargetScore();
+        SingleTon<GameManager>.Instance.SetTargetScore(null);
 
         onEscape = () => {
             OnBack();

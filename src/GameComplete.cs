@@ -7,7 +7,6 @@ using Privador;
 using Privador.GameConsts;
 using Privador.GameConsts.Enums;
 using Privador.UI;
-using Privador.UI.Buttons;
 using Privador.UI.UIEnums;
 #pragma warning disable 168
 #pragma warning disable 219
@@ -429,7 +428,7 @@ public class GameComplete : UIScreen
         if (_gameCompleteType.ToString().Contains("Tournament") && _gameCompleteType != GameCompleteType.TournamentKnockOut)
             WorldCup.Instance.OnMatchComplete(InGameManager.Instance.worldCupMatchResult);
 
-        SingleTon<GameManager>.Instance.LoadLevel(Scenes.MainMenu);
+        SingleTon<GameManager>.Instance.LoadLevel(Enums.Scenes.MainMenu);
     }
 
     /// <summary>

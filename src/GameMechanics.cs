@@ -2005,7 +2005,7 @@ public void AnimateBowlingMachine()
 	private IEnumerator ShowScorePopUp(string msg)
 	{
 		yield return new WaitForSeconds(0.5f);
-		ScoreDisplay.Instance.ShowScorePopUp(msg);
+		ScoreDisplay.Instance.ShowScorePopUp(msg, 0.5f, 2f);
 	}
 	
 	public void SetBowlingParameters(BowlingStyle style)
@@ -2285,7 +2285,7 @@ public void AnimateBowlingMachine()
 		}
 		else
 		{
-			if (SingleTon<GameManager>.Instance.GameDifficulty == Difficulty.VeryEasy)
+			if (SingleTon<GameManager>.Instance.GameDifficulty == GameDiffulty.Easy)
 			{
 				swipeTimings[0].perfect = 2 * r;
 				swipeTimings[0].good = 3 * r;

@@ -118,7 +118,7 @@ public class GameOverScreen : UIScreen
 
                     if (UserFlag != null)
                     {
-                        if (GameManager.Instance.TeamA != GameConsts.Teams.None)
+                        if (GameManager.Instance.TeamA != Enums.Nation.None)
                         {
                             // The flag array is indexed by team value minus one, so team value 1
                             // uses element 0. The None check keeps the index from going below

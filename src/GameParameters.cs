@@ -94,12 +94,12 @@ public class GameParameters : MonoBehaviour {
 				currentVersion = node ["Version"].AsInt;
 			
 			if (node.Keys.Contains ("Easy"))
-				parameters [(int)Privador.GameConsts.Enums.GameDiffulty.easy] = node ["Easy"];
+				parameters [(int)Privador.GameConsts.Enums.GameDiffulty.Easy] = node ["Easy"];
 			else
 				return false;
 			
 			if (node.Keys.Contains ("Hard"))
-				parameters [(int)Privador.GameConsts.Enums.GameDiffulty.hard] = node ["Hard"];
+				parameters [(int)Privador.GameConsts.Enums.GameDiffulty.Hard] = node ["Hard"];
 			else
 				return false;
 			

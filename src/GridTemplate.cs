@@ -42,7 +42,7 @@ public class GridTemplate : MonoBehaviour
 			{
 				Text text = item.GetComponent<Text>();
 				// In upper-case language mode the text is upper-cased before it is shown.
-				if (GameManager.Instance.GameTextLanguage==GameConsts.TextLanguage.UpperCase)
+				if (GameManager.Instance.GameTextLanguage==Enums.Language.English)
 				{
 					text.text = textList[s].ToUpper();
 				}

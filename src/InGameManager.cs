@@ -478,7 +478,7 @@ public class InGameManager : MonoBehaviour {
                 }
             }
             else if (Privador.GameManager.Instance.GameMode == Privador.GameConsts.Enums.GameMode.TimerMode || Privador.GameManager.Instance.GameMode == Privador.GameConsts.Enums.GameMode.HitSixer) {
-                    OnBatsmanSelected (Privador.GameManager.Instance.pelrirenPlayerID, SessionManager.Instance.GetAvailablePlayers (Privador.GameConsts.Enums.SessionType.Batting) [1], 0, 0);
+                    OnBatsmanSelected (Privador.GameManager.Instance.dhoniPlayerID, SessionManager.Instance.GetAvailablePlayers (Privador.GameConsts.Enums.SessionType.Batting) [1], 0, 0);
 			} else if(Privador.GameManager.Instance.GameMode == Privador.GameConsts.Enums.GameMode.Dominator) {
                // Dominator opens with the challenge's first ordered player. The partner is the
                // first available batsman, which can be the same ID if that player is also first in
@@ -1526,7 +1526,7 @@ public class InGameManager : MonoBehaviour {
   
     void SetRunoutCamera () {
 		// The runout camera is used only once the bowler is past idle and release.
-		if (PlayerManagement.Instance.currentBowler.CurrentPlayerAction != MyPlayer.PlayerAction.PA_BowlingIdle && PlayerManagement.Instance.currentBowler.CurrentPlayerAction != MyPlayer.PlayerAction.PA_BowlingRelease) {
+		if (PlayerManagement.Instance.currentBowler.CurrentPlayerAction != MyPlayer.PlayerAction.PA_BowlingIdle && PlayerManagement.Instance.currentBowler.CurrentPlayerAction != MyPlayer.PlayerAction.PA_ReleaseBall) {
 			CameraManager.Instance.SetCamStateTo (Privador.GameConsts.Enums.CameraStates.Runout);
 		}
 	}

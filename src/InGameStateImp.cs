@@ -303,7 +303,7 @@ public class InGameStateImp
         public IGS_StadiumIntro(InGameManager inGameManager)
         {
             _inGameManager = inGameManager;
-            stateID = (int)(InGameManager.InGameStateType.IGS_StadiumIntro);
+            stateID = (int)(InGameManager.InGameStateType.IGS_Intro);
         }
         void setupTeamIntro()
         {
@@ -1330,7 +1330,7 @@ public class InGameStateImp
                 EndState(false);
                 return;
             }
-            if (InGameManager.Instance.GameCompleteType != InGameManager.GameCompletionReason.None 
+            if (InGameManager.Instance.GameCompleteType != GameConsts.Enums.GameCompleteType.None 
                 || SessionManager.Instance.IsSessionEnded)
             {
                 EndState(true);
@@ -1497,7 +1497,7 @@ public class InGameStateImp
         bool isEnteredIntoState = false;
         public IGS_PlayerIntro(InGameManager inGameManager)
         {
-            stateID = (int)(InGameManager.InGameStateType.IGS_PlayerIntro);
+            stateID = (int)(InGameManager.InGameStateType.IGS_Player_Intro);
             _inGameManager = inGameManager;
         }
 

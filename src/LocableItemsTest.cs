@@ -1,8 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Privador.ItemsUnlockManager.OversPack;
+using static Privador.ItemsUnlockManager.OversPack;
 using System.Collections.Generic;
-using Privador.ItemsUnlockManager;
+using static Privador.ItemsUnlockManager;
 using System;
 
 

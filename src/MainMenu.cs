@@ -181,7 +181,7 @@ public class MainMenu : Privador.UI.UIScreen {
 
 	private void ParseButtonsToDisableString()
 	{
-		object buttonsToDisableObject = Privador.Plugins.BundleVersionInfo.Instance.GetButtonsToDisableItems();
+		object buttonsToDisableObject = BundleVersionInfo.Instance.GetButtonsToDisableItems();
 
 		if (buttonsToDisableObject == null)
 		{
@@ -232,7 +232,7 @@ public class MainMenu : Privador.UI.UIScreen {
 
 	private void ParseButtonsToEnableString()
 	{
-		object buttonsToEnableObject = Privador.Plugins.BundleVersionInfo.Instance.GetButtonsToEnableItems();
+		object buttonsToEnableObject = BundleVersionInfo.Instance.GetButtonsToEnableItems();
 
 		if (buttonsToEnableObject == null)
 		{

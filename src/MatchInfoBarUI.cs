@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Privador.GameConsts;
 using System;
-using Sessions;
+using static Sessions;
 using Privador.GameConsts.Enums;
 using Privador;
 
@@ -206,7 +206,7 @@ public class MatchInfoBarUI : MonoBehaviour {
     {
         if (_scoreInfoTxt)
         {
-            if (nation != Nation.NONE && _ResourceItem.GetComponent<ResourceItems>().TeamImages_Edge.Length > 0)
+            if (nation != Nation.None && _ResourceItem.GetComponent<ResourceItems>().TeamImages_Edge.Length > 0)
             {
                 GlobalHelper.FindChildGameObject(transform, "HUD_Flag", true).GetComponent<Image>().sprite = _ResourceItem.GetComponent<ResourceItems>().TeamImages_Edge[(int)nation - 1];
             }

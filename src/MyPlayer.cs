@@ -1,7 +1,6 @@
 using UnityEngine;
 using Privador.GameConsts;
 using Privador.GameConsts.Enums;
-using Privador.StateMachine;
 using Privador;
 using Privador.GameEvents;
 

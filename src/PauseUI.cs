@@ -379,7 +379,7 @@ public class PauseUI : UIScreen
     private void loadMainMenu()
     {
         GameManager.Instance.Pause(false);
-        GameManager.Instance.LoadLevel(Scenes.MainMenu);
+        GameManager.Instance.LoadLevel(Enums.Scenes.MainMenu);
         if (GameManager.Instance.GameMode == GameMode.MultiPlayer)
         {
             SingleTon<NetworkEventManager>.Instance.StopClient(true);

@@ -1,4 +1,4 @@
-using Sessions;
+using static Sessions;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -217,7 +217,7 @@ public class PlayerManagement : MonoBehaviour {
                 PlayerStats.TotalNoOf_HalfCenturies--;
                 PlayerStats.TotalNoOf_Centuries++;
                 
-                PluginController.CallAchivementID (Privador.GameConsts.Enums.AchievementNames.Centurion);
+                PluginController.CallAchivementID (Privador.GameConsts.Enums.AchievementNames.Centurion, false);
 				InGameManager.Instance.CommentatorVO.Play(Commentator.CommentType.Batsman_Hundred,true);
 			} else if(ps.RunsScored >= 150 && ps.RunsScored < 200) {
 				InGameManager.Instance.CommentatorVO.Play(Commentator.CommentType.Batsman_150,true);
@@ -895,7 +895,7 @@ public class PlayerManagement : MonoBehaviour {
 					break;
 				case SwipeDirection.Left:
 					// Random.Range(0,100) % 2 picks either preset with equal odds.
-					_presetType = (UnityEngine.Random.Range(0, 100 ) % 2 == 0) ? Presets.PresetType.P0 : Presets.PresetType.P1;
+					_presetType = (UnityEngine.Random.Range(0, 100 ) % 2 == 0) ? Presets.PresetType.P1 : Presets.PresetType.P2;
 					break;
 				case SwipeDirection.UpRight:
 					_presetType = (UnityEngine.Random.Range(0, 100 ) % 2 == 0) ? Presets.PresetType.P10 : Presets.PresetType.P4;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using SwipeInput;
 
 /// <summary>
 /// Follows a single finger from touch-down and raises FingerSwiped once, when it moves far enough

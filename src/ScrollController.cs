@@ -78,7 +78,7 @@ public class ScrollController : MonoBehaviour {
 				{
 					CheckNation Cnation = sub.GetComponent<CheckNation>();
 					if( Cnation != null){
-						if(Cnation.Objectnation != GameConsts.Enums.Countries.None){
+						if(Cnation.Objectnation != GameConsts.Enums.Nation.None){
 						// Countries.None leaves the previous team unchanged.
 						_tournamentObj.Userteam = Cnation.Objectnation;
 						}
@@ -89,7 +89,7 @@ public class ScrollController : MonoBehaviour {
 					Exi_Team_Obj teamName = sub.GetComponent<Exi_Team_Obj>();
 					if( teamName != null)
 					{
-						if(teamName.Team != GameConsts.Enums.Countries.None)
+						if(teamName.Team != GameConsts.Enums.Nation.None)
 						{
 							// IsPlayer decides whether the item sets team A or team B.
 							if(teamName.IsPlayer)

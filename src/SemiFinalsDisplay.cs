@@ -46,11 +46,11 @@ public class SemiFinalsDisplay : UIScreen
             {
                 // The team enum is offset by one because None comes first, e.g. team value 3 uses
                 // sprite index 2.
-                if (item.teamA != Enums.Team.None && _ResourceItem.GetComponent<ResourceItems>().TeamImages_Edge.Length > 0)
+                if (item.teamA != Enums.Nation.None && _ResourceItem.GetComponent<ResourceItems>().TeamImages_Edge.Length > 0)
                     GlobalHelper.FindChildGameObject(base.transform, objectname, true).GetComponent<Image>().sprite =  _ResourceItem.GetComponent<ResourceItems>().TeamImages_Edge[(int)item.teamA - 1];
             }
             else
-            if (item.teamB != Enums.Team.None && _ResourceItem.GetComponent<ResourceItems>().TeamImages_Edge.Length > 0)
+            if (item.teamB != Enums.Nation.None && _ResourceItem.GetComponent<ResourceItems>().TeamImages_Edge.Length > 0)
                 GlobalHelper.FindChildGameObject(base.transform, objectname, true).GetComponent<Image>().sprite = _ResourceItem.GetComponent<ResourceItems>().TeamImages_Edge[(int)item.teamB - 1];
         }
     }

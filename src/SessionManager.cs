@@ -5,8 +5,7 @@ using System.Collections.Generic;
 using Privador;
 using Privador.GameConsts.Enums;
 using Privador.GameEvents;
-using Sessions;
-using GameConsts = Privador.GameConsts;
+using static Sessions;
 
 /// <summary>
 /// Singleton that owns both team innings for the current match. It turns BallCompleted and
@@ -579,7 +578,7 @@ public class SessionManager : SingleTon<SessionManager>
             {
                 ps.SaveUserDetails();
             }
-            PluginController.CallAchivementID(AchievementNames.Three_is_a_treat);
+            PluginController.CallAchivementID(AchievementNames.Three_is_a_treat, false);
             WicketsCount = 0;
         }
     }
@@ -649,7 +648,7 @@ public class SessionManager : SingleTon<SessionManager>
         }
         if (score == 0 && wickets > 0)
         {
-            PluginController.CallAchivementID(AchievementNames.Maiden_Wicket);
+            PluginController.CallAchivementID(AchievementNames.Maiden_Wicket, false);
         }
     }
 
@@ -670,7 +669,7 @@ public class SessionManager : SingleTon<SessionManager>
         Debug.Log(">>>>>>>>>>>>>>>>>>>>>>>>>> Sixes count = " + SixesCount);
         if (SixesCount >= 6)
         {
-            PluginController.CallAchivementID(AchievementNames.Superman);
+            PluginController.CallAchivementID(AchievementNames.Superman, false);
             Debug.Log("Superman" + SixesCount);
         }
     }

@@ -396,7 +396,7 @@ public class Sessions
 
                 // Only legal balls add to the balls bowled. Wides and no-balls are counted
                 // separately and do not move the over forward.
-                if (data.BallType == BallType.Legal)
+                if (data.BallType == BallType.Valid)
                 {
                     NoOfBallsBowled = 1;
                     bowlerSession.NoOfBallsBowled = 1;

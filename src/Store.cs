@@ -269,7 +269,7 @@ public class Store : UIScreen
         {
             // At most five coin entries are created even if StoreManager has more items.
             if (i < 5)
-                CreateStoreButton(i, StoreITemType.COINS, i);
+                CreateStoreButton(i, StoreITemType.COINS, 9 + i);
         }
         Loading.SetActive(false);
         // All panels are hidden first so only the one EnableStore chooses stays visible.

@@ -1,4 +1,3 @@
-using PluginManager.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 using Privador;

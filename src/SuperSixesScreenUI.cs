@@ -1,5 +1,4 @@
 using PluginManager;
-using PluginManager.Utils;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

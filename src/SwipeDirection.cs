@@ -1,3 +1,5 @@
+namespace SwipeInput
+{
 /// <summary>
 /// Clockwise from Up: Up is 0, Right 1, Down 2, Left 3.
 /// </summary>
@@ -7,4 +9,5 @@ public enum SwipeDirection
 	Right,
 	Down,
 	Left
+}
 }

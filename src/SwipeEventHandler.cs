@@ -1,4 +1,5 @@
 using UnityEngine;
+using SwipeInput;
 
 /// <summary>
 /// Called with a swipe's direction and its anchor and target points.

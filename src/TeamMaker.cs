@@ -109,7 +109,7 @@ public class TeamMaker : MonoBehaviour
 				{
 					// Only the first entry for a player ID is kept when a player appears in
 					// several teams; non-NORMAL players stay LOCKED unless unlocked.
-					PlayerStat st =  new PlayerStat(d.Key, d.Value, ((d.Value.condition==PlayerCondition.NORMAL || unlockedPlayers.Contains(d.Key))?PlayerStatus.FREE:PlayerStatus.LOCKED));
+					PlayerStat st =  new PlayerStat(d.Key, d.Value, ((d.Value.condition==DataManager.PlayerCondition.FREE || unlockedPlayers.Contains(d.Key))?PlayerStatus.FREE:PlayerStatus.LOCKED));
 					allPlayers.Add(d.Key, st);
 				}
 			}
@@ -156,7 +156,7 @@ public class TeamMaker : MonoBehaviour
 		{
 			// This counts the same rule used to assign FREE, not the stored status, so it matches
 			// only if both stay in step.
-			if(p.Value.playerData.condition==PlayerCondition.NORMAL || unlockedPlayers.Contains(p.Key))
+			if(p.Value.playerData.condition==DataManager.PlayerCondition.FREE || unlockedPlayers.Contains(p.Key))
 			{
 				availablePlayersCount++;
 			}

@@ -43,7 +43,7 @@ public class Tournament : UIScreen
     bool isDirectlyGoingToRequiredTournament;
     bool CheckTeamObj;
     public int basicovers = 3;
-    Dictionary<Overs, GameObject> _Overs = new Dictionary<Overs, GameObject>();
+    Dictionary<Enums.Overs, GameObject> _Overs = new Dictionary<Enums.Overs, GameObject>();
     List<Transform> poolParents = new List<Transform>();
 
     enum ScreenType { TournamentSelection, TeamSelection, TeamSelectionRewardsScreen, LeagueList, Modes, DescriptionScreen, OverSelection }
@@ -778,7 +778,7 @@ public class Tournament : UIScreen
             userTeam.Clear();
         }
     }
-    private GameObject CreateOverToggle(Overs overs, GameObject parent)
+    private GameObject CreateOverToggle(Enums.Overs overs, GameObject parent)
     {
         if (teamTogglePrefab != null)
         {
@@ -786,7 +786,7 @@ public class Tournament : UIScreen
         }
         return null;
     }
-    private void UpdateOverToggle(Overs overs, GameObject teamobj)
+    private void UpdateOverToggle(Enums.Overs overs, GameObject teamobj)
     {
         if (teamobj != null)
         {
@@ -810,42 +810,42 @@ public class Tournament : UIScreen
     /// <summary>
     /// Maps the over option to its count. Unknown values give 0.
     /// </summary>
-    public int ChangeOverNameintoNo(Overs overs)
+    public int ChangeOverNameintoNo(Enums.Overs overs)
     {
         switch (overs)
         {
-            case Overs.Three:
+            case Enums.Overs.Three:
                 return 3;
-            case Overs.Ten:
+            case Enums.Overs.Ten:
                 return 10;
-            case Overs.Twenty:
+            case Enums.Overs.Twenty:
                 return 20;
-            case Overs.Thirty:
+            case Enums.Overs.Thirty:
                 return 30;
-            case Overs.Fifty:
+            case Enums.Overs.Fifty:
                 return 50;
             default:
                 return 0;
         }
     }
 
-    private void ChangeOver(Overs noovers)
+    private void ChangeOver(Enums.Overs noovers)
     {
         switch (noovers)
         {
-            case Overs.Three:
+            case Enums.Overs.Three:
                 GetComponent<Button_Click>().NoOfOvers(3);
                 break;
-            case Overs.Ten:
+            case Enums.Overs.Ten:
                 GetComponent<Button_Click>().NoOfOvers(10);
                 break;
-            case Overs.Twenty:
+            case Enums.Overs.Twenty:
                 GetComponent<Button_Click>().NoOfOvers(20);
                 break;
-            case Overs.Thirty:
+            case Enums.Overs.Thirty:
                 GetComponent<Button_Click>().NoOfOvers(30);
                 break;
-            case Overs.Fifty:
+            case Enums.Overs.Fifty:
                 GetComponent<Button_Click>().NoOfOvers(50);
                 break;
             default:

@@ -4,7 +4,6 @@ using Privador.GameConsts;
 using UnityEngine.UI;
 using Privador;
 using Privador.GameConsts.Enums;
-using Privador.Sponsors;
 
 
 /// <summary>

@@ -4,7 +4,6 @@ using Privador.GameConsts;
 using UnityEngine.UI;
 using Privador;
 using Privador.GameConsts.Enums;
-using Privador.Sponsors;
 
 /// <summary>
 /// Match result screen. Windows and buttons are laid out by outcome: element 0 is the win layout, 1
@@ -48,7 +47,7 @@ public class TournamentMatchComplete : UIScreen
 
             // The flag index is the nation value minus one. It is skipped for NONE or an empty
             // sprite array.
-            if (SingleTon<GameManager>.Instance.TeamA != Nation.NONE && _ResourceItem.GetComponent<ResourceItems>().TeamImages_Edge.Length > 0)
+            if (SingleTon<GameManager>.Instance.TeamA != Nation.None && _ResourceItem.GetComponent<ResourceItems>().TeamImages_Edge.Length > 0)
             {
                 flag.sprite = _ResourceItem.GetComponent<ResourceItems>().TeamImages_Edge[(int)SingleTon<GameManager>.Instance.TeamA - 1];
             }
@@ -126,7 +125,7 @@ public class TournamentMatchComplete : UIScreen
                     if (InGameManager.Instance.worldCupMatchResult != null)
                     {
                         WorldCup.Instance.OnMatchComplete(InGameManager.Instance.worldCupMatchResult);
-                        UIScreenManager.Instance.GoToScreen(UIScreenID.PointTable, true);
+                        UIScreenManager.Instance.GoToScreen(UIEnums.UIScreenID.PointTable, true);
                     }
                 }
                 break;

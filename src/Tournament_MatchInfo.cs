@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using Privador;
 using Privador.GameConsts.Enums;
-using Privador.Sponsors;
 using Privador.UI.UIEnums;
 
 /// <summary>

@@ -9,7 +9,6 @@ using Privador.GameConsts.Enums;
 using System.Linq;
 using Privador.UI.UIEnums;
 using UnityEngine.Events;
-using Privador.Sponsors;
 
 /// <summary>
 /// Group points table, opened either from the main menu or after a tournament match.

@@ -5,7 +5,7 @@ using UnityEngine;
 using Privador;
 using Privador.GameEvents;
 using Privador.GameConsts.Enums;
-using GameMechanics;
+using static GameMechanics;
 
 public class TutorialManager : SingleTon<TutorialManager>
 {

@@ -55,8 +55,8 @@ public class TutorialPanel : MonoBehaviour
 				RectTransform rect = _tapAnimObj.GetComponent<RectTransform>();
 				// Defend puts the tap animation at the bottom edge raised 70 units; other shots
 				// put it at the top edge lowered 70 units.
-				rect.pivot = rect.anchorMax = rect.anchorMin = new Vector2(0.5f, (shotType == GameMechanics.ShotType.Defend) ? 0 : 1);
-				rect.anchoredPosition3D = new Vector3(0f, (shotType == GameMechanics.ShotType.Defend) ? 70f : -70f, 0f);
+				rect.pivot = rect.anchorMax = rect.anchorMin = new Vector2(0.5f, (shotType == GameMechanics.ShotType.GROUNDED) ? 0 : 1);
+				rect.anchoredPosition3D = new Vector3(0f, (shotType == GameMechanics.ShotType.GROUNDED) ? 70f : -70f, 0f);
 			}
 		}
 	}

@@ -197,7 +197,7 @@ public class TutorialStatesImpl
             // _actionsNeeded starts at the enum default, so OR-ing in MoveBatsman leaves only that
             // flag set.
             _actionsNeeded |= Privador.GameConsts.Enums.TutorialActions.MoveBatsman;
-            stateID = (uint)TutorialStates.BatsmanMovementTutorial;
+            stateID = (uint)TutorialStates.BatsManMovementTutorial;
         }
 
         public override void DoBeforeEntering()
@@ -234,7 +234,7 @@ public class TutorialStatesImpl
         public TimingMeterTutorial(TutorialManager tutorialMgr)
         {
             _tutorialMgr = tutorialMgr;
-            stateID = (uint)TutorialStates.TimingMeterTutorial;
+            stateID = (uint)TutorialStates.BattingTimingMeterTutorial;
         }
         public override void DoBeforeEntering()
         {
@@ -506,7 +506,7 @@ public class TutorialStatesImpl
                 {
                     HUD.Instance.HudController.TapControlSetup.SetInteractability(true);
                 }
-                 HUD.Instance.HudController.HudControllerTutorial.HighlightTapArea(false);
+                 HUD.Instance.HudController.HudControllerTutorial.HighlightTapArea(false, false);
                  HUD.Instance.HudController.HudControllerTutorial.ShowText(false, string.Empty);
 
             }
@@ -529,7 +529,7 @@ public class TutorialStatesImpl
         public RunButtonTutorial(TutorialManager tutorialMgr)
         {
             _tutorialMgr = tutorialMgr;
-            stateID = (uint)TutorialStates.RunButtonTutorial;
+            stateID = (uint)TutorialStates.RunTutorial;
         }
         public override void DoBeforeEntering()
         {
@@ -671,7 +671,7 @@ public class TutorialStatesImpl
         public TutorialStumping(TutorialManager tutorialMgr)
         {
             _tutorialMgr = tutorialMgr;
-            stateID = (uint)TutorialStates.TutorialStumping;
+            stateID = (uint)TutorialStates.Stumping;
         }
 
 

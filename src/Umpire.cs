@@ -158,7 +158,7 @@ public class Umpire : MonoBehaviour
                     _animator.SetInteger(Extra_AnimID, 2);
                     ScoreDisplay.Instance.ShowScorePopUp("WIDE", 0.5f, 2f);
                     // Wide commentary plays only if no wicket fell on this ball.
-                    if(GameMechanics.Instance.WicketType == Privador.GameConsts.Enums.WicketType.NONE)
+                    if(GameMechanics.Instance.WicketType == Privador.GameConsts.Enums.WicketType.None)
                     {
                         InGameManager.Instance.CommentatorVO.Play(Commentator.CommentType.WIDE_1, 4, false);
                     }
@@ -175,7 +175,7 @@ public class Umpire : MonoBehaviour
                     }                   
                     InGameManager.Instance.IsFreeHit = true;
                     _animator.SetBool(FreeHit_AnimID, true);
-                    if (GameMechanics.Instance.WicketType == Privador.GameConsts.Enums.WicketType.NONE)
+                    if (GameMechanics.Instance.WicketType == Privador.GameConsts.Enums.WicketType.None)
                     {
                         InGameManager.Instance.CommentatorVO.Play(Commentator.CommentType.FREEHIT_1, 4, false);
                     }

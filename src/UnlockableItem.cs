@@ -3,7 +3,7 @@ using System;
 using Privador;
 using UnityEngine.UI;
 using Privador.UI;
-using Privador.ItemsUnlockManager;
+using static Privador.ItemsUnlockManager;
 
 /// <summary>
 /// Marks a menu item as locked until one pack item is bought. Exactly one of the four enum fields

@@ -56,7 +56,7 @@ public class challenges : UIScreen
             // unchanged.
             if (_starImgs.Length > 0 && starSpriteOn != null && starSpriteOff != null)
             {
-                switch (ChallengeSaveSystem.Instance.GetStarsAchievedByChallengeId(chaUI.RespectiveChallenge.challengeID))
+                switch ((int)ChallengeSaveSystem.Instance.GetStarsAchievedByChallengeId(chaUI.RespectiveChallenge.challengeID))
                 {
                     case 0:
                     _starImgs[0].sprite = starSpriteOff;

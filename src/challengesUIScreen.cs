@@ -54,7 +54,7 @@ public class challengesUIScreen : UIScreen {
             // stars, and index 0 only for the third star.
             if (_starImgs.Length > 0 && starSpriteOn != null && starSpriteOff != null)
             {
-                switch (ChallengeSaveSystem.Instance.GetStarsAchievedByChallengeId(chaUI.RespectiveChallenge.challengeID))
+                switch ((int)ChallengeSaveSystem.Instance.GetStarsAchievedByChallengeId(chaUI.RespectiveChallenge.challengeID))
                 {
                     case 0:
                     _starImgs[0].sprite = starSpriteOff;

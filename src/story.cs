@@ -1,4 +1,3 @@
-using PluginManager.Utils;
 using SmartLocalization;
 using UnityEngine;
 using UnityEngine.UI;

@@ -206,7 +206,7 @@ namespace DragRacing
 
         void OnQuitYes()
         {
-            SingleTon<GameManager>.Instance.LoadLevel(GameConsts.Enums.Scenes.MainMenu);
+            SingleTon<Privador.GameManager>.Instance.LoadLevel(GameConsts.Enums.Scenes.MainMenu);
         }
 
         void OnQuitNo()

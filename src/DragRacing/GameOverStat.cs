@@ -139,7 +139,7 @@ namespace DragRacing
             
             // Prize work waits until the race has a result; the flag below makes it run once, so
             // the random quick-race prize is not redrawn every frame.
-            if (IGameManager.igameManager._raceResult == IGameManager.RACERESULT.NILL)
+            if (IGameManager.igameManager._raceResult == IGameManager.RACERESULT.EVALUATION)
             {
                 return;
             }
@@ -176,7 +176,7 @@ namespace DragRacing
         {
             // _gamemode QUICK RACE, select random winprizie
             // _gamemode CAREER RACE Ai user stored winprize 
-            int winPrize = IGameInfo.igameInfo._gamemode == IGameInfo.GAMEMODE.QUICK ? Quick_race_winprize() : AiPlayer.aiPlayer._winprize;
+            int winPrize = IGameInfo.igameInfo._gamemode == IGameInfo.GAMEMODE.QUICK ? Quick_race_winprize() : (int)AiPlayer.aiPlayer._winprize;
 
             // if race outcome is LOSS , give only 20% of actual winPrize 
             winPrize = IGameManager.igameManager._raceResult == IGameManager.RACERESULT.WIN ? winPrize : winPrize / 5;

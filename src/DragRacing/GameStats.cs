@@ -26,7 +26,7 @@ namespace DragRacing
         {
     	    // Runs once, when a result exists and the player has reached the finish line; the flag
     	    // stops repeat counting on later frames.
-    	    if(IGameManager.igameManager._raceResult != IGameManager.RACERESULT.NILL && JohnPlayer.johnPlayer._gameState == JohnPlayer.GAMESTATES.WINLINE && !register)
+    	    if(IGameManager.igameManager._raceResult != IGameManager.RACERESULT.EVALUATION && JohnPlayer.johnPlayer._gameState == JohnPlayer.GAMESTATES.WINLINE && !register)
             {
                 overviewupdate();
                 overviewwriter();
@@ -103,7 +103,7 @@ namespace DragRacing
             }
 
             // Always true here, since Update only calls this once a result exists.
-            if (IGameManager.igameManager._raceResult != IGameManager.RACERESULT.NILL)
+            if (IGameManager.igameManager._raceResult != IGameManager.RACERESULT.EVALUATION)
             {
                 overviewstat["tRaces"]++;
             }

@@ -219,6 +219,7 @@ namespace DragRacing
             // the prefab.
             current_bike = PlayerPrefs.GetString("currBike", "bike2");
             jp.read_xml(current_bike);
+            if (PlayerPrefs.HasKey(current_bike + "Upg")) jp.read_upgrade_xml(current_bike);
             Install_Bike_parameters();
 
         }
@@ -1397,6 +1398,9 @@ if (current_bike != "bike9")
                 else
                     _dustparticles1.transform.parent = _bike.transform.Find("body").transform.Find("handle").transform.Find("ft_wheel_suspention").transform.Find("FT_wheel_Ball").transform.Find("dust1");
                 _dustparticles1.GetComponent<ParticleEmitter>().emit = false;
+                _nitroparticles = Instantiate(Resources.Load(nitro_path) as GameObject, JohnPlayer.johnPlayer.transform.position, Quaternion.identity);
+                _nitroparticles.transform.parent = _bike.transform;
+                _nitroparticles.GetComponent<ParticleEmitter>().emit = false;
             
         }
 

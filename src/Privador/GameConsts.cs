@@ -1,4 +1,6 @@
 global using Enums = Privador.GameConsts.Enums;
+global using GameConsts = Privador.GameConsts;
+global using Scenes = Privador.GameConsts.Enums.Scenes;
 namespace Privador
 {
     /// <summary>
@@ -182,20 +184,28 @@ namespace Privador
                 InGameStadium_Dubai,
                 InGameStadium_Eden_Park,
                 InGameStadium_3,
-                Stadium_Jadeja_1_Day,
-                Stadium_Jadeja_1_Night,
-                Stadium_Jadeja_1_Cloudy,
-                Stadium_Jadeja_2_Day,
-                Stadium_Jadeja_2_Night,
-                Stadium_Jadeja_2_Cloudy,
-                Stadium_Jadeja_3_Day,
-                Stadium_Jadeja_3_Cloudy,
-                Stadium_Jadeja_3_Night,
+                Stadium_Ralvozo_1_Day,
+                Stadium_Ralvozo_1_Night,
+                Stadium_Ralvozo_1_Cloudy,
+                Stadium_Ralvozo_2_Day,
+                Stadium_Ralvozo_2_Night,
+                Stadium_Ralvozo_2_Cloudy,
+                Stadium_Ralvozo_3_Day,
+                Stadium_Ralvozo_3_Cloudy,
+                Stadium_Ralvozo_3_Night,
                 Bowling,
                 /// <summary>
                 /// NONE is last rather than first, so the default value is MainMenu, not NONE.
                 /// </summary>
                 NONE,
+                // Named by Button_Click and MainMenu; kept after NONE so LoadNextLevel still ends
+                // at NONE after Bowling.
+                Day,
+                Night,
+                Beach,
+                BeachNight,
+                RigA,
+                RigAWkt,
             }
 
             public enum BattingControlsType
@@ -869,6 +879,7 @@ namespace Privador
                 RoyalRajasthan,
                 ChennaiKings,
                 Zimbabwe,
+                Generic_Player,
             }
 
             public enum PlayerInputData

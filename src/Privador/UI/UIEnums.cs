@@ -1,3 +1,4 @@
+global using UIEnums = Privador.UI.UIEnums;
 using UnityEngine;
 
 namespace Privador.UI

@@ -1,0 +1,88 @@
+// What each scene holds: only the game's script objects that the code shows the scene to hold, with no layout or art.
+// As Unity's scene loading does, a script's serialized arrays and lists are never null, the GameObject fields that the
+// scene would have filled get bare GameObjects of that name, and a UI scene has its EventSystem.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public static class Scenes
+{
+    public const string First = "EmptyScene";
+
+    static readonly Dictionary<string, Type[]> scenes = new Dictionary<string, Type[]>
+    {
+        { "EmptyScene", new[] { typeof(EmptyScene) } },
+        { "Intro", new[] { typeof(Logos) } },
+        { "Menu", new[] { typeof(Privador.UI.UIScreenManager), typeof(Privador.UI.UIPopUpManager), typeof(MainMenu), typeof(Options) } },
+        { "Loading", new[] { typeof(LevelLoadManager) } },
+        { "Stadium", new[] { typeof(SceneData), typeof(GameParameters), typeof(ResourceItems), typeof(CameraManager),
+            typeof(ParticleManager), typeof(PlayerManagement), typeof(GameMechanics), typeof(SessionManager),
+            typeof(ScoreManager), typeof(HUD), typeof(InGameManager) } },
+        { "MiniKeeperGame", new[] { typeof(MiniGameUI), typeof(Bm_SoundKeeperMode) } },
+        { "DragRace", new[] { typeof(DragRacing.AiPlayer), typeof(DragRacing.JohnPlayer), typeof(DragRacing.Hud),
+            typeof(DragRacing.GameManager) } },
+    };
+
+    public static void Build(string name)
+    {
+        Type[] scripts;
+        if (!scenes.TryGetValue(name.StartsWith("InGameStadium") || name.StartsWith("Stadium_") ? "Stadium" : name, out scripts))
+        {
+            Debug.Log("[host] scene " + name + " holds no scripts of the game");
+            return;
+        }
+        new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+        List<GameObject> held = new List<GameObject>();
+        Transform screens = null;
+        foreach (Type type in scripts)
+        {
+            GameObject go = new GameObject(type.Name);
+            go.SetActive(false);
+            Component script = go.AddComponent(type);
+            FillSceneReferences(script);
+            if (script is Privador.UI.UIScreenManager)
+            {
+                screens = go.transform;
+            }
+            else if (script is Privador.UI.UIScreen && screens != null)
+            {
+                go.transform.SetParent(screens, false);
+            }
+            held.Add(go);
+        }
+        foreach (GameObject go in held)
+        {
+            go.SetActive(true);
+        }
+    }
+
+    static void FillSceneReferences(Component script)
+    {
+        for (Type t = script.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+        {
+            foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                bool serialized = field.IsPublic || field.IsDefined(typeof(SerializeField), false);
+                if (!serialized || field.IsStatic || field.IsInitOnly || field.GetValue(script) != null)
+                {
+                    continue;
+                }
+                if (field.FieldType == typeof(GameObject))
+                {
+                    GameObject child = new GameObject(field.Name);
+                    child.transform.SetParent(script.transform, false);
+                    field.SetValue(script, child);
+                }
+                else if (field.FieldType.IsArray)
+                {
+                    field.SetValue(script, Array.CreateInstance(field.FieldType.GetElementType(), 0));
+                }
+                else if (field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+                {
+                    field.SetValue(script, Activator.CreateInstance(field.FieldType));
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,4 @@
+// VersionCheckerUI imports this namespace and uses nothing from it.
+namespace GameModeManagerNameSpace
+{
+}

@@ -1,0 +1,4 @@
+// PluginData imports this namespace and uses nothing from it.
+namespace PridatoTools.Utility
+{
+}

@@ -1,0 +1,4 @@
+// MainMenu imports this namespace and uses nothing from it.
+namespace Privador.Android
+{
+}

@@ -1,0 +1,4 @@
+// MultiplayerChallengeCompleteUI imports this namespace and uses nothing from it.
+namespace Privador.Persistence
+{
+}

@@ -1,0 +1,4 @@
+// Button_Click imports this namespace and uses nothing from it.
+namespace Security
+{
+}

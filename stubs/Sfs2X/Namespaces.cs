@@ -1,0 +1,16 @@
+// Stand-in for the SmartFox client APIs: namespaces that scripts import without using any of their types.
+namespace SmartFoxClientAPI.Data
+{
+    // MainMenu imports this namespace (the older SmartFox client) and uses nothing from it.
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace SFS2X.Core
+{
+    // FakeClient imports this namespace and uses nothing from it.
+    internal static class NamespaceMarker
+    {
+    }
+}
