@@ -13,7 +13,8 @@ public static class Scenes
     static readonly Dictionary<string, Type[]> scenes = new Dictionary<string, Type[]>
     {
         { "EmptyScene", new[] { typeof(EmptyScene) } },
-        { "Intro", new[] { typeof(Logos) } },
+        { "Intro", new[] { typeof(MeldeLia.PrivadorFb), typeof(MeldeLia.PrivadorGPGS), typeof(PrivadorAnalytics),
+            typeof(MeldeLia.PrivadorGreedyGame), typeof(Logos) } },
         { "Menu", new[] { typeof(Privador.UI.UIScreenManager), typeof(Privador.UI.UIPopUpManager), typeof(MainMenu), typeof(Options) } },
         { "Loading", new[] { typeof(LevelLoadManager) } },
         { "Stadium", new[] { typeof(SceneData), typeof(GameParameters), typeof(ResourceItems), typeof(CameraManager),

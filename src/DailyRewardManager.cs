@@ -176,7 +176,7 @@ public class DailyRewardManager : SingleTon<DailyRewardManager> {
         // The day and time are saved before granting, so the next launch advances the day and
         // restarts the 24 hour wait from this launch time.
         PlayerPrefs.SetInt(PlayerPref_lastDay, GetCurrentDayIndex());
-        PlayerPrefs.SetString(PlayerPref_lastTimeStamp, ServerTimerInfo.Instance.ServerDateTimeAtLaunch.ToString());
+        PlayerPrefs.SetString(PlayerPref_lastTimeStamp, ServerTimerInfo.Instance.ServerDateTimeAtLaunch.Value.ToString("M/d/yyyy H:mm:ss tt", System.Globalization.CultureInfo.InvariantCulture));
 
         if (todayReward.rewardType == DailyRewardType.Coins)
         {
@@ -287,7 +287,7 @@ public class DailyRewardManager : SingleTon<DailyRewardManager> {
         bool isOneDayComplted = false;
 
         string _prevTimeStamp = PlayerPrefs.GetString(PlayerPref_lastTimeStamp, "FirstTime");
-        string _currTimeStamp = ServerTimerInfo.Instance.ServerDateTimeAtLaunch.ToString();
+        string _currTimeStamp = ServerTimerInfo.Instance.ServerDateTimeAtLaunch.Value.ToString("M/d/yyyy H:mm:ss tt", System.Globalization.CultureInfo.InvariantCulture);
 
         // The FirstTime default means no claim was ever saved, so today's reward is due.
         if (_prevTimeStamp.Contains("FirstTime"))
@@ -296,10 +296,10 @@ public class DailyRewardManager : SingleTon<DailyRewardManager> {
         }
         else
         {
-            // Both stamps must match this exact pattern or ParseExact throws; the null provider
-            // uses the current culture.
-            DateTime previousTimeStamp = DateTime.ParseExact(_prevTimeStamp, "M/d/yyyy H:mm:ss tt", null);
-            DateTime currentTimeStamp = DateTime.ParseExact(_currTimeStamp, "M/d/yyyy H:mm:ss tt", null);
+            // Both stamps are written and read in this one pattern with the invariant culture, so
+            // they parse on any device culture; a stamp in another pattern makes ParseExact throw.
+            DateTime previousTimeStamp = DateTime.ParseExact(_prevTimeStamp, "M/d/yyyy H:mm:ss tt", System.Globalization.CultureInfo.InvariantCulture);
+            DateTime currentTimeStamp = DateTime.ParseExact(_currTimeStamp, "M/d/yyyy H:mm:ss tt", System.Globalization.CultureInfo.InvariantCulture);
 
             TimeSpan spanTime = (currentTimeStamp.Subtract(previousTimeStamp));
             // Days counts whole 24 hour spans, so 23 hours 59 minutes still waits.

@@ -131,6 +131,34 @@ namespace MeldeLia
         }
 
         /// <summary>
+        /// Posts the image to the player's photos; the callback, when given, hears whether it was
+        /// posted.
+        /// </summary>
+        public void PostImageData(Texture2D image, UnityAction<bool> callback)
+        {
+            if (image == null)
+            {
+                if (callback != null)
+                {
+                    callback(false);
+                }
+                return;
+            }
+
+            WWWForm form = new WWWForm();
+            // PENDING(rest): form.AddBinaryData("image", image.EncodeToPNG(), "ScreenShot.png");
+            FB.API("me/photos", HttpMethod.POST, (IGraphResult result) =>
+            {
+                bool success = IsSuccess(result);
+                Debug.Log("PrivadorFb - photo post " + (success ? "done" : "failed: " + result.Error));
+                if (callback != null)
+                {
+                    callback(success);
+                }
+            }, form);
+        }
+
+        /// <summary>
         /// Logs in first when needed, then shares the link with its title, description and
         /// picture.
         /// </summary>

@@ -8,7 +8,8 @@ namespace Privador
     /// <summary>
     /// Game event bus. QueueEvent stores an event, and Update hands the events queued before that
     /// frame to the listeners of their exact type, in order. An event queued by a listener waits
-    /// for the next frame. The bus outlives scene loads; listeners remove themselves.
+    /// for the next frame. The bus outlives scene loads; listeners remove themselves. A listener added again while
+    /// registered is kept once (TeamSession registers in its constructor and again from SessionManager.Awake).
     /// </summary>
     public class EventManager : SingleTon<EventManager>
     {
@@ -21,6 +22,7 @@ namespace Privador
         {
             Delegate current;
             _listeners.TryGetValue(typeof(T), out current);
+            if (current != null && Array.IndexOf(current.GetInvocationList(), listener) >= 0) return;
             _listeners[typeof(T)] = Delegate.Combine(current, listener);
         }
 

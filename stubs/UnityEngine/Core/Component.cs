@@ -93,6 +93,16 @@ namespace UnityEngine
                 Type t = a.GetType(className);
                 if (t != null) return CreateInstance(t);
             }
+            // As Unity does, a script class is also found by its name alone, whatever its namespace.
+            foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] types;
+                try { types = a.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException) { continue; }
+                foreach (Type t in types)
+                {
+                    if (t.Name == className && typeof(ScriptableObject).IsAssignableFrom(t)) return CreateInstance(t);
+                }
+            }
             return null;
         }
     }
