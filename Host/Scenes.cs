@@ -21,8 +21,9 @@ public static class Scenes
             typeof(ParticleManager), typeof(PlayerManagement), typeof(GameMechanics), typeof(SessionManager),
             typeof(ScoreManager), typeof(HUD), typeof(InGameManager) } },
         { "MiniKeeperGame", new[] { typeof(MiniGameUI), typeof(Bm_SoundKeeperMode) } },
-        { "DragRace", new[] { typeof(DragRacing.AiPlayer), typeof(DragRacing.JohnPlayer), typeof(DragRacing.Hud),
-            typeof(DragRacing.GameManager) } },
+        { "DragRace", new[] { typeof(DragRacing.IGameInfo), typeof(DragRacing.SFXManager), typeof(DragRacing.Timer),
+            typeof(DragRacing.IInputManager), typeof(DragRacing.AiPlayer), typeof(DragRacing.JohnPlayer), typeof(DragRacing.Hud),
+            typeof(DragRacing.GameManager), typeof(DragRacing.IGameManager) } },
     };
 
     public static void Build(string name)

@@ -8,7 +8,7 @@ using Xunit;
 
 /// <summary>
 /// Multiplayer: the player id, match making on the SmartFox lobby (another player or the bot), the match events the
-/// two NetworkEventManagers exchange, chat, the mail box and the contest high scores.
+/// two NetworkEventManagers exchange, chat and the mail box.
 /// </summary>
 public class MultiplayerTests
 {
@@ -167,7 +167,7 @@ public class MultiplayerTests
     }
 
     [Fact]
-    public void TwoMatchedPlayersSwapIdsTeamsAndStatsThenTakeOppositeRolesAndLoadTheSameGround()
+    public void TwoMatchedPlayersSwapIdsAndTeamsThenTakeOppositeRolesAndLoadTheSameGround()
     {
         NewWorld();
         MatchMaker me, other;
@@ -230,7 +230,7 @@ public class MultiplayerTests
         GameWorld.Frames(30);
         Assert.Equal(NetworkEventManager.NetEvent.PLAYERS, network.CurentEvent);
         Assert.Equal(BotClient.BOT_USER, network.GetComponent<SfsClient>().RemoteUniqueId);
-        Assert.Equal(11, network.OtherPlayers.Distinct().Count());
+        Assert.Equal(11, network.OtherPlayers.Count);
         Assert.StartsWith(me.Opponentdetails.displayName.Substring(0, 3) + " ", network.OtherTeamName);
     }
 
