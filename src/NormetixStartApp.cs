@@ -1,61 +1,15 @@
 using PluginManager;
 
 /// <summary>
-/// StartApp adapter of the ad test screen, reached by its static instance. The StartApp SDK is not
-/// part of this build, so no ad ever loads and the request and show calls do nothing.
+/// StartApp adapter of the ad test screen, reached by its static instance; its SDK is not part
+/// of this build.
 /// </summary>
-public class NormetixStartApp : IAdBase
+public class NormetixStartApp : SdklessAdNetwork
 {
     public static NormetixStartApp instance;
-
-    private bool isBannerAvailable = false;
-    private bool isInterstitialAvailable = false;
-    private bool isVideoAvailable = false;
-
-    public event OnAdDisplayed OnInterstitialAdDisplayed;
-    public event OnAdDisplayed OnVideoAdDismissed;
-    public event OnAdError OnInterstitialAdFailed;
-    public event OnAdError OnVideoAdFailed;
 
     public NormetixStartApp()
     {
         instance = this;
-        Init();
     }
-
-    public void Init()
-    {
-    }
-
-    public void RequestBanner()
-    {
-    }
-
-    public void ShowBanner()
-    {
-    }
-
-    public void HideBanner()
-    {
-    }
-
-    public void RequestInterstitial()
-    {
-    }
-
-    public void ShowInterstitial()
-    {
-    }
-
-    public void RequestVideoAd()
-    {
-    }
-
-    public void ShowVideoAd()
-    {
-    }
-
-    public bool IsBannerAvailable { get => isBannerAvailable; set => isBannerAvailable = value; }
-    public bool IsInterstitialAvailable { get => isInterstitialAvailable; set => isInterstitialAvailable = value; }
-    public bool IsVideoAvailable { get => isVideoAvailable; set => isVideoAvailable = value; }
 }

@@ -45,9 +45,22 @@ namespace Privador
                 }
             }
 
-            public virtual bool ItemUnlockedStatus(int item)
+            /// <summary>
+            /// An item also counts as unlocked when its store item has been bought.
+            /// </summary>
+            public bool ItemUnlockedStatus(int item)
             {
-                return item == 0 || _unlockedItems.Contains(item);
+                if (item == 0 || _unlockedItems.Contains(item))
+                {
+                    return true;
+                }
+                StoreManager.StoreItems storeItem = StoreItemOf(item);
+                return storeItem != StoreManager.StoreItems.None && SingleTon<StoreManager>.Instance.IsAlreadyPurchased(storeItem);
+            }
+
+            protected virtual StoreManager.StoreItems StoreItemOf(int item)
+            {
+                return StoreManager.StoreItems.None;
             }
 
             public void SaveUnlockedItem(int item, bool unlocked)
@@ -96,9 +109,6 @@ namespace Privador
             }
         }
 
-        /// <summary>
-        /// A stadium bought in the store counts as unlocked too.
-        /// </summary>
         public class StadiumPack : ItemsPack
         {
             public enum StadiumPackEnum
@@ -119,29 +129,19 @@ namespace Privador
             {
             }
 
-            public override bool ItemUnlockedStatus(int item)
+            protected override StoreManager.StoreItems StoreItemOf(int item)
             {
-                if (base.ItemUnlockedStatus(item))
-                {
-                    return true;
-                }
-                StoreManager.StoreItems storeItem = StoreManager.StoreItems.None;
                 switch ((StadiumPackEnum)item)
                 {
                     case StadiumPackEnum.Colombo:
-                        storeItem = StoreManager.StoreItems.Stadiums_Colombo;
-                        break;
+                        return StoreManager.StoreItems.Stadiums_Colombo;
                     case StadiumPackEnum.Galle:
-                        storeItem = StoreManager.StoreItems.Stadiums_Galle;
-                        break;
+                        return StoreManager.StoreItems.Stadiums_Galle;
                 }
-                return storeItem != StoreManager.StoreItems.None && SingleTon<StoreManager>.Instance.IsAlreadyPurchased(storeItem);
+                return StoreManager.StoreItems.None;
             }
         }
 
-        /// <summary>
-        /// A tournament bought in the store counts as unlocked too.
-        /// </summary>
         public class TournamentsPack : ItemsPack
         {
             public enum TournamentsPackenum
@@ -165,23 +165,16 @@ namespace Privador
             {
             }
 
-            public override bool ItemUnlockedStatus(int item)
+            protected override StoreManager.StoreItems StoreItemOf(int item)
             {
-                if (base.ItemUnlockedStatus(item))
-                {
-                    return true;
-                }
-                StoreManager.StoreItems storeItem = StoreManager.StoreItems.None;
                 switch ((TournamentsPackenum)item)
                 {
                     case TournamentsPackenum.WorldT20:
-                        storeItem = StoreManager.StoreItems.Tournaments_WorldT20;
-                        break;
+                        return StoreManager.StoreItems.Tournaments_WorldT20;
                     case TournamentsPackenum.AsiaCup:
-                        storeItem = StoreManager.StoreItems.Tournaments_AsiaCup;
-                        break;
+                        return StoreManager.StoreItems.Tournaments_AsiaCup;
                 }
-                return storeItem != StoreManager.StoreItems.None && SingleTon<StoreManager>.Instance.IsAlreadyPurchased(storeItem);
+                return StoreManager.StoreItems.None;
             }
         }
 
