@@ -22,6 +22,7 @@ public static class Program
     public static void Run(int frames)
     {
         ScenesReached.Clear();
+        Resources.PrefabBuilder = Scenes.BuildPrefab;
         EngineLoop.SceneBuilder = name =>
         {
             ScenesReached.Add(name);

@@ -59,6 +59,15 @@ public static class Scenes
         }
     }
 
+    /// <summary>The prefabs whose scripts the code names: the popup that UIPopUpManager instantiates.</summary>
+    public static void BuildPrefab(string path, GameObject prefab)
+    {
+        if (path == "Popups/POP_UP")
+        {
+            prefab.AddComponent<Privador.UI.UIPopupPanel>();
+        }
+    }
+
     static void FillSceneReferences(Component script)
     {
         for (Type t = script.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)

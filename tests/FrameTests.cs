@@ -78,6 +78,18 @@ public class FrameTests
     }
 
     [Fact]
+    public void HindiIsRefusedWithAPopupUntilItsCommentaryIsDownloaded()
+    {
+        GameWorld.NewStart();
+        Resources.PrefabBuilder = Scenes.BuildPrefab;
+        Options options = BuildOptionsScreen();
+        Privador.UI.UIPopUpManager popups = GameWorld.Add<Privador.UI.UIPopUpManager>();
+        Click(options, "LanguageHindi");
+        Assert.Equal(Language.English, SingleTon<GameManager>.Instance.GameLanguage);
+        Assert.NotNull(popups.GetComponentInChildren<Privador.UI.UIPopupPanel>());
+    }
+
+    [Fact]
     public void LocaleHandsOutItsTextsThroughTextUtils()
     {
         Text text = new GameObject("Label").AddComponent<Text>();
