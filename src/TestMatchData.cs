@@ -82,6 +82,8 @@ public class TestMatchData
     {
         Day = 1;
         OversLimitPerDay = oversPerDay;
+        // An innings ends on the overs of the whole match, not of one day (a retry sets the day's overs back).
+        GameManager.Instance.numberOfOvers = oversPerDay * MaxDays;
         _ballsFromDay1 = 0;
         _ballsAtDayStart = 0;
         _lastInningsBalls = 0;
@@ -101,6 +103,7 @@ public class TestMatchData
             _ballsAtDayStart = int.Parse(parts[3]);
             _lastInningsBalls = int.Parse(parts[4]);
             IsUserBatting = parts[5] == "1";
+            GameManager.Instance.numberOfOvers = OversLimitPerDay * MaxDays;
         }
         Listen(true);
     }

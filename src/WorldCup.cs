@@ -364,6 +364,9 @@ public class WorldCup
         bool isTie = result.WinnerTeam.score == result.LooserTeam.score;
         UpdateStats(result.WinnerTeam, result.LooserTeam, isTie ? 1 : 2, !isTie, false);
         UpdateStats(result.LooserTeam, result.WinnerTeam, isTie ? 1 : 0, false, !isTie);
+        // The points table shows the tables in their order, so they are kept in standings order.
+        PoolATable = Standings(PoolATable).ToDictionary(t => t, t => PoolATable[t]);
+        PoolBTable = Standings(PoolBTable).ToDictionary(t => t, t => PoolBTable[t]);
     }
 
     void UpdateStats(TeamResult team, TeamResult opponent, int points, bool isWin, bool isLoss)

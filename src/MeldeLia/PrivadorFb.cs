@@ -146,7 +146,7 @@ namespace MeldeLia
             }
 
             WWWForm form = new WWWForm();
-            // PENDING(rest): form.AddBinaryData("image", image.EncodeToPNG(), "ScreenShot.png");
+            form.AddBinaryData("image", image.EncodeToPNG(), "ScreenShot.png");
             FB.API("me/photos", HttpMethod.POST, (IGraphResult result) =>
             {
                 bool success = IsSuccess(result);

@@ -35,6 +35,13 @@ namespace Privador
             protected ItemsPack(string prefsKey)
             {
                 _prefsKey = prefsKey;
+            }
+
+            // The pack object lives as long as the process, while the saved data can change under it (a start on
+            // other saved data), so the list is read from the saved data on each use.
+            private void LoadUnlockedItems()
+            {
+                _unlockedItems.Clear();
                 foreach (string item in PlayerPrefs.GetString(_prefsKey, string.Empty).Split(new[] { '_' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     int index;
@@ -50,6 +57,7 @@ namespace Privador
             /// </summary>
             public bool ItemUnlockedStatus(int item)
             {
+                LoadUnlockedItems();
                 if (item == 0 || _unlockedItems.Contains(item))
                 {
                     return true;
@@ -65,6 +73,7 @@ namespace Privador
 
             public void SaveUnlockedItem(int item, bool unlocked)
             {
+                LoadUnlockedItems();
                 if (unlocked == _unlockedItems.Contains(item))
                 {
                     return;

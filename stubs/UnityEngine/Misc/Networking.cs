@@ -129,6 +129,14 @@ namespace UnityEngine
             fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
         }
 
+        // Kept with the form for the SDK stand-ins that take one (FB.API); the HTTP body (data) carries the text fields only.
+        internal readonly List<KeyValuePair<string, byte[]>> binaryFields = new List<KeyValuePair<string, byte[]>>();
+
+        public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
+        {
+            binaryFields.Add(new KeyValuePair<string, byte[]>(fieldName, contents ?? new byte[0]));
+        }
+
         public byte[] data
         {
             get
