@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Watches the ball hit in the hit-sixer mode as it moves: where it peaked (and the flat direction
-/// it was travelling then) and where it first came down.
+/// it was travelling then) and where it first came down, which it tells the super sixes mode.
 /// </summary>
 public class HitSixerModeBattingBall : MonoBehaviour
 {
@@ -34,6 +34,11 @@ public class HitSixerModeBattingBall : MonoBehaviour
         {
             _isGrounded = true;
             _firstGroundedPosition = pos;
+            // The super sixes challenge and the camera learn here that the hit has landed.
+            if (Privador.GameManager.Instance.GameMode == Privador.GameConsts.Enums.GameMode.HitSixer && SuperSixesModeManager.Instance.HitSixerBallHitTheGround != null)
+            {
+                SuperSixesModeManager.Instance.HitSixerBallHitTheGround();
+            }
         }
         _lastPosition = pos;
     }

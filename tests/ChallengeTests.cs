@@ -1,0 +1,443 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Reflection;
+using System.Threading;
+using Privador;
+using Privador.GameConsts.Enums;
+using Privador.GameEvents;
+using SimpleJSON;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ChallengeTests
+{
+    // India are players 1-11, Australia 21-31; the last four of each side bowl (as in MatchTests).
+    static void LoadTeams(GameManager game)
+    {
+        string players = "{";
+        string teams = "{";
+        foreach (var side in new[] { new { Nation = "India", First = 1 }, new { Nation = "Australia", First = 21 } })
+        {
+            List<string> ids = new List<string>();
+            for (int i = 0; i < 11; i++)
+            {
+                int id = side.First + i;
+                ids.Add(id.ToString());
+                players += "\"" + id + "\":{\"Name\":\"P" + id + "\",\"Nation\":\"" + side.Nation + "\",\"PlayerType\":\""
+                    + (i < 7 ? "Batsman" : "Bowler") + "\",\"Batting Style\":\"RightHand\",\"BowlingStyle\":\"RightArmPace\","
+                    + "\"Actual_BattingRating\":\"50\",\"Actual_BowlingRating\":\"50\",\"BattingParam3\":\"0\",\"BowlingParam3\":\"0\","
+                    + "\"Jersy No\":\"" + id + "\",\"Condition\":\"FREE\",\"Name_Hindi\":\"\"},";
+            }
+            teams += "\"" + side.Nation + "\":\"" + string.Join("-", ids) + "\",";
+        }
+        game.PlayerProperties = JSONNode.Parse(players.TrimEnd(',') + "}");
+        game.TeamInfo = JSONNode.Parse(teams.TrimEnd(',') + "}");
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent.transform, false);
+        return child;
+    }
+
+    /// <summary>
+    /// The stadium's objects the modes read, as the scene holds them (MatchTests' pattern), plus the HUD with the
+    /// given children. GameMechanics, PlayerManagement and the players wake but stay disabled (art and animation).
+    /// </summary>
+    static HUD Stadium(params string[] hudChildren)
+    {
+        GameManager game = SingleTon<GameManager>.Instance;
+        game.TeamA = Nation.India;
+        game.TeamB = Nation.Australia;
+        SingleTon<DataManager>.Instance.GetAvailableTeamsCount();
+        LoadTeams(game);
+        new GameObject("BowlingMarker");
+        GameObject mechanics = new GameObject("GameMechanics");
+        mechanics.SetActive(false);
+        GameMechanics gm = mechanics.AddComponent<GameMechanics>();
+        gm.enabled = false;
+        gm.bowlingBallObj = new GameObject("Ball");
+        gm._ballMovementScriptObj = gm.bowlingBallObj.AddComponent<BallMovement>();
+        gm._ballMovementScriptObj.enabled = false;
+        gm.timerModeElements = new GameObject[0];
+        Child(mechanics, "PlayerStats").AddComponent<PlayerStats>();
+        GameObject players = new GameObject("PlayerManagement");
+        players.SetActive(false);
+        players.AddComponent<PlayerManagement>().enabled = false;
+        foreach (string name in new[] { "Batsman", "Bowler", "Keeper", "Runner" })
+        {
+            GameObject go = Child(players, name);
+            go.AddComponent<AIController>().enabled = false;
+            go.AddComponent<MyPlayer>().enabled = false;
+        }
+        Child(players, "Umpire").AddComponent<Umpire>().enabled = false;
+        mechanics.SetActive(true);
+        players.SetActive(true);
+        GameObject hud = new GameObject("HUD");
+        foreach (string name in hudChildren)
+        {
+            Child(hud, name).AddComponent<Text>();
+        }
+        HUD h = hud.AddComponent<HUD>();
+        GameWorld.Add<InGameManager>();
+        GameWorld.Frames(1);
+        return h;
+    }
+
+    /// <summary>A delivery as the stadium reports it when it is over.</summary>
+    static void Ball(int runs, WicketType wicket = WicketType.None, int batsman = 1, BallType type = BallType.Valid)
+    {
+        BallData ball = new BallData();
+        ball.SetBallData(28, type, false);
+        ball.SetBattingData(batsman, Vector3.zero, Vector3.zero, 1f);
+        ball.SetScoreInfo(runs, 0);
+        ball.SetWicketsInfo(wicket, wicket == WicketType.None ? -1 : batsman);
+        EventManager.Instance.QueueEvent(new BallCompleted(ball));
+        GameWorld.Frames(2);
+    }
+
+    /// <summary>The save systems are plain C# singletons that load once per process: a next start makes them anew.</summary>
+    static void NextStart()
+    {
+        GameWorld.Restart();
+        foreach (Type t in new[] { typeof(ChallengeSaveSystem), typeof(CustomChallengeSaveSystem) })
+        {
+            t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+    }
+
+    static void FreshStart()
+    {
+        GameWorld.NewStart();
+        NextStart();
+        EngineLoop.SceneBuilder = null;   // a scene load only clears the world: the test builds what the scene holds
+    }
+
+    [Fact]
+    public void AChallengePickedOnItsScreenIsWonByItsTargetAndItsStarsAreKept()
+    {
+        FreshStart();
+        GameManager game = SingleTon<GameManager>.Instance;
+        // The challenge screen's play button picks the tile's challenge and sets its overs.
+        GameObject tile = new GameObject("Challenge_1");
+        Child(tile, "StarPanel").AddComponent<Image>();
+        Child(tile, "PlayChallenge").AddComponent<Button>();
+        ChallengeUI ui = tile.AddComponent<ChallengeUI>();
+        GameObject screen = new GameObject("Challenges");
+        ChallengesUIManager grid = screen.AddComponent<ChallengesUIManager>();
+        grid.starSprite = new Sprite[0];
+        grid.enabled = false;                                // the grid's prefabs are art: the tile is built here
+        tile.transform.SetParent(screen.transform, false);
+        Challenge first = ChallengeManager.Instance.challenges[0];   // ScoreRuns: 20 in 2 overs; 25 for two stars
+        ui.Init(first);
+        challengesUIScreen picker = screen.AddComponent<challengesUIScreen>();
+        foreach (string t in new[] { "id", "desc", "one", "two", "three", "reward" }) Child(screen, t).AddComponent<Text>();
+        Text[] texts = screen.GetComponentsInChildren<Text>();
+        picker._challengeID = texts[0]; picker.ChallengeDescription = texts[1]; picker._oneStarDescTxt = texts[2];
+        picker._twoStarDescTxt = texts[3]; picker._threeStarDescTxt = texts[4]; picker.RewardText = texts[5];
+        picker.challengeDecImg = Child(screen, "img").AddComponent<Image>();
+        picker._starImgs = new Image[0];
+        new GameObject("UIScreenManager").AddComponent<Privador.UI.UIScreenManager>();
+        Button play = new GameObject("PlayChallenge").AddComponent<Button>();
+        play.gameObject.AddComponent<challengeinfoObj>().ChallengeUIObj = ui;
+        ChallengeManager.Instance.currentChallenge = null;
+        picker.OnClick(play);
+        Assert.Same(first, ChallengeManager.Instance.currentChallenge);
+        Assert.Equal(2, game.numberOfOvers);
+        Assert.Equal("300", picker.RewardText.text);
+
+        game.GameMode = GameMode.Challenge;
+        Stadium();
+        first.StartChallenge();
+        Ball(6); Ball(6); Ball(4);
+        Assert.Equal(16, first.challengeProgressTracker.runsScored);
+        Assert.Equal(ChallengeStatus.InProgress, first.challengeStatus);
+        Ball(6);                                             // 22 passes the target of 20, short of 25
+        Assert.Equal(ChallengeStatus.Completed, first.challengeStatus);
+        Assert.Equal(1, first.challengeProgressTracker.Stars);
+        Assert.Equal(50, first.GetAchievedReward());
+
+        NextStart();
+        Assert.Equal(ChallengeStarType.Star_One, ChallengeSaveSystem.Instance.GetStarsAchievedByChallengeId(1));
+        Assert.True(ChallengeSaveSystem.Instance.IsChallengeCompleted(1));
+    }
+
+    [Fact]
+    public void AChallengeIsLostByItsOwnRuleBeforeItsOversRunOut()
+    {
+        FreshStart();
+        SingleTon<GameManager>.Instance.GameMode = GameMode.Challenge;
+        Challenge restrict = ChallengeManager.Instance.challenges.Find(c => c.challengeType == ChallengeType.RestrictScore);
+        ChallengeManager.Instance.currentChallenge = restrict;    // concede under 20 in 2 overs
+        Stadium();
+        restrict.StartChallenge();
+        Ball(6); Ball(6); Ball(6);
+        Assert.Equal(ChallengeStatus.InProgress, restrict.challengeStatus);
+        Ball(2);                                             // 20 conceded: lost on the 4th ball
+        Assert.Equal(ChallengeStatus.Failed, restrict.challengeStatus);
+        Assert.Equal(0, restrict.GetAchievedReward());
+        Assert.False(ChallengeSaveSystem.Instance.IsChallengeCompleted(restrict.challengeID));
+    }
+
+    [Fact]
+    public void CompletedDominatorAndIplChallengesAreSavedOnceEachAndReadBackOnTheNextStart()
+    {
+        FreshStart();
+        CustomChallengeSaveSystem save = CustomChallengeSaveSystem.Instance;
+        save.LoadDominatorMode();
+        save.SaveDominatorMode("2", "5", CustomChallengeSaveSystem.Mode.Dominator);
+        save.SaveDominatorMode("3", "7", CustomChallengeSaveSystem.Mode.Dominator);
+        save.SaveDominatorMode(null, "7", CustomChallengeSaveSystem.Mode.Dominator);
+        save.SaveDominatorMode(null, "9", CustomChallengeSaveSystem.Mode.IPL);
+        save.SaveDominatorMode("4", "1", CustomChallengeSaveSystem.Mode.none);   // no mode: nothing is saved
+        save.SetIPLLatestChallengeID(9);
+
+        NextStart();
+        save = CustomChallengeSaveSystem.Instance;
+        Assert.Equal(9, save.GetIPLLatestChallengeID());
+        save.LoadDominatorMode();
+        Assert.Equal(new[] { 3, 2 }, save.GetUnlockedCategoryIndex());
+        Assert.Equal(new[] { 7, 5 }, save.GetDominatedChallengeIndex());
+        Assert.Equal(new[] { 9 }, save.GetIPLChallengeIndex());
+    }
+
+    /// <summary>A stand-in of the game's web server: answers each path from the tree the project ships for that host.</summary>
+    sealed class WebServer : IDisposable
+    {
+        readonly HttpListener listener = new HttpListener();
+        public WebServer(string host)
+        {
+            string root = Path.Combine(AppContext.BaseDirectory, "Resources", "Server", host);
+            int port = 0;
+            for (int attempt = 0; attempt < 20 && !listener.IsListening; attempt++)
+            {
+                port = new System.Random().Next(20000, 60000);
+                try { listener.Prefixes.Clear(); listener.Prefixes.Add("http://127.0.0.1:" + port + "/"); listener.Start(); }
+                catch (HttpListenerException) { }
+            }
+            Environment.SetEnvironmentVariable("GAME_HTTP_HOSTS", host + "=http://127.0.0.1:" + port);
+            new Thread(() =>
+            {
+                while (listener.IsListening)
+                {
+                    HttpListenerContext context;
+                    try { context = listener.GetContext(); } catch { return; }
+                    string file = Path.Combine(root, context.Request.Url.AbsolutePath.TrimStart('/'));
+                    byte[] body = File.Exists(file) ? File.ReadAllBytes(file) : new byte[0];
+                    context.Response.StatusCode = File.Exists(file) ? 200 : 404;
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("GAME_HTTP_HOSTS", null);
+            listener.Close();
+        }
+    }
+
+    [Fact]
+    public void TheDailyChallengeIsReadFromItsServerPlayedAndRecordedAsDone()
+    {
+        FreshStart();
+        using (new WebServer("static.games.example"))
+        {
+            DailyTaskManager daily = SingleTon<DailyTaskManager>.Instance;
+            GameWorld.Frames(2);
+            daily.GetLiveChallenges();
+            for (int i = 0; i < 300 && daily.GetChallengesBySeries("Daily") == null; i++)
+            {
+                Thread.Sleep(10);
+                GameWorld.Frames(1);
+            }
+        }
+        DailyTaskManager tasks = SingleTon<DailyTaskManager>.Instance;
+        Assert.Equal(new[] { "Daily" }, tasks.GetSeriesList());   // the server's list replaces the bundled one
+        Challenge today = tasks.GetChallengesBySeries("Daily")[0];
+        Assert.Equal(101, today.challengeID);
+        Assert.Equal(112, today.primaryConditions.targetScore);   // 12 more on the 100 already made
+        Assert.Equal(20, today.primaryConditions.oversLimit);     // 2 more overs after 18
+        Assert.False(today.locked);
+
+        tasks.StartDailyChallenge(today);
+        GameManager game = SingleTon<GameManager>.Instance;
+        Assert.Equal(GameMode.DailyChallenge, game.GameMode);
+        Assert.NotEqual(Privador.GameConsts.Enums.Scenes.KeeperMode, game.SceneToLoad);
+        GameWorld.Frames(1);
+        Stadium();
+        today.StartChallenge();
+        Ball(6);
+        Assert.Equal(ChallengeStatus.InProgress, today.challengeStatus);
+        Ball(6);
+        Assert.Equal(ChallengeStatus.Completed, today.challengeStatus);
+        tasks.OnFinishChallenge();                                   // the game-complete screen on a win
+
+        NextStart();
+        Assert.True(SingleTon<DailyTaskManager>.Instance.IsChallengeComplete(101));
+    }
+
+    [Fact]
+    public void DominatorHitsItsSixesAgainstItsClockAndEndsWon()
+    {
+        FreshStart();
+        DominatorModeManager dominator = SingleTon<DominatorModeManager>.Instance;
+        Challenge sixes = dominator.GetDominatorChallenges()[0];   // SIX MACHINE: 5 sixes in 120 s
+        dominator.StartDominatorMode(sixes);
+        GameManager game = SingleTon<GameManager>.Instance;
+        Assert.Equal(GameMode.Dominator, game.GameMode);
+        Assert.Equal(7, sixes.playerOrderList[0]);                  // the chosen batting style opens
+        GameWorld.Frames(1);
+        Stadium();
+        Assert.Equal(120f, game.timerModeCurrentTimeLimit);         // its overs limit is its clock
+        sixes.StartChallenge();
+        Ball(6); Ball(4); Ball(6); Ball(6); Ball(6);
+        Assert.Equal(ChallengeStatus.InProgress, sixes.challengeStatus);
+        Ball(6);
+        Assert.Equal(ChallengeStatus.Completed, sixes.challengeStatus);
+        Assert.Equal(5, sixes.challengeProgressTracker.noOfSixes);
+    }
+
+    static SuperSixesChallenge StartSuperSixes()
+    {
+        FreshStart();
+        SuperSixesModeManager manager = SingleTon<SuperSixesModeManager>.Instance;
+        manager.CurrentChallengeindex = 0;
+        manager.StartSuperSixesMode();
+        GameManager game = SingleTon<GameManager>.Instance;
+        Assert.Equal(GameMode.HitSixer, game.GameMode);
+        Assert.Equal(Privador.GameConsts.Enums.Scenes.InGameStadium_Ice, game.SceneToLoad);
+        GameWorld.Frames(1);
+        Stadium();
+        game.hitSixerRetryClicked = true;                           // a retry: no intro commentary line
+        manager.currentChallenge.StartChallenge();
+        return manager.currentChallenge;
+    }
+
+    [Fact]
+    public void SuperSixesUsesUpItsChancesOnBallsNotHitFarAndEndsLost()
+    {
+        SuperSixesChallenge challenge = StartSuperSixes();          // 80 m, 6 balls
+        Assert.Equal(1, challenge.challengeID);
+        Assert.Equal(6, SuperSixesModeManager.Instance.GetTotalChance());
+        for (int i = 0; i < 6; i++) Ball(1);
+        Assert.Equal(0, SuperSixesModeManager.Instance.GetRemainingChance());
+        Assert.Equal(ChallengeStatus.InProgress, challenge.challengeStatus);
+        GameMechanics.Instance.bowlingBallObj.SetActive(false);     // the last ball is done with
+        GameWorld.Frames(2);
+        Assert.Equal(ChallengeStatus.Failed, challenge.challengeStatus);
+    }
+
+    [Fact]
+    public void AHitSixerBallThatLandsPastTheTargetWinsTheChallenge()
+    {
+        SuperSixesChallenge challenge = StartSuperSixes();
+        GameObject ball = GameMechanics.Instance.bowlingBallObj;
+        ball.tag = "FAKEBALL";
+        ball.AddComponent<HitSixerModeBattingBall>();
+        GameMechanics.Instance._ballMovementScriptObj.curBallState = BallMovement.BallState.BAT_HIT;
+        PlayerManagement.Instance.currentBatsman.transform.position = Vector3.zero;
+        InGameManager.Instance.gameObject.AddComponent<Commentator>();   // the stadium's commentary voice
+        foreach (Vector3 at in new[] { new Vector3(0, 20, 50), new Vector3(0, 30, 70), new Vector3(0, 15, 84), new Vector3(0, 0, 90) })
+        {
+            ball.transform.position = at;                           // the flight, as physics would move it
+            GameWorld.Frames(1);
+        }
+        Assert.True(challenge.Dist >= 80f);
+        GameWorld.Frames(40);                                       // the win is called a second after landing
+        Assert.Equal(ChallengeStatus.Completed, challenge.challengeStatus);
+        Assert.True(SuperSixesModeManager.Instance.IsBonusAvalilable());
+    }
+
+    [Fact]
+    public void TimerModeCountsDoubledRunsUnderTheBonusEndsOnTimeAndKeepsTheBestScore()
+    {
+        FreshStart();
+        SaveManager.SetInt(Privador.GameConsts.Prefs.timerModeBestScore, 10);
+        GameManager game = SingleTon<GameManager>.Instance;
+        game.GameMode = GameMode.TimerMode;
+        game.timerModeCurrentTimeLimit = 2;
+        new GameObject("TimerAudio_Slow").AddComponent<AudioSource>();
+        new GameObject("TimerAudio_Fast").AddComponent<AudioSource>();
+        GameObject particles = new GameObject("ParticleManager");
+        particles.SetActive(false);
+        Child(particles, "TapParticle").AddComponent<ParticleSystem>();
+        particles.AddComponent<ParticleManager>();
+        particles.SetActive(true);
+        GameObject timer = new GameObject("TimerHUD");
+        timer.SetActive(false);
+        foreach (string t in new[] { "TimerTxt", "CountDownTimer", "YourScore", "WicketsInfo", "SixesInfo", "FoursInfo", "VCoins", "AddedTimeTxt", "BestScore" })
+            Child(timer, t).AddComponent<Text>();
+        Child(timer, "Filler").AddComponent<Image>();
+        Child(timer, "Timer");
+        Child(Child(timer, "ScorePopup"), "Score").AddComponent<Text>();
+        Child(Child(timer, "Coins"), "Count").AddComponent<Text>();
+        Child(timer, "PowerUP");
+        TimerModeHUD hud = timer.AddComponent<TimerModeHUD>();
+        HUD screen = Stadium();
+        timer.transform.SetParent(screen.transform, false);
+        timer.SetActive(true);
+        InGameManager.Instance.StartCoutnDown(0f);
+        GameWorld.Frames(40);
+        Assert.True(InGameManager.Instance.StartTimer);
+
+        Ball(6);
+        GameObject bonus = new GameObject("TimerBonus");
+        Child(bonus, "Shadow");
+        bonus.AddComponent<TimerBonus>();
+        GameWorld.Frames(1);
+        GameObject fake = new GameObject("FakeBall") { tag = "FAKEBALL" };
+        bonus.SendMessage("OnTriggerEnter", fake.AddComponent<BoxCollider>());   // the ball flies through it
+        Assert.True(hud.PowerupActivated);
+        Assert.False(bonus.activeSelf);
+        Ball(4);                                                    // doubled: 8
+        Ball(0, WicketType.Bowled);                                 // a wicket costs 4
+        Assert.Equal(10, hud.Score);
+        Assert.Equal(3, InGameManager.Instance.TimerModeCoinsEarned);
+
+        GameWorld.Frames(60);                                       // the clock runs out: coins join the score
+        Assert.False(InGameManager.Instance.StartTimer);
+        Assert.Equal(13, hud.Score);
+        // The best kept is the highest running score: 14 before the wicket's penalty, not the final 13.
+        Assert.Equal(14, SaveManager.GetInt(Privador.GameConsts.Prefs.timerModeBestScore, 0));
+        GameWorld.Frames(100);
+        Assert.Equal(GameCompleteType.TimerModeComplete, InGameManager.Instance.GameCompleteType);
+    }
+
+    [Fact]
+    public void TheKeeperMiniGameStartsOnItsHudAndEndsOnItsScoreScreen()
+    {
+        FreshStart();
+        PlayerPrefs.SetInt(Launcher.bestPrefKey, 7);
+        GameObject root = new GameObject("MiniGameUI");
+        root.SetActive(false);
+        foreach (string s in new[] { "KeeperHUD", "PauseUI", "ComicPanel" }) Child(root, s);
+        GameObject over = Child(root, "GameComplete");
+        over.SetActive(false);
+        Child(Child(over, "InfoTextBG"), "Text").AddComponent<Text>();
+        Child(Child(over, "TitleBG"), "Text").AddComponent<Text>();
+        foreach (string b in new[] { "Retry", "Menu", "Next" }) Child(over, b).AddComponent<Button>();
+        over.AddComponent<MiniGameOverUI>();
+        MiniGameUI ui = root.AddComponent<MiniGameUI>();
+        GameWorld.Add<Launcher>().Rank = 1;
+        root.SetActive(true);
+        GameWorld.Frames(1);
+        ui.GoToScreen(MiniGameUI.UIState.HUD);
+        Assert.True(GlobalHelper.FindChildGameObject(root.transform, "KeeperHUD", true).activeSelf);
+        GameWorld.Add<Bm_SoundKeeperMode>().PlayBowlingMachineAudio(0);   // the bowling machine's animation event
+
+        ui.GoToScreen(MiniGameUI.UIState.GAME_OVER);
+        GameWorld.Frames(1);
+        Assert.False(GlobalHelper.FindChildGameObject(root.transform, "KeeperHUD", true).activeSelf);
+        Assert.Equal(TextUtils.Get(Locale.HIGH_SCORE) + " : 7\n" + TextUtils.Get(Locale.CURRENT_SCORE) + " : 0",
+            over.transform.Find("InfoTextBG").GetComponentInChildren<Text>().text);
+        Assert.Equal(TextUtils.Get(Locale.STORY_RANK_ONE), over.transform.Find("TitleBG").GetComponentInChildren<Text>().text);
+        over.transform.Find("Menu").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(Privador.GameConsts.Enums.Scenes.MainMenu, SingleTon<GameManager>.Instance.SceneToLoad);
+    }
+}
