@@ -130,6 +130,7 @@ public class WorldCup
             if (_instance == null)
             {
                 _instance = new WorldCup();
+                _instance.Load(false);   // a tournament saved before this start is there from the first use
             }
             return _instance;
         }
@@ -208,13 +209,22 @@ public class WorldCup
 
     public void ContinueTournament()
     {
+        Load(true);
+    }
+
+    /// <summary>
+    /// Reads the saved tournament, if any; resuming also makes its type current and sets up the
+    /// user's next match.
+    /// </summary>
+    void Load(bool resume)
+    {
         string json = PlayerPrefs.GetString(SavePrefsKey, string.Empty);
         if (string.IsNullOrEmpty(json))
         {
             return;
         }
         SaveData data = JsonSerializer.Deserialize<SaveData>(json, JsonOptions);
-        currentTournament = data.type;
+        if (resume) currentTournament = data.type;
         CurrentState = data.stage;
         UserNation = data.userNation;
         _overs = data.overs;
@@ -231,7 +241,7 @@ public class WorldCup
         Quarters = data.quarters != null && data.quarters.Length > 0 ? data.quarters : null;
         Semifinals = data.semifinals != null && data.semifinals.Length > 0 ? data.semifinals : null;
         WinningTeams = data.winningTeams;
-        SetUserMatchTeams();
+        if (resume) SetUserMatchTeams();
     }
 
     public void DeleteTournamentData()

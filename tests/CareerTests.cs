@@ -237,10 +237,10 @@ public class CareerTests
             Assert.Same(flags[(int)shown[i] - 1], GlobalHelper.FindChildGameObject(semis.transform, "Flag_" + (i + 1), true).GetComponent<Image>().sprite);
         }
 
-        // Quitting here: the next start finds the semi-final where it was once the player continues.
+        // Quitting here: the next start finds the semi-final where it was, and continuing plays it.
         List<Nation> semiTeams = cup.Semifinals.ToList();
         NextStart();
-        Assert.Equal(WorldCup.Stage.None, WorldCup.Instance.CurrentState);
+        Assert.Equal(WorldCup.Stage.SemiFinals, WorldCup.Instance.CurrentState);
         WorldCup.Instance.ContinueTournament();
         cup = WorldCup.Instance;
         Assert.Equal(WorldCup.Stage.SemiFinals, cup.CurrentState);

@@ -1,0 +1,376 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Privador;
+using Privador.GameConsts.Enums;
+using Privador.GameEvents;
+using SimpleJSON;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class CareerModesTests
+{
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent.transform, false);
+        return child;
+    }
+
+    static Button Btn(string name)
+    {
+        return new GameObject(name).AddComponent<Button>();
+    }
+
+    /// <summary>A new process: the tournament is a plain static object, made anew when the app starts again.</summary>
+    static void NextStart()
+    {
+        GameWorld.Restart();
+        typeof(WorldCup).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+    }
+
+    static void FreshStart()
+    {
+        GameWorld.NewStart();
+        NextStart();
+        EngineLoop.SceneBuilder = null;   // a scene load only clears the world: the test builds what the scene holds
+    }
+
+    // India are players 1-11, Australia 21-31; the last four of each side bowl (as in ChallengeTests).
+    static void LoadTeams(GameManager game)
+    {
+        string players = "{";
+        string teams = "{";
+        foreach (var side in new[] { new { Nation = "India", First = 1 }, new { Nation = "Australia", First = 21 } })
+        {
+            List<string> ids = new List<string>();
+            for (int i = 0; i < 11; i++)
+            {
+                int id = side.First + i;
+                ids.Add(id.ToString());
+                players += "\"" + id + "\":{\"Name\":\"P" + id + "\",\"Nation\":\"" + side.Nation + "\",\"PlayerType\":\""
+                    + (i < 7 ? "Batsman" : "Bowler") + "\",\"Batting Style\":\"RightHand\",\"BowlingStyle\":\"RightArmPace\","
+                    + "\"Actual_BattingRating\":\"50\",\"Actual_BowlingRating\":\"50\",\"BattingParam3\":\"0\",\"BowlingParam3\":\"0\","
+                    + "\"Jersy No\":\"" + id + "\",\"Condition\":\"FREE\",\"Name_Hindi\":\"\"},";
+            }
+            teams += "\"" + side.Nation + "\":\"" + string.Join("-", ids) + "\",";
+        }
+        game.PlayerProperties = JSONNode.Parse(players.TrimEnd(',') + "}");
+        game.TeamInfo = JSONNode.Parse(teams.TrimEnd(',') + "}");
+    }
+
+    /// <summary>The stadium's objects a challenge match reads, as the scene holds them (ChallengeTests' pattern).</summary>
+    static void Stadium()
+    {
+        GameManager game = SingleTon<GameManager>.Instance;
+        SingleTon<DataManager>.Instance.GetAvailableTeamsCount();
+        LoadTeams(game);
+        new GameObject("BowlingMarker");
+        GameObject mechanics = new GameObject("GameMechanics");
+        mechanics.SetActive(false);
+        GameMechanics gm = mechanics.AddComponent<GameMechanics>();
+        gm.enabled = false;
+        gm.bowlingBallObj = new GameObject("Ball");
+        gm._ballMovementScriptObj = gm.bowlingBallObj.AddComponent<BallMovement>();
+        gm._ballMovementScriptObj.enabled = false;
+        gm.timerModeElements = new GameObject[0];
+        Child(mechanics, "PlayerStats").AddComponent<PlayerStats>();
+        GameObject players = new GameObject("PlayerManagement");
+        players.SetActive(false);
+        players.AddComponent<PlayerManagement>().enabled = false;
+        foreach (string name in new[] { "Batsman", "Bowler", "Keeper", "Runner" })
+        {
+            GameObject go = Child(players, name);
+            go.AddComponent<AIController>().enabled = false;
+            go.AddComponent<MyPlayer>().enabled = false;
+        }
+        Child(players, "Umpire").AddComponent<Umpire>().enabled = false;
+        mechanics.SetActive(true);
+        players.SetActive(true);
+        new GameObject("HUD").AddComponent<HUD>();
+        GameWorld.Add<InGameManager>();
+        GameWorld.Frames(1);
+    }
+
+    static void Ball(int runs)
+    {
+        BallData ball = new BallData();
+        ball.SetBallData(28, BallType.Valid, false);
+        ball.SetBattingData(1, Vector3.zero, Vector3.zero, 1f);
+        ball.SetScoreInfo(runs, 0);
+        ball.SetWicketsInfo(WicketType.None, -1);
+        EventManager.Instance.QueueEvent(new BallCompleted(ball));
+        GameWorld.Frames(2);
+    }
+
+    /// <summary>The game-over screen of the stadium, its parts named as the screen looks them up, shown when the match ends.</summary>
+    static GameComplete GameOverScreen()
+    {
+        GameObject go = new GameObject("GameOver");
+        go.SetActive(false);
+        foreach (string name in new[] { "TitleBG", "InfoTextBG", "CoinsHolder" }) Child(Child(go, name), "Text").AddComponent<Text>();
+        foreach (string name in new[] { "Coins_Txt", "RewardTXT" }) Child(go, name).AddComponent<Text>();
+        Child(go, "Flag").AddComponent<Image>();
+        GameObject stars = Child(go, "Stars");
+        for (int i = 1; i <= 3; i++) Child(stars, "Star" + i).AddComponent<Toggle>();
+        foreach (string name in new[] { "StorePanel", "ContestPointsSummary", "SpecialButtons", "WorldCupImg", "GalrotroCoins" }) Child(go, name);
+        foreach (string name in new[] { "Retry", "ClaimReward", "Menu", "Next", "ReMatch", "HighScores", "BtnShare" }) Child(go, name).AddComponent<Button>();
+        GameComplete screen = go.AddComponent<GameComplete>();
+        go.SetActive(true);
+        return screen;
+    }
+
+    static bool Shown(Component screen, string name)
+    {
+        return GlobalHelper.FindChildGameObject(screen.transform, name, true).activeSelf;
+    }
+
+    [Fact]
+    public void EachWonSeriesMatchAdvancesTheSavedSeriesIndexAndNextPlaysTheFollowingMatch()
+    {
+        FreshStart();
+        SeriesModeManager series = SingleTon<SeriesModeManager>.Instance;
+        series.SetSeriesMode(SeriesModeConfig.SeriesName.IndVsAus);   // what the menu's series tile does
+        Assert.Equal(5, series.TotalSeriesChallanges());
+        Assert.Equal(0, series.SeriesModeCurrentIndex);
+        series.StartSeriesMode();
+        GameManager game = SingleTon<GameManager>.Instance;
+        Assert.Equal(GameMode.Series, game.GameMode);
+        Assert.Equal(Nation.Australia, game.TeamB);
+        GameWorld.Frames(1);
+        Stadium();
+        Challenge first = series.currentSeriesChallenges;
+        Assert.Equal(1, first.challengeID);                      // 30 more runs on the 120 already made
+        first.StartChallenge();
+        for (int i = 0; i < 5; i++) Ball(6);
+        Assert.Equal(ChallengeStatus.Completed, first.challengeStatus);
+        GameWorld.Frames(2);
+        Assert.Equal(GameCompleteType.SeriesModeChallengeCompleted, InGameManager.Instance.GameCompleteType);
+
+        int coins = StoreManager.Instance.GetCoins();
+        GameComplete over = GameOverScreen();
+        Assert.Equal(1, series.SeriesModeCurrentIndex);
+        Assert.True(Shown(over, "ClaimReward"));
+        over.OnClick(Btn("ClaimReward"));
+        Assert.Equal(coins + 100, StoreManager.Instance.GetCoins());
+        Assert.True(Shown(over, "Next"));
+        over.OnClick(Btn("Next"));
+        Assert.Equal(2, series.currentSeriesChallenges.challengeID);
+
+        NextStart();
+        series = SingleTon<SeriesModeManager>.Instance;
+        series.SetSeriesMode(SeriesModeConfig.SeriesName.IndVsAus);
+        Assert.Equal(1, series.SeriesModeCurrentIndex);
+        series.SetSeriesMode(SeriesModeConfig.SeriesName.IndVsNZ);   // each series keeps its own place
+        Assert.Equal(0, series.SeriesModeCurrentIndex);
+    }
+
+    /// <summary>The Tournament menu screen with its sub-screens, as the menu scene holds it.</summary>
+    static Tournament TournamentScreen()
+    {
+        GameObject go = new GameObject("Tournaments");
+        go.SetActive(false);
+        Child(go, "DummyButton(DontDelete)").AddComponent<Button>();
+        Child(go, "TeamSelection_Next").AddComponent<Button>();
+        Tournament screen = go.AddComponent<Tournament>();
+        screen.modeSelection = Child(go, "Modes");
+        screen.TournamentSelection = Child(go, "TournamentSelection");
+        Child(screen.TournamentSelection, "Header").AddComponent<Text>();
+        screen.overSelection = Child(go, "OverSelectionTournament");
+        screen.TeamSelection = Enumerable.Range(0, 5).Select(i => Child(go, "TeamSelection" + i)).ToArray();
+        foreach (GameObject t in screen.TeamSelection) Child(t, "UserTeamSelection");
+        screen.TeamSelectionRewardsScreen = Child(go, "Rewards");
+        screen.LeagueList = Child(go, "LeagueList");
+        screen.iplScreen = Child(go, "Description");
+        foreach (string name in new[] { "titleTxt", "contentTxt", "contentTxt2", "contentTxt3" }) Child(screen.iplScreen, name).AddComponent<Text>();
+        Child(Child(screen.iplScreen, "ChooseIPLTeam"), "Text").AddComponent<Text>();
+        go.SetActive(true);
+        return screen;
+    }
+
+    [Fact]
+    public void AfterARestartTheTournamentScreenOffersToContinueTheSavedTournament()
+    {
+        FreshStart();
+        GameManager game = SingleTon<GameManager>.Instance;
+        SingleTon<DataManager>.Instance.GetAvailableTeamsCount();
+        WorldCup.currentTournament = WorldCup.TournamentType.WorldCup;
+        WorldCup.Instance.StartTournament(Nation.India, 1);
+        WorldCup.MatchResult won = new WorldCup.MatchResult();
+        won.SetWinnerDetails(Nation.India, 20, 2, 6, false);
+        won.SetLooserDetails(game.TeamB, 10, 5, 6, true);
+        WorldCup.Instance.OnMatchComplete(won);
+        Nation next = game.TeamB;
+
+        NextStart();
+        game = SingleTon<GameManager>.Instance;
+        Tournament screen = TournamentScreen();
+        Assert.True(screen.modeSelection.activeSelf);
+        screen.OnClick(Btn("worldCupBtn"));
+        Assert.True(screen.TournamentSelection.activeSelf);        // Continue and Start, not the new-tournament description
+        Assert.False(screen.iplScreen.activeSelf);
+        Assert.Equal(Nation.India, game.TeamA);                     // looking does not set up the saved match
+        Assert.Equal(Nation.Australia, game.TeamB);
+
+        screen.OnClick(Btn("Continue"));
+        Assert.Equal(GameMode.Tournament, game.GameMode);
+        Assert.Equal(next, game.TeamB);
+        Assert.Equal(WorldCup.Stage.Leauges, WorldCup.Instance.CurrentState);
+        Assert.Equal(1, WorldCup.Instance.PoolATable[Nation.India].matchesWon);
+    }
+
+    [Fact]
+    public void AWonStoryMatchAdvancesTheSavedStoryIndexAndOffersThePlayerUpgradeOnReachingItsChapter()
+    {
+        FreshStart();
+        SingleTon<GameManager>.Instance.ProjectSettings.gameType = ProjectConfiguration.GameType.Ralvozo;   // the builds with upgrades
+        StoryModeManager story = SingleTon<StoryModeManager>.Instance;
+        story.StoryModeCurrentIndex = 4;                          // four chapters won before: the fifth, 25 more without a wicket
+        Assert.Equal(1, story.playerUpgradeData.CurrentUpgradedLevel);
+        Assert.False(story.playerUpgradeData.CanShowUpgradeScreen());
+        GameObject menus = new GameObject("UIScreenManager");
+        menus.AddComponent<Privador.UI.UIScreenManager>();
+        GameObject upgrade = Child(menus, "StoryModeUpgrade");
+        upgrade.SetActive(false);
+        menus.AddComponent<Privador.UI.UIPopUpManager>();
+        Object.DontDestroyOnLoad(menus);
+
+        story.StartStoryMode();
+        GameManager game = SingleTon<GameManager>.Instance;
+        Assert.Equal(GameMode.Story, game.GameMode);
+        GameWorld.Frames(1);
+        Stadium();
+        Challenge chapter = story.currentStoryChallenge;
+        Assert.Equal(5, chapter.challengeID);
+        chapter.StartChallenge();
+        for (int i = 0; i < 4; i++) Ball(6);
+        Assert.Equal(ChallengeStatus.InProgress, chapter.challengeStatus);
+        Ball(1);
+        Assert.Equal(ChallengeStatus.Completed, chapter.challengeStatus);
+        GameWorld.Frames(2);
+        Assert.Equal(GameCompleteType.StoryModeChallengeCompleted, InGameManager.Instance.GameCompleteType);
+
+        int coins = StoreManager.Instance.GetCoins();
+        GameComplete over = GameOverScreen();
+        Assert.Equal(5, story.StoryModeCurrentIndex);
+        over.OnClick(Btn("ClaimReward"));
+        Assert.Equal(coins + 200, StoreManager.Instance.GetCoins());   // the chapter's own coin reward
+        Assert.True(upgrade.activeSelf);                                // chapter five earns the second level, bought on that screen
+        Assert.Equal(1, story.playerUpgradeData.CurrentUpgradedLevel);
+        over.OnClick(Btn("Next"));
+        Assert.Equal(6, story.currentStoryChallenge.challengeID);
+
+        NextStart();
+        SingleTon<GameManager>.Instance.ProjectSettings.gameType = ProjectConfiguration.GameType.Ralvozo;
+        story = SingleTon<StoryModeManager>.Instance;
+        Assert.Equal(5, story.StoryModeCurrentIndex);
+        Assert.True(story.playerUpgradeData.CanShowUpgradeScreen());    // the offer stands until it is bought
+    }
+
+    static GameObject Row(string name, string nameText, string ratingText)
+    {
+        GameObject row = new GameObject(name);
+        row.AddComponent<RectTransform>();
+        row.AddComponent<Toggle>();
+        Child(row, nameText).AddComponent<Text>();
+        Child(row, ratingText).AddComponent<Text>();
+        Child(row, "Type").AddComponent<Image>();
+        Child(row, "Flag").AddComponent<Image>();
+        row.SetActive(false);
+        return row;
+    }
+
+    /// <summary>The custom-team screen with TeamMaker, its pools, squad list, swap prompt and name editor, as the menu holds it.</summary>
+    static CustomMenuUI CustomTeamScreen()
+    {
+        Sprite[] sprites = Enumerable.Range(0, 40).Select(i => Sprite.Create(null, new Rect(), Vector2.zero)).ToArray();
+        new GameObject("Resources").AddComponent<ResourceItems>().TeamImages_Edge = sprites;
+        GameObject go = new GameObject("CustomTeam");
+        go.SetActive(false);
+        go.AddComponent<TeamMaker>();
+        foreach (string name in new[] { "PlayerName_BuyWindow", "Currency", "poolInfo" }) Child(go, name).AddComponent<Text>();
+        foreach (string name in new[] { "MyContent", "TeamContent" }) Child(go, name).AddComponent<ToggleGroup>();
+        GameObject popup = Child(go, "Popup");
+        popup.AddComponent<Image>();
+        foreach (string name in new[] { "Swap", "swapCancel" }) Child(popup, name).AddComponent<Button>();
+        foreach (string name in new[] { "txtMyPlayer", "txtTeamPlayer" }) Child(popup, name).AddComponent<Text>();
+        GameObject message = Child(go, "MessagePopup");
+        Child(message, "msgCancel").AddComponent<Button>();
+        foreach (string name in new[] { "TutorialPanel", "TutorialPoolPlayersPanel", "poolATip", "poolCTip", "DonePopup", "PoolAPanel", "PoolBPanel", "PoolCPanel" }) Child(go, name);
+        foreach (string name in new[] { "doneBtn", "TeamNamePanel", "Edit" }) Child(go, name).AddComponent<Button>();
+        foreach (string name in new[] { "PoolA_Tog", "PoolB_Tog", "PoolC_Tog" }) Child(go, name).AddComponent<Toggle>();
+        CustomMenuUI screen = go.AddComponent<CustomMenuUI>();
+        screen.NextButton = Child(go, "Next");
+        screen.CloseButton = Child(go, "Close");
+        screen.BackToPoolSelectionBTN = Child(go, "BackToPoolSelectionBTN");
+        screen.EditTeamWindow = Child(go, "EditTeam");
+        screen.InputName = Child(screen.EditTeamWindow, "Input").AddComponent<InputField>();
+        Child(screen.InputName.gameObject, "ErrorText").AddComponent<Text>();
+        screen.TeamName_Panel = Child(go, "TeamName");
+        screen.TeamName_Panel.AddComponent<Text>();
+        screen.PlayerPools = new[] { Child(go, "Pools"), Child(go, "PoolList") };
+        screen.StarPanels = new[] { Child(go, "ThreeStar"), Child(go, "TwoStar"), Child(go, "OneStar") };
+        screen.PlayerBuyWindow = Child(go, "PlayerBuyWindow");
+        screen.CustumTeamWindow = Child(go, "CustomTeamWindow");
+        screen.BuyCoinsPopUp = Child(go, "BuyCoins");
+        screen.PurchasePopUp = Child(go, "Purchase");
+        screen.playerTemplate = Row("PoolRow", "PlayerName", "PlayerRating");
+        screen.selectedPlayerTemplate = Row("SquadRow", "Name", "Rating");
+        screen.PlayerTypeImages = sprites.Take(6).ToArray();
+        screen.playersImages_Edge = sprites;
+        go.SetActive(true);
+        GameWorld.Frames(1);
+        return screen;
+    }
+
+    static Toggle ListRow(CustomMenuUI screen, string list, string playerId)
+    {
+        return GlobalHelper.FindChildGameObject(screen.transform, list, true).GetComponentsInChildren<Toggle>(true).First(t => t.name == playerId);
+    }
+
+    [Fact]
+    public void ACustomTeamNamedAndChangedOnItsScreenIsKeptAndOfferedForPlay()
+    {
+        FreshStart();
+        SaveManager.SetInt("CusTe@mTutD0ne", 7);                 // the guided tour was taken before
+        WorldCup.currentTournament = WorldCup.TournamentType.WorldCup;
+        GameWorld.Add<Privador.UI.UIPopUpManager>();
+        DataManager data = SingleTon<DataManager>.Instance;
+        Assert.Equal(46, data.CustomMembers[0]);                  // the default squad until one is made
+        CustomMenuUI screen = CustomTeamScreen();
+
+        screen.OnClick(Btn("Edit"));
+        Assert.True(screen.EditTeamWindow.activeSelf);
+        screen.InputName.text = "Tig";
+        screen.OnClick(Btn("Ok"));                                // too short: the name is refused
+        Assert.True(screen.EditTeamWindow.activeSelf);
+        Assert.NotEqual("Tig", SingleTon<GameManager>.Instance.GetTeamDisplayName(Nation.Custom));
+        screen.InputName.text = "Tigers";
+        screen.OnClick(Btn("Ok"));
+        Assert.False(screen.EditTeamWindow.activeSelf);
+
+        // The three-star pool opens with the screen: India's player 1 (88) takes the first squad place, held by 46.
+        Assert.True(ListRow(screen, "TeamContent", "1").gameObject.activeSelf);
+        ListRow(screen, "TeamContent", "1").isOn = true;
+        ListRow(screen, "MyContent", "46").isOn = true;
+        GameObject prompt = GlobalHelper.FindChildGameObject(screen.transform, "Popup", true);
+        Assert.True(prompt.activeSelf);
+        prompt.transform.Find("Swap").GetComponent<Button>().onClick.Invoke();
+        Assert.False(prompt.activeSelf);
+        Assert.Equal(1, data.CustomMembers[0]);
+        Assert.False(ListRow(screen, "TeamContent", "1").gameObject.activeSelf);   // in the squad, out of the pool
+        screen.OnClick(Btn("doneBtn"));
+
+        NextStart();
+        data = SingleTon<DataManager>.Instance;
+        GameManager game = SingleTon<GameManager>.Instance;
+        Assert.Equal(1, data.CustomMembers[0]);
+        List<int> squad = data.GetPlayerIDsInTeam(Nation.Custom, false);
+        Assert.Contains(1, squad);
+        Assert.DoesNotContain(46, squad);
+        Assert.Equal(Nation.Custom, data.GetAvailableTeams()[0]);             // the exhibition's teams
+        Assert.Contains(Nation.Custom, game.GetCurrentTournamentTeams(true));   // the World Cup's teams
+        Assert.Equal("Tigers", game.GetTeamDisplayName(Nation.Custom));
+    }
+}
