@@ -8,6 +8,7 @@ using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Stadium;
 
 public class CareerModesTests
 {
@@ -35,29 +36,6 @@ public class CareerModesTests
         GameWorld.NewStart();
         NextStart();
         EngineLoop.SceneBuilder = null;   // a scene load only clears the world: the test builds what the scene holds
-    }
-
-    // India are players 1-11, Australia 21-31; the last four of each side bowl (as in ChallengeTests).
-    static void LoadTeams(GameManager game)
-    {
-        string players = "{";
-        string teams = "{";
-        foreach (var side in new[] { new { Nation = "India", First = 1 }, new { Nation = "Australia", First = 21 } })
-        {
-            List<string> ids = new List<string>();
-            for (int i = 0; i < 11; i++)
-            {
-                int id = side.First + i;
-                ids.Add(id.ToString());
-                players += "\"" + id + "\":{\"Name\":\"P" + id + "\",\"Nation\":\"" + side.Nation + "\",\"PlayerType\":\""
-                    + (i < 7 ? "Batsman" : "Bowler") + "\",\"Batting Style\":\"RightHand\",\"BowlingStyle\":\"RightArmPace\","
-                    + "\"Actual_BattingRating\":\"50\",\"Actual_BowlingRating\":\"50\",\"BattingParam3\":\"0\",\"BowlingParam3\":\"0\","
-                    + "\"Jersy No\":\"" + id + "\",\"Condition\":\"FREE\",\"Name_Hindi\":\"\"},";
-            }
-            teams += "\"" + side.Nation + "\":\"" + string.Join("-", ids) + "\",";
-        }
-        game.PlayerProperties = JSONNode.Parse(players.TrimEnd(',') + "}");
-        game.TeamInfo = JSONNode.Parse(teams.TrimEnd(',') + "}");
     }
 
     /// <summary>The stadium's objects a challenge match reads, as the scene holds them (ChallengeTests' pattern).</summary>

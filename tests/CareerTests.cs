@@ -8,6 +8,7 @@ using Privador.GameEvents;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Stadium;
 
 public class CareerTests
 {
@@ -72,20 +73,6 @@ public class CareerTests
         ball.SetWicketsInfo(wicket, wicket == WicketType.None ? -1 : s.ActiveBatsmanID);
         EventManager.Instance.QueueEvent(new BallCompleted(ball));
         GameWorld.Frames(1);
-    }
-
-    /// <summary>What the toss hands SessionManager: the batting side, its openers, the first bowler.</summary>
-    static void StartInnings(Nation batting)
-    {
-        SessionManager s = SessionManager.Instance;
-        s.SetBattingTeam(batting);
-        List<int> batsmen = s.GetAvailablePlayers(SessionType.Batting);
-        s.SetActiveBatsmanIDs(batsmen[0], batsmen[1]);
-        s.SetActiveBowlerID(s.GetAvailablePlayers(SessionType.Bowling)[0]);
-        if (s.IsSecondSession())
-        {
-            s.StartSecondSession();
-        }
     }
 
     static void AllOut()

@@ -10,32 +10,10 @@ using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Stadium;
 
 public class MatchFlowTests
 {
-    // India are players 1-11, Australia 21-31; the last four of each side bowl (as in MatchTests).
-    static void LoadTeams(GameManager game)
-    {
-        string players = "{";
-        string teams = "{";
-        foreach (var side in new[] { new { Nation = "India", First = 1 }, new { Nation = "Australia", First = 21 } })
-        {
-            List<string> ids = new List<string>();
-            for (int i = 0; i < 11; i++)
-            {
-                int id = side.First + i;
-                ids.Add(id.ToString());
-                players += "\"" + id + "\":{\"Name\":\"P" + id + "\",\"Nation\":\"" + side.Nation + "\",\"PlayerType\":\""
-                    + (i < 7 ? "Batsman" : "Bowler") + "\",\"Batting Style\":\"RightHand\",\"BowlingStyle\":\"RightArmPace\","
-                    + "\"Actual_BattingRating\":\"50\",\"Actual_BowlingRating\":\"50\",\"BattingParam3\":\"0\",\"BowlingParam3\":\"0\","
-                    + "\"Jersy No\":\"" + id + "\",\"Condition\":\"FREE\",\"Name_Hindi\":\"\"},";
-            }
-            teams += "\"" + side.Nation + "\":\"" + string.Join("-", ids) + "\",";
-        }
-        game.PlayerProperties = JSONNode.Parse(players.TrimEnd(',') + "}");
-        game.TeamInfo = JSONNode.Parse(teams.TrimEnd(',') + "}");
-    }
-
     static GameObject Child(GameObject parent, string name, params System.Type[] components)
     {
         GameObject child = new GameObject(name, components);
@@ -287,19 +265,6 @@ public class MatchFlowTests
         Assert.Equal(coins - 50, StoreManager.Instance.GetCoins());
         Assert.Equal(TossUI.TossState.userWon, toss.currentState);
         Assert.True(Part(toss, "SelectMode").activeSelf);
-    }
-
-    static void StartInnings(Nation batting)
-    {
-        SessionManager s = SessionManager.Instance;
-        s.SetBattingTeam(batting);
-        List<int> batsmen = s.GetAvailablePlayers(SessionType.Batting);
-        s.SetActiveBatsmanIDs(batsmen[0], batsmen[1]);
-        s.SetActiveBowlerID(s.GetAvailablePlayers(SessionType.Bowling)[0]);
-        if (s.IsSecondSession())
-        {
-            s.StartSecondSession();
-        }
     }
 
     [Fact]

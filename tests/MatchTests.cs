@@ -7,42 +7,10 @@ using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Stadium;
 
 public class MatchTests
 {
-    // India are players 1-11, Australia 21-31; the last four of each side bowl.
-    static void LoadTeams(GameManager game)
-    {
-        string players = "{";
-        string teams = "{";
-        foreach (var side in new[] { new { Nation = "India", First = 1 }, new { Nation = "Australia", First = 21 } })
-        {
-            List<string> ids = new List<string>();
-            for (int i = 0; i < 11; i++)
-            {
-                int id = side.First + i;
-                ids.Add(id.ToString());
-                players += "\"" + id + "\":{\"Name\":\"P" + id + "\",\"Nation\":\"" + side.Nation + "\",\"PlayerType\":\""
-                    + (i < 7 ? "Batsman" : "Bowler") + "\",\"Batting Style\":\"RightHand\",\"BowlingStyle\":\"RightArmPace\","
-                    + "\"Actual_BattingRating\":\"50\",\"Actual_BowlingRating\":\"50\",\"BattingParam3\":\"0\",\"BowlingParam3\":\"0\","
-                    + "\"Jersy No\":\"" + id + "\",\"Condition\":\"FREE\",\"Name_Hindi\":\"\"},";
-            }
-            teams += "\"" + side.Nation + "\":\"" + string.Join("-", ids) + "\",";
-        }
-        game.PlayerProperties = JSONNode.Parse(players.TrimEnd(',') + "}");
-        game.TeamInfo = JSONNode.Parse(teams.TrimEnd(',') + "}");
-    }
-
-    static MyPlayer Player(Transform parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.AddComponent<AIController>().enabled = false;
-        MyPlayer player = go.AddComponent<MyPlayer>();
-        player.enabled = false;
-        return player;
-    }
-
     /// <summary>The stadium's scoring objects, as the scene holds them, for an exhibition match of the given overs.</summary>
     static SessionManager StartMatch(int overs)
     {
@@ -78,32 +46,6 @@ public class MatchTests
         SessionManager sessions = GameWorld.Add<SessionManager>();
         GameWorld.Frames(1);
         return sessions;
-    }
-
-    static void Bowl(int runs, WicketType wicket = WicketType.None, BallType type = BallType.Valid, int extras = 0)
-    {
-        SessionManager s = SessionManager.Instance;
-        BallData ball = new BallData();
-        ball.SetBallData(s.ActiveBowlerID, type, false);
-        ball.SetBattingData(s.ActiveBatsmanID, Vector3.zero, Vector3.zero, 1f);
-        ball.SetScoreInfo(runs, extras);
-        ball.SetWicketsInfo(wicket, wicket == WicketType.None ? -1 : s.ActiveBatsmanID);
-        EventManager.Instance.QueueEvent(new BallCompleted(ball));
-        GameWorld.Frames(1);
-    }
-
-    /// <summary>What the toss's OnTossSelected hands SessionManager: the batting side, its openers, the first bowler.</summary>
-    static void StartInnings(Nation batting)
-    {
-        SessionManager s = SessionManager.Instance;
-        s.SetBattingTeam(batting);
-        List<int> batsmen = s.GetAvailablePlayers(SessionType.Batting);
-        s.SetActiveBatsmanIDs(batsmen[0], batsmen[1]);
-        s.SetActiveBowlerID(s.GetAvailablePlayers(SessionType.Bowling)[0]);
-        if (s.IsSecondSession())
-        {
-            s.StartSecondSession();
-        }
     }
 
     [Fact]

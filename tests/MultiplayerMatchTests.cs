@@ -7,6 +7,7 @@ using Sfs2X;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Stadium;
 
 /// <summary>
 /// Multiplayer, the match itself: the ball-by-ball events the two NetworkEventManagers exchange and the score they
@@ -66,16 +67,6 @@ public class MultiplayerMatchTests
         GameWorld.Frames(40);
         Assert.Equal(NetworkEventManager.NetEvent.PLAYERS, mine.CurentEvent);
         return new[] { mine, theirs };
-    }
-
-    static MyPlayer Player(Transform parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.AddComponent<AIController>().enabled = false;
-        MyPlayer player = go.AddComponent<MyPlayer>();
-        player.enabled = false;
-        return player;
     }
 
     /// <summary>
