@@ -280,6 +280,8 @@ public class PlayerActionImp
             {
                 return;
             }
+            // The fielders watch this ball for a hit, a deflection or a keeper's miss.
+            PlayerManagement.Instance.ChangeState(PlayerManagement.fState.Idle);
             if (_player.IsAIPlayer())
             {
                 if (GameManager.Instance.GameMode != GameMode.MultiPlayer)
