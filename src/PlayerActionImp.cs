@@ -373,6 +373,11 @@ public class PlayerActionImp
         }
 
         /// <summary>
+        /// Where he runs to: his partner's crease.
+        /// </summary>
+        public Vector3 Target { get { return _target; } }
+
+        /// <summary>
         /// How far the runner still is from the crease he runs to.
         /// </summary>
         public float GetPlayerDistFromStumpes()
@@ -490,21 +495,49 @@ public class PlayerActionImp
     }
 
     /// <summary>
-    /// Picks the ball up and returns it to the keeper's end, where it is dead.
+    /// Picks the ball up and throws it at the stumps of the end the batsman furthest from his
+    /// ground runs to (the keeper's end when nobody runs). The throw flies ThrowSpeed; if that
+    /// batsman is still running when it breaks the stumps he is run out: batsmanIDRunnigToWickets
+    /// names him to the scoring and IsBowlideSideStump the end. Then the ball is dead.
     /// </summary>
     public class FieldingThrow : PlayerState
     {
+        public static float ThrowSpeed = 25f;
+        MyPlayer _aim;
+        bool _isBowlingEnd;
+        Vector3 _stumps;
+        float _flightTime;
+
         public FieldingThrow(MyPlayer player) : base(player, MyPlayer.PlayerAction.PA_FieldingThrow) { }
+
+        static BatsmanRunning Running(MyPlayer batsman)
+        {
+            return (BatsmanRunning)batsman.PlayersFSMObject.GetState((uint)MyPlayer.PlayerAction.PA_BatsmanRunning);
+        }
 
         public override void DoBeforeEntering()
         {
             base.DoBeforeEntering();
+            PlayerManagement players = PlayerManagement.Instance;
+            _aim = null;
+            foreach (MyPlayer batsman in new[] { players.currentBatsman, players.Runner })
+            {
+                if (batsman && batsman.RunState == RunState.Running && (_aim == null || Running(batsman).GetPlayerDistFromStumpes() > Running(_aim).GetPlayerDistFromStumpes()))
+                {
+                    _aim = batsman;
+                }
+            }
+            SceneData scene = SceneData.Instance;
+            _isBowlingEnd = _aim && Vector3.Distance(Running(_aim).Target, scene.BowlingStumpsPos) < Vector3.Distance(Running(_aim).Target, scene.BattingStumpsPos);
+            _stumps = (_isBowlingEnd ? scene.BowlingStumpsPos : scene.BattingStumpsPos) + Vector3.up * 0.5f;
             BallMovement ball = Ball;
             if (ball)
             {
+                // Thrown on a flat arc that reaches the stumps after _flightTime; BallMovement flies it.
+                Vector3 toStumps = _stumps - ball.transform.position;
+                _flightTime = Mathf.Max(0.1f, new Vector3(toStumps.x, 0f, toStumps.z).magnitude / ThrowSpeed);
                 ball.ChangeBallState(BallMovement.BallState.FIELDER_TO_TARGET);
-                ball.transform.position = SceneData.Instance.BattingStumpsPos + Vector3.up * 0.5f;
-                ball.ChangeBallState(BallMovement.BallState.NONE);
+                ball.velocityVector = toStumps / _flightTime + Vector3.up * (4.9f * _flightTime);
             }
             if (_player.GetComponent<ReleaseTheBall>())
             {
@@ -515,7 +548,27 @@ public class PlayerActionImp
         public override void UpdateState()
         {
             base.UpdateState();
-            if (_timer > 1f)
+            BallMovement ball = Ball;
+            if (ball && ball.curBallState == BallMovement.BallState.FIELDER_TO_TARGET && _timer >= _flightTime)
+            {
+                ball.transform.position = _stumps;
+                ball.ChangeBallState(BallMovement.BallState.NONE);
+                GameMechanics mechanics = GameMechanics.Instance;
+                if (_aim)
+                {
+                    mechanics.batsmanIDRunnigToWickets = _aim.PlayerId;
+                    mechanics.IsBowlideSideStump = _isBowlingEnd;
+                    mechanics.IsStumped = true;          // stamps the time and his distance for the third umpire
+                    mechanics.PlayStumps(1);
+                    if (_aim.RunState == RunState.Running && mechanics.WicketType == WicketType.None)
+                    {
+                        mechanics.WicketType = WicketType.Runout;
+                        PlayerManagement.Instance.CelebratePlayers(WicketType.Runout);
+                    }
+                }
+                ball.InvokeResetSequence();
+            }
+            if (_timer > Mathf.Max(1f, _flightTime + 0.1f))
             {
                 _player.SetStateTo(MyPlayer.PlayerAction.PA_FieldingIdle);
             }

@@ -1,0 +1,383 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Privador;
+using Privador.GameConsts.Enums;
+using Privador.GameEvents;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+using static Stadium;
+
+public class MatchRulesTests
+{
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent.transform, false);
+        return child;
+    }
+
+    static GameObject At(GameObject parent, string name, Vector3 pos)
+    {
+        GameObject child = Child(parent, name);
+        child.transform.position = pos;
+        return child;
+    }
+
+    // As MatchSidesTests lays out the pitch: the bowler runs in from low z toward the batsman at high z.
+    static readonly Vector3 BattingStumps = new Vector3(-9f, 0f, 10f);
+    static readonly Vector3 BowlingStumps = new Vector3(-9f, 0f, -10f);
+
+    static MyPlayer AddPlayer(GameObject parent, string name, Vector3 pos)
+    {
+        GameObject go = At(parent, name, pos);
+        go.AddComponent<Animator>();
+        go.AddComponent<AIController>();
+        MyPlayer player = go.AddComponent<MyPlayer>();
+        player.Faces = new[] { Child(go, "Face0"), Child(go, "Face1") };
+        player.Faces[1].AddComponent<MeshRenderer>();
+        player.bats = new GameObject[0];
+        player.body = Child(go, "Body");
+        player.body.AddComponent<SkinnedMeshRenderer>();
+        typeof(MyPlayer).GetField("_playerData", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(player, new DataManager.PlayerData());
+        return player;
+    }
+
+    static Texture[] Blank(int count)
+    {
+        Texture[] textures = new Texture[count];
+        for (int i = 0; i < count; i++) textures[i] = new Texture2D(8, 8, TextureFormat.RGBA32, false);
+        return textures;
+    }
+
+    /// <summary>
+    /// The stadium as MatchSidesTests rebuilds it (players with faces and kits, fielders, camera manager), with
+    /// the HUD's overlay of PlayTests (run button, tutorial texts, the given batting control) and any extra HUD
+    /// part the test hands in, and the scene's event system.
+    /// </summary>
+    static void StartStadium(Vector3? fielderAt = null, Component onOverlay = null, Component onHud = null)
+    {
+        GameManager game = SingleTon<GameManager>.Instance;
+        game.GameMode = GameMode.Exibition;
+        game.TeamA = Nation.India;
+        game.TeamB = Nation.Australia;
+        game.numberOfOvers = 2;
+        SingleTon<DataManager>.Instance.GetAvailableTeamsCount();
+        LoadTeams(game);
+
+        GameObject stadium = new GameObject("Stadium");
+        stadium.SetActive(false);
+        GameObject marker = At(stadium, "BowlingMarker", new Vector3(-9f, 0f, 4.5f));
+        Child(marker, "MarkerMesh").AddComponent<MeshRenderer>();
+        Child(marker, "TutorialMarker");
+        marker.AddComponent<BowlingMarker>();
+        At(stadium, "ShortLength", new Vector3(-9f, 0f, 2f));
+        At(stadium, "FullLength", new Vector3(-9f, 0f, 7f));
+        At(stadium, "BowlingStumps", BowlingStumps);
+        Child(stadium, "BattingBroadcastCam");
+        Child(stadium, "BattingTimingSlider").AddComponent<Slider>();
+        Child(stadium, "Target");
+        Child(stadium, "Cameras").AddComponent<CameraManager>();
+        Child(stadium, "EventSystem").AddComponent<EventSystem>();
+        GameObject sceneData = Child(stadium, "SceneData");
+        foreach (string cam in new[] { "CatchCamera", "FieldingCam", "CelebrationCamera" }) Child(sceneData, cam);
+        SceneData art = sceneData.AddComponent<SceneData>();
+        art.faceTextures = Blank(8);
+        art.numTextures = Blank(10);
+        foreach (Nation nation in new[] { Nation.India, Nation.Australia })
+        {
+            SceneData.TeamJerseyData kit = new SceneData.TeamJerseyData { team = nation, nationTex = new Texture2D(8, 8, TextureFormat.RGBA32, false) };
+            kit.Update();
+            art.teamJerseyData.Add(kit);
+        }
+
+        GameObject mechanics = Child(stadium, "GameMechanics");
+        GameMechanics gm = mechanics.AddComponent<GameMechanics>();
+        gm.timerModeElements = new GameObject[0];
+        gm.swipeTimings = new[] { new GameMechanics.SwipeTimings(), new GameMechanics.SwipeTimings(), new GameMechanics.SwipeTimings() };
+        gm._ballSpeedForBatting = new GameMechanics.BallSpeedForBatting();
+        gm._ballTextures = Blank(8);
+        gm.bowlingBallObj = Child(mechanics, "BowlingBall");
+        gm.bowlingBallObj.AddComponent<BallMovement>();
+        gm.bowlingBallObj.SetActive(false);
+        gm.fakeBall = Child(mechanics, "FakeBall");
+        gm.fakeBall.AddComponent<MeshRenderer>();
+        Child(mechanics, "PlayerStats").AddComponent<PlayerStats>();
+        GameObject cells = Child(mechanics, "BallPositions");
+        gm.gridPosList = new List<Transform>();
+        foreach (float y in new[] { 1.0f, 0.6f, 0.2f })
+            foreach (float x in new[] { -9.3f, -9f, -8.7f })
+                gm.gridPosList.Add(At(cells, "Cell", new Vector3(x, y, BattingStumps.z)).transform);
+        At(mechanics, "pfWickets", BattingStumps).AddComponent<Stumps>();
+        At(mechanics, "pfBowlingWickets", BowlingStumps).AddComponent<Stumps>();
+        PlayableShots shots = mechanics.AddComponent<PlayableShots>();
+        shots.gridsList = new List<Grid>();
+        for (int i = 0; i < 9; i++) shots.gridsList.Add(new Grid { playableDirs = new List<SwipeDirection> { SwipeDirection.Up, SwipeDirection.Right } });
+
+        GameObject players = Child(stadium, "PlayerManagement");
+        players.AddComponent<PlayerManagement>();
+        AddPlayer(players, "Batsman", BattingStumps + new Vector3(0.5f, 0f, 0f));
+        AddPlayer(players, "Bowler", Vector3.zero);
+        AddPlayer(players, "Keeper", BattingStumps + new Vector3(0f, 0f, 8f));
+        AddPlayer(players, "Runner", Vector3.zero);
+        if (fielderAt != null) AddPlayer(players, "Fielder", fielderAt.Value).tag = "Fielder";
+        Child(players, "Umpire").AddComponent<Umpire>().enabled = false;
+
+        GameObject hud = Child(stadium, "HUD");
+        hud.AddComponent<HUD>();
+        GameObject overlay = Child(hud, "HUDController");
+        foreach (string part in new[] { "RUN", "Setup", "PowershotDescription", "StumpingPreview", "Arrow", "ArrowGroup" }) Child(overlay, part);
+        GameObject run = overlay.transform.Find("RUN").gameObject;
+        run.AddComponent<Button>().image = run.AddComponent<Image>();
+        run.AddComponent<Animator>();
+        Child(run, "Label").AddComponent<Text>();
+        overlay.transform.Find("Setup").gameObject.AddComponent<RectTransform>();
+        overlay.transform.Find("PowershotDescription").gameObject.SetActive(false);   // a page shown on demand
+        Child(overlay, "HelpTxt").AddComponent<Text>();
+        Child(overlay, "TapArea").AddComponent<Image>();
+        overlay.AddComponent<Image>();
+        overlay.AddComponent<HUDController>();
+        overlay.AddComponent<HUDControllerTutorial>();
+        if (onOverlay != null) onOverlay.transform.SetParent(overlay.transform, false);
+        if (onHud != null) onHud.transform.SetParent(hud.transform, false);
+        Child(stadium, "InputManager").AddComponent<InputManager>();
+        Child(stadium, "ScoreManager").AddComponent<ScoreManager>();
+
+        stadium.SetActive(true);
+        GameWorld.Add<InGameManager>();
+        GameWorld.Add<SessionManager>();
+        GameWorld.Frames(1);
+    }
+
+    static void Tap(Vector3 at)
+    {
+        Input.mousePosition = at;
+        Input.SimulateKey(KeyCode.Mouse0, true);
+        GameWorld.Frames(1);
+        Input.SimulateKey(KeyCode.Mouse0, false);
+        GameWorld.Frames(1);
+    }
+
+    /// <summary>
+    /// The user bats at the given running speeds (striker, non-striker); a ball on off stump is driven along the
+    /// ground square on the off side to the fielder and the user presses RUN at once. The delivery runs until the
+    /// ball is put away; then the umpire's state hands it to the scoring (what IGS_Umpire does once his signal is
+    /// over). Returns the ball the scoring received.
+    /// </summary>
+    static BallData DriveSquareAndRun(float strikerSpeed, float runnerSpeed)
+    {
+        InGameManager.Instance.OnTossSelected(true);
+        PlayerManagement players = PlayerManagement.Instance;
+        players.currentBatsman.GetComponent<AIController>().fielderSpeed = strikerSpeed;
+        players.Runner.GetComponent<AIController>().fielderSpeed = runnerSpeed;
+        List<BallData> balls = new List<BallData>();
+        EventManager.Instance.AddListener<BallCompleted>(e => balls.Add(e.Balldata));
+
+        GameMechanics gm = GameMechanics.Instance;
+        gm.MarkerPos = new Vector3(-9.3f, 0f, 5f);
+        gm.ReleaseTheBall(new Vector3(-10f, 2f, -12f));
+        BallMovement ball = gm._ballMovementScriptObj;
+        for (int i = 0; i < 60 && ball.transform.position.z < BattingStumps.z - 0.5f; i++) GameWorld.Frames(1);
+        InGameManager.Instance.PreviousDirection = SwipeDirection.Right;
+        ball.AngleOfElevationFromBat = 3f;
+        ball.BatSpeed = 20f;
+        ball.ChangeBallState(BallMovement.BallState.BAT_HIT);
+        HUD.Instance.HudController.transform.Find("RUN").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(MyPlayer.PlayerAction.PA_BatsmanRunning, players.currentBatsman.CurrentPlayerAction);
+        Assert.Equal(MyPlayer.PlayerAction.PA_BatsmanRunning, players.Runner.CurrentPlayerAction);
+
+        bool thrown = false;
+        for (int i = 0; i < 400 && gm.bowlingBallObj.activeSelf; i++)
+        {
+            GameWorld.Frames(1);
+            thrown |= ball.curBallState == BallMovement.BallState.FIELDER_TO_TARGET;
+        }
+        Assert.True(thrown);                                    // the fielder picked the ball up and threw it
+        Assert.False(gm.bowlingBallObj.activeSelf);             // the delivery is over
+        gm.RaiseBallData();
+        GameWorld.Frames(1);
+        return Assert.Single(balls);
+    }
+
+    [Fact]
+    public void AThrowThatBreaksTheStumpsBeforeTheRunnerMakesHisGroundRunsHimOut()
+    {
+        GameWorld.NewStart();
+        StartStadium(fielderAt: new Vector3(-25f, 0f, 2f));
+        // The non-striker is the slower: furthest from his ground, the throw goes to the keeper's end he runs to.
+        BallData ball = DriveSquareAndRun(5f, 3f);
+        Assert.Equal(WicketType.Runout, ball.WicketInfo.WicketType);
+        Assert.Equal(2, ball.WicketInfo.BatsmanID);
+        Assert.False(GameMechanics.Instance.IsBowlideSideStump);
+        Assert.True(SessionManager.Instance.IsPlayerBattibgSessionDone(2));
+        Assert.False(SessionManager.Instance.IsPlayerBattibgSessionDone(1));
+        Assert.Equal(1, ball.ScoreInfo.PlayerScored);          // the striker made his ground before the wicket
+    }
+
+    [Fact]
+    public void ARunnerWhoMakesHisGroundBeforeTheThrowArrivesIsNotOut()
+    {
+        GameWorld.NewStart();
+        StartStadium(fielderAt: new Vector3(-25f, 0f, 2f));
+        BallData ball = DriveSquareAndRun(5f, 5f);
+        Assert.True(GameMechanics.Instance.IsStumped);          // the throw still broke the stumps, too late
+        Assert.Equal(WicketType.None, ball.WicketInfo.WicketType);
+        Assert.Equal(1, ball.ScoreInfo.PlayerScored);
+        Assert.False(SessionManager.Instance.IsPlayerBattibgSessionDone(1));
+        Assert.False(SessionManager.Instance.IsPlayerBattibgSessionDone(2));
+    }
+
+    /// <summary>
+    /// The classic batting panel as the HUD holds it: BattingControlsUI with its shot-type toggle, run button,
+    /// tutorial label, and the TapControl of ClassicButtonControl with its direction toggles.
+    /// </summary>
+    static BattingControlsUI ClassicPanel()
+    {
+        GameObject go = new GameObject("BattingControls");
+        go.SetActive(false);
+        GameObject shotType = Child(go, "ShotSelection");
+        shotType.AddComponent<RectTransform>();
+        shotType.AddComponent<Toggle>();
+        Child(shotType, "Label").AddComponent<Text>();
+        GameObject run = Child(go, "Run");
+        run.AddComponent<Button>().image = run.AddComponent<Image>();
+        Child(run, "Label").AddComponent<Text>();
+        Child(go, "ShotTypeTut").AddComponent<Text>();
+        Child(go, "TAP_DirSelectionTutorial");
+        GameObject tap = Child(go, "TapControl");
+        GameObject group = Child(tap, "ShotDirectionGroup");
+        group.AddComponent<RectTransform>();
+        group.AddComponent<CanvasGroup>();
+        List<GameObject> buttons = new List<GameObject>();
+        foreach (string dir in new[] { "Up", "Left", "UpRight" })
+        {
+            GameObject t = Child(group, "ShotToggle_" + dir);
+            t.AddComponent<Toggle>();
+            buttons.Add(t);
+        }
+        tap.AddComponent<ClassicButtonControl>().ClassicInputButtons = buttons.ToArray();
+        return go.AddComponent<BattingControlsUI>();
+    }
+
+    [Fact]
+    public void AClassicDirectionButtonThenATapPlaysTheShotThatWay()
+    {
+        GameWorld.NewStart();
+        SingleTon<GameManager>.Instance.BattingControlType = BattingControlsType.Tap;
+        BattingControlsUI panel = ClassicPanel();
+        StartStadium(onHud: panel);
+        panel.gameObject.SetActive(true);
+        GameWorld.Frames(1);
+        Assert.Same(panel, HUD.Instance.GetBattingControlsUI());
+        Assert.Equal(SwipeDirection.Up, panel.swipeDirection);     // the first button starts chosen
+        InGameManager.Instance.OnTossSelected(true);
+        GameMechanics gm = GameMechanics.Instance;
+        gm.MarkerPos = new Vector3(-9.3f, 0f, 5f);
+        gm.ReleaseTheBall(new Vector3(-10f, 2f, -12f));          // the batsman waits: the panel takes a tap
+        GameWorld.Frames(1);
+
+        panel.TapControl.transform.Find("ShotDirectionGroup/ShotToggle_Left").GetComponent<Toggle>().isOn = true;
+        Assert.Equal(SwipeDirection.Left, panel.swipeDirection);
+        Tap(new Vector3(10f, Screen.height * 0.9f, 0f));        // upper half: lofted
+        GameWorld.Frames(1);
+        Assert.Equal(SwipeDirection.Left, gm.battingBallDir);
+        Assert.Equal(SwipeDirection.Left, InGameManager.Instance.PreviousDirection);
+        Assert.Equal(GameMechanics.ShotType.LOFT, gm.SelectedShotType);
+    }
+
+    static SwipeBattingControl SwipeControl()
+    {
+        GameObject go = new GameObject("SwipeControl");
+        go.SetActive(false);
+        foreach (string name in new[] { "Loft", "Ground" })
+        {
+            GameObject t = Child(go, name);
+            t.AddComponent<Toggle>();
+            t.AddComponent<Animator>();
+        }
+        SwipeBattingControl swipe = go.AddComponent<SwipeBattingControl>();
+        // The HUD holds the tap control beside it, hidden while the swipe control is used.
+        GameObject tap = Child(go, "TapControl");
+        tap.SetActive(false);
+        foreach (SwipeDirection dir in new[] { SwipeDirection.Up, SwipeDirection.Left })
+        {
+            GameObject t = Child(tap, dir.ToString());
+            t.AddComponent<Toggle>();
+            t.AddComponent<TapControlDirectionToggle>().direction = dir;
+        }
+        tap.AddComponent<CanvasGroup>();
+        tap.AddComponent<TapBattingControl>();
+        return swipe;
+    }
+
+    /// <summary>The bowler lets the next ball go; in its shot window GameMechanics moves the tutorial to PlayShot.</summary>
+    static void NextBall(TutorialManager tutorial)
+    {
+        GameMechanics gm = GameMechanics.Instance;
+        gm.HideBowlingBall();
+        gm.BackToDirectionSelection();
+        PlayerManagement.Instance.currentBatsman.SetStateTo(MyPlayer.PlayerAction.PA_BattingIdle);
+        gm.MarkerPos = new Vector3(-9.3f, 0f, 5f);
+        gm.ReleaseTheBall(new Vector3(-10f, 2f, -12f));
+        for (int i = 0; i < 60 && tutorial.currentState != TutorialStates.PlayShot; i++) GameWorld.Frames(1);
+        Assert.Equal(TutorialStates.PlayShot, tutorial.currentState);
+        GameWorld.Frames(40);                                    // the step's second of explanation
+        Assert.Equal(0f, Time.timeScale);                       // the game waits for the asked stroke
+    }
+
+    static void Swipe(SwipeDirection dir)
+    {
+        EventManager.Instance.QueueEvent(new InputManager.SwipeEvent(dir, SwipeLength.Short));
+        GameWorld.Frames(2);
+    }
+
+    [Fact]
+    public void TheSwipeTutorialWalksLeftRightAndDefenceThenSavesItselfDone()
+    {
+        GameWorld.NewStart();
+        SwipeBattingControl control = SwipeControl();
+        StartStadium(onOverlay: control);
+        control.gameObject.SetActive(true);
+        InGameManager.Instance.OnTossSelected(true);
+        TutorialManager tutorial = SingleTon<TutorialManager>.Instance;
+        GameWorld.Frames(1);
+        Assert.Equal("0_0_0", SaveManager.GetString("TutorialStatus", ""));
+        tutorial.StartTutorial(TutorialType.BattingSwipe);
+        GameWorld.Frames(20);
+        control.transform.Find("Ground").GetComponent<Toggle>().isOn = true;
+        GameWorld.Frames(2);
+        Assert.Equal(TutorialStates.Default, tutorial.currentState);
+
+        // Two strokes, each followed by a practice ball that waits for a connected shot.
+        foreach (SwipeDirection asked in new[] { SwipeDirection.Left, SwipeDirection.Right })
+        {
+            NextBall(tutorial);
+            Swipe(asked == SwipeDirection.Left ? SwipeDirection.Right : SwipeDirection.Left);
+            Assert.Equal(TutorialStates.PlayShot, tutorial.currentState);
+            Swipe(asked);
+            Assert.Equal(TutorialStates.TrailABall, tutorial.currentState);
+            Assert.Equal(1f, Time.timeScale);
+            // What GameMechanics raises when a practice shot meets the ball.
+            EventManager.Instance.QueueEvent(new TutorialActionDoneEvent(TutorialActions.ConnectShot));
+            GameWorld.Frames(20);
+            Assert.Equal(TutorialStates.Default, tutorial.currentState);
+        }
+
+        // The defence (Up with the front camera) ends the lessons.
+        NextBall(tutorial);
+        Swipe(SwipeDirection.Up);
+        Assert.Equal(TutorialStates.TutorialComplete, tutorial.currentState);
+        Assert.True(tutorial.IsTutorialActive());
+        // The wrap-up waits for the bowler back at his mark; the power-shot page was already seen on this device
+        // (its OK button leads to the in-game screen queue, which this rebuilt stadium does not hold).
+        SaveManager.SetInt("powershotDescShown", 1);
+        PlayerManagement.Instance.currentBowler.SetStateTo(MyPlayer.PlayerAction.PA_BowlingIdle);
+        GameWorld.Frames(2);
+        Assert.Equal(TutorialStates.Default, tutorial.currentState);
+        Assert.False(tutorial.IsTutorialActive());
+        Assert.False(GameManager.Instance.IsTutorialActive);
+        Assert.Equal("1_0_0", SaveManager.GetString("TutorialStatus", ""));
+    }
+}
+
