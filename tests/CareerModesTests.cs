@@ -12,13 +12,6 @@ using static Stadium;
 
 public class CareerModesTests
 {
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        return child;
-    }
-
     static Button Btn(string name)
     {
         return new GameObject(name).AddComponent<Button>();

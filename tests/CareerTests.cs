@@ -12,13 +12,6 @@ using static Stadium;
 
 public class CareerTests
 {
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        return child;
-    }
-
     static T Screen<T>(string name, System.Action<GameObject> build) where T : Component
     {
         GameObject go = new GameObject(name);

@@ -15,13 +15,6 @@ using static Stadium;
 
 public class ChallengeTests
 {
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        return child;
-    }
-
     /// <summary>
     /// The stadium's objects the modes read, as the scene holds them (MatchTests' pattern), plus the HUD with the
     /// given children. GameMechanics, PlayerManagement and the players wake but stay disabled (art and animation).

@@ -11,45 +11,9 @@ using static Stadium;
 
 public class MatchRulesTests
 {
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        return child;
-    }
-
-    static GameObject At(GameObject parent, string name, Vector3 pos)
-    {
-        GameObject child = Child(parent, name);
-        child.transform.position = pos;
-        return child;
-    }
-
     // As MatchSidesTests lays out the pitch: the bowler runs in from low z toward the batsman at high z.
     static readonly Vector3 BattingStumps = new Vector3(-9f, 0f, 10f);
     static readonly Vector3 BowlingStumps = new Vector3(-9f, 0f, -10f);
-
-    static MyPlayer AddPlayer(GameObject parent, string name, Vector3 pos)
-    {
-        GameObject go = At(parent, name, pos);
-        go.AddComponent<Animator>();
-        go.AddComponent<AIController>();
-        MyPlayer player = go.AddComponent<MyPlayer>();
-        player.Faces = new[] { Child(go, "Face0"), Child(go, "Face1") };
-        player.Faces[1].AddComponent<MeshRenderer>();
-        player.bats = new GameObject[0];
-        player.body = Child(go, "Body");
-        player.body.AddComponent<SkinnedMeshRenderer>();
-        typeof(MyPlayer).GetField("_playerData", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(player, new DataManager.PlayerData());
-        return player;
-    }
-
-    static Texture[] Blank(int count)
-    {
-        Texture[] textures = new Texture[count];
-        for (int i = 0; i < count; i++) textures[i] = new Texture2D(8, 8, TextureFormat.RGBA32, false);
-        return textures;
-    }
 
     /// <summary>
     /// The stadium as MatchSidesTests rebuilds it (players with faces and kits, fielders, camera manager), with

@@ -11,41 +11,11 @@ using static Stadium;
 
 public class MatchSidesTests
 {
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        return child;
-    }
-
-    static GameObject At(GameObject parent, string name, Vector3 pos)
-    {
-        GameObject child = Child(parent, name);
-        child.transform.position = pos;
-        return child;
-    }
-
     // The pitch as the stadium lays it out: the bowler runs in from low z toward the batsman at high z, the full-length
     // marker nearer the batsman than the short-length one (the order AIController's length bands and the marker drag read).
     static readonly Vector3 BattingStumps = new Vector3(-9f, 0f, 10f);
     static readonly Vector3 FullLength = new Vector3(-9f, 0f, 7f);
     static readonly Vector3 ShortLength = new Vector3(-9f, 0f, 2f);
-
-    static MyPlayer AddPlayer(GameObject parent, string name, Vector3 pos)
-    {
-        GameObject go = At(parent, name, pos);
-        go.AddComponent<Animator>();
-        go.AddComponent<AIController>();
-        MyPlayer player = go.AddComponent<MyPlayer>();
-        player.Faces = new[] { Child(go, "Face0"), Child(go, "Face1") };
-        player.Faces[1].AddComponent<MeshRenderer>();
-        player.bats = new GameObject[0];
-        player.body = Child(go, "Body");
-        player.body.AddComponent<SkinnedMeshRenderer>();
-        // A serialized [Serializable] field is never null in a scene: an empty record until a player is assigned.
-        typeof(MyPlayer).GetField("_playerData", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(player, new DataManager.PlayerData());
-        return player;
-    }
 
     /// <summary>
     /// The stadium as PlayTests rebuilds it, with what the sides, the bowling meters and the fielding read: SceneData's
@@ -143,13 +113,6 @@ public class MatchSidesTests
         GameWorld.Frames(1);
         Input.SimulateKey(KeyCode.Mouse0, false);
         GameWorld.Frames(1);
-    }
-
-    static Texture[] Blank(int count)
-    {
-        Texture[] textures = new Texture[count];
-        for (int i = 0; i < count; i++) textures[i] = new Texture2D(8, 8, TextureFormat.RGBA32, false);
-        return textures;
     }
 
     [Fact]

@@ -96,13 +96,6 @@ public class MatchTests
         Assert.Equal(winsBefore, PlayerStats.TotalNoOfWins);   // the user's India lost
     }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        return child;
-    }
-
     /// <summary>The stadium's game-over screen, as the scene holds it, shown once the match is over.</summary>
     static GameOverScreen ShowGameOver()
     {

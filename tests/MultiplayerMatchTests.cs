@@ -15,13 +15,6 @@ using static Stadium;
 /// </summary>
 public class MultiplayerMatchTests
 {
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        return child;
-    }
-
     static T Find<T>(GameObject root, string name) where T : Component
     {
         return GlobalHelper.FindChildGameObject(root.transform, name, true).GetComponent<T>();

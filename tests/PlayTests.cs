@@ -10,20 +10,6 @@ using static Stadium;
 
 public class PlayTests
 {
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        return child;
-    }
-
-    static GameObject At(GameObject parent, string name, Vector3 pos)
-    {
-        GameObject child = Child(parent, name);
-        child.transform.position = pos;
-        return child;
-    }
-
     static readonly Vector3 BattingStumps = new Vector3(-9f, 0f, -5f);
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using Privador;
 using Privador.GameConsts.Enums;
 using Privador.GameEvents;
@@ -6,8 +7,8 @@ using SimpleJSON;
 using UnityEngine;
 
 /// <summary>
-/// The parts of a stadium's match that several tests set up alike: two teams' data, a disabled player, a bowled ball
-/// as GameMechanics reports it, and the start of an innings as the toss hands it over.
+/// The parts of a stadium's match that several tests set up alike: two teams' data, players, a bowled ball as
+/// GameMechanics reports it, the start of an innings as the toss hands it over, and scene objects with blank art.
 /// </summary>
 public static class Stadium
 {
@@ -68,5 +69,42 @@ public static class Stadium
         {
             s.StartSecondSession();
         }
+    }
+
+    public static GameObject Child(GameObject parent, string name)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent.transform, false);
+        return child;
+    }
+
+    public static GameObject At(GameObject parent, string name, Vector3 pos)
+    {
+        GameObject child = Child(parent, name);
+        child.transform.position = pos;
+        return child;
+    }
+
+    public static MyPlayer AddPlayer(GameObject parent, string name, Vector3 pos)
+    {
+        GameObject go = At(parent, name, pos);
+        go.AddComponent<Animator>();
+        go.AddComponent<AIController>();
+        MyPlayer player = go.AddComponent<MyPlayer>();
+        player.Faces = new[] { Child(go, "Face0"), Child(go, "Face1") };
+        player.Faces[1].AddComponent<MeshRenderer>();
+        player.bats = new GameObject[0];
+        player.body = Child(go, "Body");
+        player.body.AddComponent<SkinnedMeshRenderer>();
+        // A serialized [Serializable] field is never null in a scene: an empty record until a player is assigned.
+        typeof(MyPlayer).GetField("_playerData", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(player, new DataManager.PlayerData());
+        return player;
+    }
+
+    public static Texture[] Blank(int count)
+    {
+        Texture[] textures = new Texture[count];
+        for (int i = 0; i < count; i++) textures[i] = new Texture2D(8, 8, TextureFormat.RGBA32, false);
+        return textures;
     }
 }
