@@ -20,7 +20,7 @@ public static class Scenes
         { "Stadium", new[] { typeof(SceneData), typeof(GameParameters), typeof(ResourceItems), typeof(CameraManager),
             typeof(ParticleManager), typeof(PlayerManagement), typeof(GameMechanics), typeof(SessionManager),
             typeof(ScoreManager), typeof(HUD), typeof(InGameManager) } },
-        { "MiniKeeperGame", new[] { typeof(MiniGameUI), typeof(Bm_SoundKeeperMode) } },
+        { "MiniKeeperGame", new[] { typeof(MiniGameUI), typeof(Launcher), typeof(Bm_SoundKeeperMode) } },
         { "DragRace", new[] { typeof(DragRacing.IGameInfo), typeof(DragRacing.SFXManager), typeof(DragRacing.Timer),
             typeof(DragRacing.IInputManager), typeof(DragRacing.AiPlayer), typeof(DragRacing.JohnPlayer), typeof(DragRacing.Hud),
             typeof(DragRacing.GameManager), typeof(DragRacing.IGameManager) } },

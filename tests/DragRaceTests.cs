@@ -47,7 +47,7 @@ public class DragRaceTests : IDisposable
         return menu;
     }
 
-    static MainMenu ReachTheMenu()
+    internal static MainMenu ReachTheMenu()
     {
         Program.Run(300);
         MainMenu mainMenu = UnityEngine.Object.FindObjectOfType<MainMenu>();

@@ -131,7 +131,7 @@ public class EconomyRewardsTests : IDisposable
     /// The rewards screen as the menu holds it under its screen manager, current: the list with its row template
     /// (the parts a row shows) and the Facebook buttons.
     /// </summary>
-    static RewardsUI BuildRewardsScreen()
+    internal static RewardsUI BuildRewardsScreen()
     {
         GameWorld.Add<MeldeLia.PrivadorFb>();
         GameObject managerObject = new GameObject("UIScreenManager");

@@ -156,16 +156,16 @@ public class PluginTests : IDisposable
         Assert.True(fb.IsLoggedIn());
         Assert.Equal("https://graph.facebook.com/10001/picture?type=large", fb.GetImageURl());
 
-        // PrivadorFb's invite opens the friend picker, which the stand-in has not: the invite reports failure.
+        // PrivadorFb's invite opens the friend picker: the logged-in player's invite is sent.
         bool? invited = null;
         fb.StartCoroutine(fb.FBInvite(ok => invited = ok));
         GameWorld.Frames(2);
-        Assert.False(invited);
+        Assert.True(invited);
 
-        // The photo post (PostScreenShot's share) reaches its callback; the stand-in has no photo endpoint.
+        // The photo post (PostScreenShot's share) reaches its callback, posted for the logged-in player.
         bool? posted = null;
         fb.PostImageData(new Texture2D(4, 2, TextureFormat.RGB24, false), ok => posted = ok);
-        Assert.False(posted);
+        Assert.True(posted);
 
         // An invite to a known friend through FBManager (MPRequestsUI's way) is kept for that friend.
         FBManager manager = SingleTon<FBManager>.Instance;

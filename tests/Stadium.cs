@@ -71,6 +71,23 @@ public static class Stadium
         }
     }
 
+    /// <summary>
+    /// The stadium's GameMechanics with the parts its Awake looks up (the bowling marker, the ball, PlayerStats),
+    /// disabled (its Start and Update drive art and animation) and its object not yet active: it wakes when the
+    /// caller activates it.
+    /// </summary>
+    public static GameMechanics Mechanics()
+    {
+        new GameObject("BowlingMarker");
+        GameObject mechanics = new GameObject("GameMechanics");
+        mechanics.SetActive(false);
+        GameMechanics gm = mechanics.AddComponent<GameMechanics>();
+        gm.enabled = false;
+        gm.bowlingBallObj = new GameObject("Ball");
+        Child(mechanics, "PlayerStats").AddComponent<PlayerStats>();
+        return gm;
+    }
+
     public static GameObject Child(GameObject parent, string name)
     {
         GameObject child = new GameObject(name);

@@ -5,7 +5,9 @@ namespace MeldeLia
 {
     /// <summary>
     /// GreedyGame branded textures by ad unit id, filled by GreedyNativeUnityAd and
-    /// GreedyFloatUnityAd, and the callback of the element showing each unit.
+    /// GreedyFloatUnityAd, and the callback of the element showing each unit. Each unit that an
+    /// active element shows is asked for once: as a native unit when the element shows it on its
+    /// material, as a float unit (a tappable image) when not.
     /// </summary>
     public class PrivadorGreedyGame : MonoBehaviour
     {
@@ -13,6 +15,7 @@ namespace MeldeLia
 
         public Dictionary<string, ReceivedGreedyTexture> greedyCallback = new Dictionary<string, ReceivedGreedyTexture>();
         public Dictionary<string, Texture2D> greedyAdTextures = new Dictionary<string, Texture2D>();
+        private HashSet<string> askedUnits = new HashSet<string>();
 
         void Awake()
         {
@@ -24,6 +27,24 @@ namespace MeldeLia
             else if (Instance != this)
             {
                 Destroy(gameObject);
+            }
+        }
+
+        void Update()
+        {
+            foreach (PrivadorGreedyElement element in FindObjectsOfType<PrivadorGreedyElement>())
+            {
+                if (askedUnits.Add(element.unitID))
+                {
+                    if (element.material != null)
+                    {
+                        new GreedyNativeUnityAd(element.unitID);
+                    }
+                    else
+                    {
+                        new GreedyFloatUnityAd(element.unitID);
+                    }
+                }
             }
         }
 

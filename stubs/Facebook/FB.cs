@@ -10,7 +10,8 @@ namespace Facebook.Unity
     /// Init succeeds at once. With no account every call answers with an error. Once a test calls
     /// LogInTestUser, log-in succeeds as that user, app requests sent to given ids are kept on this
     /// machine, and the Graph calls the scripts make ("/me", "/me/apprequests", deleting
-    /// "/requestId") answer from them. Sharing and dialogs never succeed.
+    /// "/requestId") answer from them. A logged-in user's photo posts ("me/photos"), shared links and
+    /// invites without recipients (the friend picker) succeed and are kept in Shared.
     /// </summary>
     public static class FB
     {
@@ -28,6 +29,9 @@ namespace Facebook.Unity
         private static int _lastRequestId;
         private static string _userId;
         private static string _userName;
+
+        // What the logged-in user shared: "me/photos" for each photo, each link, each invite's message.
+        public static readonly List<string> Shared = new List<string>();
 
         public static bool IsInitialized { get; private set; }
 
@@ -66,7 +70,7 @@ namespace Facebook.Unity
         }
 
         /// <summary>
-        /// Without recipients the SDK would open a dialog to pick them, which this stand-in cannot.
+        /// Without recipients the SDK would open a dialog to pick them: the invite is kept in Shared.
         /// </summary>
         public static void AppRequest(string message, IEnumerable<string> to, IEnumerable<object> filters, IEnumerable<string> excludeIds, int maxRecipients, string data, string title, FacebookDelegate<IAppRequestResult> callback)
         {
@@ -75,13 +79,13 @@ namespace Facebook.Unity
                 Answer(callback, "Not logged in to Facebook", null);
                 return;
             }
-            if (to == null)
-            {
-                Answer(callback, "Facebook dialogs are not available", null);
-                return;
-            }
             _lastRequestId++;
             string id = _lastRequestId.ToString();
+            if (to == null)
+            {
+                Shared.Add(message);
+                to = new string[0];
+            }
             List<string> recipients = new List<string>();
             foreach (string recipient in to)
             {
@@ -110,6 +114,10 @@ namespace Facebook.Unity
                 _requests.RemoveAll(r => "/" + r.Id == query && r.To == _userId);
                 Answer(callback, null, "{\"success\":true}");
             }
+            else if (method == HttpMethod.POST && query == "me/photos" && formData != null)
+            {
+                Answer(callback, null, "{\"id\":" + Share(query) + "}");
+            }
             else
             {
                 Answer(callback, "The Facebook Graph API is not reachable for " + method + " " + query, null);
@@ -118,7 +126,19 @@ namespace Facebook.Unity
 
         public static void ShareLink(Uri contentURL, string contentTitle, string contentDescription, Uri photoURL, FacebookDelegate<IShareResult> callback)
         {
-            Answer(callback, "Facebook dialogs are not available", null);
+            if (!IsLoggedIn)
+            {
+                Answer(callback, "Not logged in to Facebook", null);
+                return;
+            }
+            Answer(callback, null, "{\"postId\":" + Share(contentURL.ToString()) + "}");
+        }
+
+        // Keeps what was shared; its place in Shared is its id.
+        private static string Share(string what)
+        {
+            Shared.Add(what);
+            return Quote(Shared.Count.ToString());
         }
 
         private static void LogIn(FacebookDelegate<ILoginResult> callback)
