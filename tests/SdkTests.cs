@@ -48,6 +48,7 @@ public class SdkTests : IDisposable
         GameWorld.Frames(30);
         Assert.Contains("MiniKeeperGame", Program.ScenesReached);
 
+        // No script of the keeper game ends its round yet: the screen opens as the round's end would open it.
         MiniGameUI.Instance.GoToScreen(MiniGameUI.UIState.GAME_OVER);
         GameObject over = Find(MiniGameUI.Instance, "GameComplete");
         Assert.True(over.activeSelf);
