@@ -1114,6 +1114,7 @@ public class DataManager : SingleTon<DataManager>
         FetchData(false, _applicationPath + _resourceFolderPath + "TeamProps", DataType.TeamInfo);
         FetchData(false, _resourceFolderPath + "DailyRewards", DataType.DailyRewardsData);
         FetchData(false, _resourceFolderPath + "ChallengeModePlayers", DataType.PlayersChallengeMode);
+        FetchData(false, _resourceFolderPath + "DominatorModeCategory", DataType.DominatorModeCategory);
         FetchData(true, _resourceFolderPath + "StoreItems", DataType.StoreInfo);
 
         // This flag is set once every fetch has returned, whether or not each file was found or
@@ -1187,8 +1188,8 @@ public class DataManager : SingleTon<DataManager>
                 case DataType.PlayersChallengeMode:
                     SingleTon<DailyTaskManager>.Instance.challengesInfo_JSON = azRoot;
                     break;
-                // No call in InitializeData requests these challenge types. They are only stored
-                // if FetchData is called with them.
+                // Of these, InitializeData requests only DominatorModeCategory. The others are only
+                // stored if FetchData is called with them.
                 case DataType.PlayersChallengeMode_Countries:
                     SingleTon<DataManager>.Instance._challengeModePlayers_Data = azRoot;
                     break;

@@ -36,6 +36,9 @@ public class HUD : UIScreen
     ChallengeInfoHUD _challengeInfo;
     DistanceProgressDisplay _distanceDisplay;
     RecommendedBatPopup _recommendedBatPopup;
+    DisplayBoundaries _boundariesDisplay;
+    LivesDisplay _livesDisplay;
+    DistanceMarker _distanceMarker;
 
     public HUDController HudController
     {
@@ -465,24 +468,15 @@ public class HUD : UIScreen
         }
     }
 
-    /// <summary>
-    /// Writes each goal as "scored/required"; a required value below zero hides that goal.
-    /// </summary>
     public void ShowBoundaries(int sixesScored, int sixesRequired, int foursScored, int foursRequired, int playerScore, int playerReqScore, int wickets, int wicketsRequired, int boundariesScored, int boundariesRequired)
     {
-        ShowGoal("SixesGoal", sixesScored, sixesRequired);
-        ShowGoal("FoursGoal", foursScored, foursRequired);
-        ShowGoal("PlayerScoreGoal", playerScore, playerReqScore);
-        ShowGoal("WicketsGoal", wickets, wicketsRequired);
-        ShowGoal("BoundariesGoal", boundariesScored, boundariesRequired);
-    }
-
-    void ShowGoal(string panelName, int scored, int required)
-    {
-        ShowPanel(panelName, required > 0);
-        if (required > 0)
+        if (IsDominator)
         {
-            SetPanelText(panelName, scored + "/" + required);
+            _dominatorHUD.DisplayFoursAndSixes(sixesScored, sixesRequired, foursScored, foursRequired);
+        }
+        else if (Find(ref _boundariesDisplay))
+        {
+            _boundariesDisplay.DisplayFoursAndSixes(sixesScored, sixesRequired, foursScored, foursRequired, playerScore, playerReqScore, wickets, wicketsRequired, boundariesScored, boundariesRequired);
         }
     }
 
@@ -490,6 +484,10 @@ public class HUD : UIScreen
     {
         ResetDistanceTrackingProgress();
         HideRecommendedBatPopup();
+        if (Find(ref _livesDisplay))
+        {
+            _livesDisplay.UpdateLives(SuperSixesModeManager.Instance.GetRemainingChance());
+        }
     }
 
     public void DisplayCurrentChallengeNumber(int challengeNumber, int challengesCount)
@@ -502,6 +500,11 @@ public class HUD : UIScreen
         if (Find(ref _recommendedBatPopup))
         {
             _recommendedBatPopup.gameObject.SetActive(true);
+            DataManager.StoreData batData = SingleTon<DataManager>.Instance.GetStoreData(SuperSixesModeManager.Instance.currentChallenge.recommendedBatID);
+            if (batData != null)
+            {
+                _recommendedBatPopup.SetRecommendedContents(batData.name);
+            }
         }
     }
 
@@ -544,6 +547,10 @@ public class HUD : UIScreen
         if (Find(ref _distanceDisplay))
         {
             _distanceDisplay.SetDistanceReachedStatus((int)distance);
+        }
+        if (Find(ref _distanceMarker))
+        {
+            _distanceMarker.ShowDistanceAchieved(distance);
         }
     }
     #endregion
