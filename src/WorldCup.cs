@@ -1,18 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.Json;
 using UnityEngine;
 using Privador;
+using SimpleJSON;
 using Privador.GameConsts.Enums;
 
 /// <summary>
 /// A tournament of the user's team: a league (two pools for the World Cups, one pool for the
-/// others), then knock-outs: quarter-finals for the World Cups, semi-finals and the final. Leauges
+/// others), then knock-outs: quarter-finals for the World Cups, semi-finals and the final; the IPL
+/// and Big Bash play-offs instead (see AdvanceStage). Leauges
 /// holds the fixtures of the current stage and Results their results in the same order. Matches
 /// between other teams are settled at random; before each of the user's matches GameManager's
 /// TeamA and TeamB are set to it. A win earns 2 points, a tie 1. The tournament is saved after
-/// every match.
+/// every match, as JSON text in PlayerPrefs.
 /// </summary>
 public class WorldCup
 {
@@ -98,26 +99,7 @@ public class WorldCup
         }
     }
 
-    [Serializable]
-    class SaveData
-    {
-        public TournamentType type;
-        public Stage stage;
-        public Nation userNation;
-        public int overs;
-        public List<Nation> poolA = new List<Nation>();
-        public List<Nation> poolB = new List<Nation>();
-        public List<Nation> statsTeams = new List<Nation>();
-        public List<TeamStats> stats = new List<TeamStats>();
-        public List<League> fixtures = new List<League>();
-        public List<MatchResult> results = new List<MatchResult>();
-        public Nation[] quarters;
-        public Nation[] semifinals;
-        public List<Nation> winningTeams = new List<Nation>();
-    }
-
     const string SavePrefsKey = "WorldCupTournament";
-    static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { IncludeFields = true };
 
     public static TournamentType currentTournament = TournamentType.WorldCup;
 
@@ -153,6 +135,11 @@ public class WorldCup
     bool HasTwoPools
     {
         get { return currentTournament == TournamentType.WorldCup || currentTournament == TournamentType.WorldT20Cup; }
+    }
+
+    bool HasPlayOffs
+    {
+        get { return currentTournament == TournamentType.IPL || currentTournament == TournamentType.BigBash; }
     }
 
     /// <summary>
@@ -218,29 +205,45 @@ public class WorldCup
     /// </summary>
     void Load(bool resume)
     {
-        string json = PlayerPrefs.GetString(SavePrefsKey, string.Empty);
+        string json = SaveManager.GetString(SavePrefsKey, string.Empty);
         if (string.IsNullOrEmpty(json))
         {
             return;
         }
-        SaveData data = JsonSerializer.Deserialize<SaveData>(json, JsonOptions);
-        if (resume) currentTournament = data.type;
-        CurrentState = data.stage;
-        UserNation = data.userNation;
-        _overs = data.overs;
-        PoolATeamList = data.poolA;
-        PoolBTeamList = data.poolB;
+        JSONNode data = JSON.Parse(json);
+        if (resume) currentTournament = (TournamentType)data["type"].AsInt;
+        CurrentState = (Stage)data["stage"].AsInt;
+        UserNation = (Nation)data["user"].AsInt;
+        _overs = data["overs"].AsInt;
+        PoolATeamList = Nations(data["poolA"]);
+        PoolBTeamList = Nations(data["poolB"]);
         PoolATable = new Dictionary<Nation, TeamStats>();
         PoolBTable = new Dictionary<Nation, TeamStats>();
-        for (int i = 0; i < data.statsTeams.Count; i++)
+        for (int i = 0; i < data["stats"].Count; i++)
         {
-            (PoolATeamList.Contains(data.statsTeams[i]) ? PoolATable : PoolBTable)[data.statsTeams[i]] = data.stats[i];
+            List<int> s = Ints(data["stats"][i]);
+            TeamStats stats = new TeamStats { matchesPlayed = s[1], matchesWon = s[2], matchesLost = s[3], matchesTie = s[4], points = s[5], runsScored = s[6], ballsFaced = s[7], runsConceded = s[8], ballsBowled = s[9] };
+            stats.average = stats.ballsFaced == 0 ? 0f : stats.runsScored * 6f / stats.ballsFaced - stats.runsConceded * 6f / stats.ballsBowled;
+            (PoolATeamList.Contains((Nation)s[0]) ? PoolATable : PoolBTable)[(Nation)s[0]] = stats;
         }
-        Leauges = data.fixtures;
-        Results = data.results;
-        Quarters = data.quarters != null && data.quarters.Length > 0 ? data.quarters : null;
-        Semifinals = data.semifinals != null && data.semifinals.Length > 0 ? data.semifinals : null;
-        WinningTeams = data.winningTeams;
+        Leauges = new List<League>();
+        for (int i = 0; i < data["fixtures"].Count; i++)
+        {
+            List<Nation> f = Nations(data["fixtures"][i]);
+            Leauges.Add(new League { teamA = f[0], teamB = f[1] });
+        }
+        Results = new List<MatchResult>();
+        for (int i = 0; i < data["results"].Count; i++)
+        {
+            List<int> r = Ints(data["results"][i]);
+            MatchResult result = new MatchResult();
+            result.SetWinnerDetails((Nation)r[0], r[1], r[2], r[3], false);
+            result.SetLooserDetails((Nation)r[4], r[5], r[6], r[7], true);
+            Results.Add(result);
+        }
+        Quarters = data["quarters"].Count > 0 ? Nations(data["quarters"]).ToArray() : null;
+        Semifinals = data["semifinals"].Count > 0 ? Nations(data["semifinals"]).ToArray() : null;
+        WinningTeams = Nations(data["winners"]);
         if (resume) SetUserMatchTeams();
     }
 
@@ -422,6 +425,12 @@ public class WorldCup
                     Quarters = topA.Concat(topB).ToArray();
                     StartKnockout(Stage.Quarters, Quarters, Quarters.Length / 2);
                 }
+                else if (HasPlayOffs)
+                {
+                    // The play-offs open with 1st against 2nd and 3rd against 4th.
+                    Quarters = Standings(PoolATable).Take(4).ToArray();
+                    StartKnockout(Stage.Quarters, Quarters, 1);
+                }
                 else
                 {
                     Semifinals = Standings(PoolATable).Take(4).ToArray();
@@ -429,11 +438,22 @@ public class WorldCup
                 }
                 break;
             case Stage.Quarters:
-                Semifinals = StageWinners().ToArray();
+                if (HasPlayOffs)
+                {
+                    // The winner of 1st against 2nd waits in the final; its loser gets a second
+                    // chance against the winner of 3rd against 4th.
+                    WinningTeams = new List<Nation> { Results[0].WinnerTeam.team };
+                    Semifinals = new[] { Results[0].LooserTeam.team, Results[1].WinnerTeam.team };
+                }
+                else
+                {
+                    Semifinals = StageWinners().ToArray();
+                }
                 StartKnockout(Stage.SemiFinals, Semifinals, 1);
                 break;
             case Stage.SemiFinals:
-                WinningTeams = StageWinners();
+                // Only the play-offs have a finalist already waiting here.
+                WinningTeams = WinningTeams.Concat(StageWinners()).ToList();
                 next = WinningTeams;
                 StartKnockout(Stage.Finals, next.ToArray(), 1);
                 break;
@@ -468,28 +488,34 @@ public class WorldCup
         CurrentState = stage;
     }
 
+    /// <summary>
+    /// Teams, stages and numbers are saved as integers; each table row, fixture and result as an
+    /// array of them.
+    /// </summary>
     void Save()
     {
-        SaveData data = new SaveData
-        {
-            type = currentTournament,
-            stage = CurrentState,
-            userNation = UserNation,
-            overs = _overs,
-            poolA = PoolATeamList,
-            poolB = PoolBTeamList,
-            fixtures = Leauges,
-            results = Results,
-            quarters = Quarters,
-            semifinals = Semifinals,
-            winningTeams = WinningTeams,
-        };
-        foreach (KeyValuePair<Nation, TeamStats> pair in PoolATable.Concat(PoolBTable))
-        {
-            data.statsTeams.Add(pair.Key);
-            data.stats.Add(pair.Value);
-        }
-        PlayerPrefs.SetString(SavePrefsKey, JsonSerializer.Serialize(data, JsonOptions));
+        string json = "{\"type\":" + (int)currentTournament + ",\"stage\":" + (int)CurrentState + ",\"user\":" + (int)UserNation + ",\"overs\":" + _overs
+            + ",\"poolA\":" + JsonArray(PoolATeamList) + ",\"poolB\":" + JsonArray(PoolBTeamList)
+            + ",\"stats\":" + JsonArray(PoolATable.Concat(PoolBTable).Select(p => JsonArray(new[] { (int)p.Key, p.Value.matchesPlayed, p.Value.matchesWon, p.Value.matchesLost, p.Value.matchesTie, p.Value.points, p.Value.runsScored, p.Value.ballsFaced, p.Value.runsConceded, p.Value.ballsBowled })))
+            + ",\"fixtures\":" + JsonArray(Leauges.Select(f => JsonArray(new[] { f.teamA, f.teamB })))
+            + ",\"results\":" + JsonArray(Results.Select(r => JsonArray(new[] { (int)r.WinnerTeam.team, r.WinnerTeam.score, r.WinnerTeam.wickets, r.WinnerTeam.ballsPlayed, (int)r.LooserTeam.team, r.LooserTeam.score, r.LooserTeam.wickets, r.LooserTeam.ballsPlayed })))
+            + ",\"quarters\":" + JsonArray(Quarters ?? new Nation[0]) + ",\"semifinals\":" + JsonArray(Semifinals ?? new Nation[0]) + ",\"winners\":" + JsonArray(WinningTeams) + "}";
+        SaveManager.SetString(SavePrefsKey, json);
         PlayerPrefs.Save();
+    }
+
+    static string JsonArray<T>(IEnumerable<T> items)
+    {
+        return "[" + string.Join(",", items.Select(i => i is Enum ? Convert.ToInt32(i).ToString() : i.ToString())) + "]";
+    }
+
+    static List<int> Ints(JSONNode array)
+    {
+        return Enumerable.Range(0, array.Count).Select(i => array[i].AsInt).ToList();
+    }
+
+    static List<Nation> Nations(JSONNode array)
+    {
+        return Ints(array).Select(i => (Nation)i).ToList();
     }
 }

@@ -75,23 +75,6 @@ public class CareerModesTests
         GameWorld.Frames(2);
     }
 
-    /// <summary>The game-over screen of the stadium, its parts named as the screen looks them up, shown when the match ends.</summary>
-    static GameComplete GameOverScreen()
-    {
-        GameObject go = new GameObject("GameOver");
-        go.SetActive(false);
-        foreach (string name in new[] { "TitleBG", "InfoTextBG", "CoinsHolder" }) Child(Child(go, name), "Text").AddComponent<Text>();
-        foreach (string name in new[] { "Coins_Txt", "RewardTXT" }) Child(go, name).AddComponent<Text>();
-        Child(go, "Flag").AddComponent<Image>();
-        GameObject stars = Child(go, "Stars");
-        for (int i = 1; i <= 3; i++) Child(stars, "Star" + i).AddComponent<Toggle>();
-        foreach (string name in new[] { "StorePanel", "ContestPointsSummary", "SpecialButtons", "WorldCupImg", "GalrotroCoins" }) Child(go, name);
-        foreach (string name in new[] { "Retry", "ClaimReward", "Menu", "Next", "ReMatch", "HighScores", "BtnShare" }) Child(go, name).AddComponent<Button>();
-        GameComplete screen = go.AddComponent<GameComplete>();
-        go.SetActive(true);
-        return screen;
-    }
-
     static bool Shown(Component screen, string name)
     {
         return GlobalHelper.FindChildGameObject(screen.transform, name, true).activeSelf;
@@ -135,29 +118,6 @@ public class CareerModesTests
         Assert.Equal(1, series.SeriesModeCurrentIndex);
         series.SetSeriesMode(SeriesModeConfig.SeriesName.IndVsNZ);   // each series keeps its own place
         Assert.Equal(0, series.SeriesModeCurrentIndex);
-    }
-
-    /// <summary>The Tournament menu screen with its sub-screens, as the menu scene holds it.</summary>
-    static Tournament TournamentScreen()
-    {
-        GameObject go = new GameObject("Tournaments");
-        go.SetActive(false);
-        Child(go, "DummyButton(DontDelete)").AddComponent<Button>();
-        Child(go, "TeamSelection_Next").AddComponent<Button>();
-        Tournament screen = go.AddComponent<Tournament>();
-        screen.modeSelection = Child(go, "Modes");
-        screen.TournamentSelection = Child(go, "TournamentSelection");
-        Child(screen.TournamentSelection, "Header").AddComponent<Text>();
-        screen.overSelection = Child(go, "OverSelectionTournament");
-        screen.TeamSelection = Enumerable.Range(0, 5).Select(i => Child(go, "TeamSelection" + i)).ToArray();
-        foreach (GameObject t in screen.TeamSelection) Child(t, "UserTeamSelection");
-        screen.TeamSelectionRewardsScreen = Child(go, "Rewards");
-        screen.LeagueList = Child(go, "LeagueList");
-        screen.iplScreen = Child(go, "Description");
-        foreach (string name in new[] { "titleTxt", "contentTxt", "contentTxt2", "contentTxt3" }) Child(screen.iplScreen, name).AddComponent<Text>();
-        Child(Child(screen.iplScreen, "ChooseIPLTeam"), "Text").AddComponent<Text>();
-        go.SetActive(true);
-        return screen;
     }
 
     [Fact]

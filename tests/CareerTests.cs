@@ -26,36 +26,6 @@ public class CareerTests
         return new GameObject(name).AddComponent<Button>();
     }
 
-    /// <summary>The stadium's scoring objects, as the scene holds them (see MatchTests), for the teams already set.</summary>
-    static SessionManager Stadium()
-    {
-        SingleTon<DataManager>.Instance.GetAvailableTeamsCount();   // the data manager has loaded its files
-        new GameObject("Resources").AddComponent<ResourceItems>().TeamImages_Edge = new Sprite[40];
-        new GameObject("BowlingMarker");
-        GameObject mechanics = new GameObject("GameMechanics");
-        mechanics.SetActive(false);
-        GameMechanics gm = mechanics.AddComponent<GameMechanics>();
-        gm.enabled = false;
-        gm.bowlingBallObj = new GameObject("Ball");
-        Child(mechanics, "PlayerStats").AddComponent<PlayerStats>();
-        GameObject players = new GameObject("PlayerManagement");
-        players.SetActive(false);
-        players.AddComponent<PlayerManagement>().enabled = false;
-        foreach (string name in new[] { "Batsman", "Bowler", "Keeper", "Runner" })
-        {
-            GameObject p = Child(players, name);
-            p.AddComponent<AIController>().enabled = false;
-            p.AddComponent<MyPlayer>().enabled = false;
-        }
-        Child(players, "Umpire").AddComponent<Umpire>().enabled = false;
-        mechanics.SetActive(true);
-        players.SetActive(true);
-        GameWorld.Add<InGameManager>().gameObject.AddComponent<Commentator>();
-        SessionManager sessions = GameWorld.Add<SessionManager>();
-        GameWorld.Frames(1);
-        return sessions;
-    }
-
     static void Bowl(int runs, WicketType wicket = WicketType.None)
     {
         SessionManager s = SessionManager.Instance;
@@ -137,7 +107,7 @@ public class CareerTests
         Assert.Equal(opponent, game.TeamB);
 
         game.GameMode = GameMode.Tournament;
-        Stadium();
+        ScoringStadium();
         StartInnings(opponent);
         AllOut();
         StartInnings(Nation.India);
@@ -264,7 +234,7 @@ public class CareerTests
         game.TeamA = Nation.India;
         game.TeamB = Nation.Australia;
         game.numberOfOvers = 1;                                   // overs a day, from the over selection
-        SessionManager s = Stadium();
+        SessionManager s = ScoringStadium();
         TestMatchData.Instance.StartTestMatch(game.numberOfOvers); // what the stadium's start state does for a new test match
         StartInnings(Nation.India);
         for (int i = 0; i < 6; i++) Bowl(1);

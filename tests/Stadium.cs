@@ -1,10 +1,12 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Privador;
 using Privador.GameConsts.Enums;
 using Privador.GameEvents;
 using SimpleJSON;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The parts of a stadium's match that several tests set up alike: two teams' data, players, a bowled ball as
@@ -106,5 +108,75 @@ public static class Stadium
         Texture[] textures = new Texture[count];
         for (int i = 0; i < count; i++) textures[i] = new Texture2D(8, 8, TextureFormat.RGBA32, false);
         return textures;
+    }
+
+    /// <summary>The Tournament menu screen with its sub-screens, as the menu scene holds it.</summary>
+    public static Tournament TournamentScreen()
+    {
+        GameObject go = new GameObject("Tournaments");
+        go.SetActive(false);
+        Child(go, "DummyButton(DontDelete)").AddComponent<Button>();
+        Child(go, "TeamSelection_Next").AddComponent<Button>();
+        Tournament screen = go.AddComponent<Tournament>();
+        screen.modeSelection = Child(go, "Modes");
+        screen.TournamentSelection = Child(go, "TournamentSelection");
+        Child(screen.TournamentSelection, "Header").AddComponent<Text>();
+        screen.overSelection = Child(go, "OverSelectionTournament");
+        screen.TeamSelection = Enumerable.Range(0, 5).Select(i => Child(go, "TeamSelection" + i)).ToArray();
+        foreach (GameObject t in screen.TeamSelection) Child(t, "UserTeamSelection");
+        screen.TeamSelectionRewardsScreen = Child(go, "Rewards");
+        screen.LeagueList = Child(go, "LeagueList");
+        screen.iplScreen = Child(go, "Description");
+        foreach (string name in new[] { "titleTxt", "contentTxt", "contentTxt2", "contentTxt3" }) Child(screen.iplScreen, name).AddComponent<Text>();
+        Child(Child(screen.iplScreen, "ChooseIPLTeam"), "Text").AddComponent<Text>();
+        go.SetActive(true);
+        return screen;
+    }
+
+    /// <summary>The game-over screen of the stadium, its parts named as the screen looks them up, shown when the match ends.</summary>
+    public static GameComplete GameOverScreen()
+    {
+        GameObject go = new GameObject("GameOver");
+        go.SetActive(false);
+        foreach (string name in new[] { "TitleBG", "InfoTextBG", "CoinsHolder" }) Child(Child(go, name), "Text").AddComponent<Text>();
+        foreach (string name in new[] { "Coins_Txt", "RewardTXT" }) Child(go, name).AddComponent<Text>();
+        Child(go, "Flag").AddComponent<Image>();
+        GameObject stars = Child(go, "Stars");
+        for (int i = 1; i <= 3; i++) Child(stars, "Star" + i).AddComponent<Toggle>();
+        foreach (string name in new[] { "StorePanel", "ContestPointsSummary", "SpecialButtons", "WorldCupImg", "GalrotroCoins" }) Child(go, name);
+        foreach (string name in new[] { "Retry", "ClaimReward", "Menu", "Next", "ReMatch", "HighScores", "BtnShare" }) Child(go, name).AddComponent<Button>();
+        GameComplete screen = go.AddComponent<GameComplete>();
+        go.SetActive(true);
+        return screen;
+    }
+
+    /// <summary>The stadium's scoring objects, as the scene holds them (see MatchTests), for the teams already set.</summary>
+    public static SessionManager ScoringStadium()
+    {
+        SingleTon<DataManager>.Instance.GetAvailableTeamsCount();   // the data manager has loaded its files
+        new GameObject("Resources").AddComponent<ResourceItems>().TeamImages_Edge = new Sprite[40];
+        new GameObject("BowlingMarker");
+        GameObject mechanics = new GameObject("GameMechanics");
+        mechanics.SetActive(false);
+        GameMechanics gm = mechanics.AddComponent<GameMechanics>();
+        gm.enabled = false;
+        gm.bowlingBallObj = new GameObject("Ball");
+        Child(mechanics, "PlayerStats").AddComponent<PlayerStats>();
+        GameObject players = new GameObject("PlayerManagement");
+        players.SetActive(false);
+        players.AddComponent<PlayerManagement>().enabled = false;
+        foreach (string name in new[] { "Batsman", "Bowler", "Keeper", "Runner" })
+        {
+            GameObject p = Child(players, name);
+            p.AddComponent<AIController>().enabled = false;
+            p.AddComponent<MyPlayer>().enabled = false;
+        }
+        Child(players, "Umpire").AddComponent<Umpire>().enabled = false;
+        mechanics.SetActive(true);
+        players.SetActive(true);
+        GameWorld.Add<InGameManager>().gameObject.AddComponent<Commentator>();
+        SessionManager sessions = GameWorld.Add<SessionManager>();
+        GameWorld.Frames(1);
+        return sessions;
     }
 }
