@@ -617,9 +617,9 @@ public class DataManager : SingleTon<DataManager>
             foreach (string key in SingleTon<GameManager>.Instance.TeamInfo.Keys)
             {
                 Nation nation = GetNation(key);
-                // This relies on enum order: every value below EightyAllStars except None counts
+                // This relies on enum order: every value below Custom except None counts
                 // as a regular international side.
-                if ((nation < Nation.EightyAllStars) && (nation != Nation.None))
+                if ((nation < Nation.Custom) && (nation != Nation.None))
                 {
                     nations.Add(nation);
                 }
@@ -641,7 +641,7 @@ public class DataManager : SingleTon<DataManager>
             foreach (string key in SingleTon<GameManager>.Instance.TeamInfo.Keys)
             {
                 Nation nation = GetNation(key);
-                if ((nation < Nation.EightyAllStars) && (nation != Nation.None))
+                if ((nation < Nation.Custom) && (nation != Nation.None))
                 {
                     nations.Add(nation);
                 }
@@ -659,8 +659,8 @@ public class DataManager : SingleTon<DataManager>
             foreach (string key in SingleTon<GameManager>.Instance.TeamInfo.Keys)
             {
                 Nation nation = GetNation(key);
-                // The Big Bash range depends on enum order: it runs from just after ZimbabweBears
-                // up to and including BigBashHobartRiders.
+                // The Big Bash range depends on enum order: it runs from just after GujaratTigers
+                // up to and including HobartRiders.
                 if ((nation > Nation.GujaratTigers) && (nation <= Nation.HobartRiders))
                 {
                     nations.Add(nation);
@@ -717,9 +717,9 @@ public class DataManager : SingleTon<DataManager>
             foreach (string key in SingleTon<GameManager>.Instance.TeamInfo.Keys)
             {
                 Nation nation = GetNation(key);
-                // The beach range runs from just after BigBashHobartRiders up to and including
-                // BeachSydneyFighter. Custom is always appended at the end.
-                if ((nation > Nation.HobartRiders) && (nation <= Nation.HobartRiders))
+                // The beach range runs from just after GujaratTigers up to and including
+                // SydneyFighter. Custom is always appended at the end.
+                if ((nation > Nation.GujaratTigers) && (nation <= Nation.SydneyFighter))
                 {
                     nations.Add(nation);
                 }
@@ -742,7 +742,7 @@ public class DataManager : SingleTon<DataManager>
             foreach (string key in SingleTon<GameManager>.Instance.TeamInfo.Keys)
             {
                 Nation nation = GetNation(key);
-                if ((nation < Nation.EightyAllStars) && (nation != Nation.None))
+                if ((nation < Nation.Custom) && (nation != Nation.None))
                 {
                     nations.Add(nation);
                 }

@@ -12,7 +12,7 @@ using static Stadium;
 
 public class CareerModesTests
 {
-    static Button Btn(string name)
+    internal static Button Btn(string name)
     {
         return new GameObject(name).AddComponent<Button>();
     }
@@ -24,7 +24,7 @@ public class CareerModesTests
         typeof(WorldCup).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
-    static void FreshStart()
+    internal static void FreshStart()
     {
         GameWorld.NewStart();
         NextStart();
@@ -138,7 +138,7 @@ public class CareerModesTests
     }
 
     /// <summary>The Tournament menu screen with its sub-screens, as the menu scene holds it.</summary>
-    static Tournament TournamentScreen()
+    internal static Tournament TournamentScreen()
     {
         GameObject go = new GameObject("Tournaments");
         go.SetActive(false);

@@ -14,14 +14,14 @@ using static Stadium;
 
 public class MatchFlowTests
 {
-    static GameObject Child(GameObject parent, string name, params System.Type[] components)
+    internal static GameObject Child(GameObject parent, string name, params System.Type[] components)
     {
         GameObject child = new GameObject(name, components);
         child.transform.SetParent(parent.transform, false);
         return child;
     }
 
-    static T Screen<T>(GameObject manager, string name, UIEnums.UIScreenID id) where T : UIScreen
+    internal static T Screen<T>(GameObject manager, string name, UIEnums.UIScreenID id) where T : UIScreen
     {
         GameObject go = Child(manager, name);
         go.SetActive(false);
@@ -31,7 +31,7 @@ public class MatchFlowTests
     }
 
     /// <summary>A team list of the team screen: one item per team, as its CircularScroll holds them once built.</summary>
-    static GameObject TeamPanel(GameObject screen, string name, int teams)
+    internal static GameObject TeamPanel(GameObject screen, string name, int teams)
     {
         GameObject panel = Child(screen, name, typeof(ScrollRect));
         panel.AddComponent<CircularScroll>().itemPrefabs = new List<GameObject>();
@@ -46,7 +46,7 @@ public class MatchFlowTests
     }
 
     /// <summary>The scroll brings a team into the middle slot: its highlight turns fully opaque.</summary>
-    static void Highlight(GameObject panel, int index)
+    internal static void Highlight(GameObject panel, int index)
     {
         panel.GetComponentsInChildren<Exi_Team_Obj>()[index].transform.Find("HighLight").GetComponent<Image>().color = Color.white;
     }
