@@ -1,4 +1,5 @@
-// The start: does Unity's part and no more. It opens the first scene (EmptyScene, the permission gate), runs the
+// The start: does Unity's part and no more. It starts the stand-in of the game's web servers on this machine (stubs/
+// WebServer, once per process), opens the first scene (EmptyScene, the permission gate), runs the
 // frame loop, builds each scene that the game's own code loads, prints the game's log and the scenes reached, and
 // stops by itself after a number of frames (first argument, default 600 at 30 frames a second) or when the game quits.
 using System;
@@ -22,6 +23,7 @@ public static class Program
     public static void Run(int frames)
     {
         ScenesReached.Clear();
+        WebServer.Start();
         Resources.PrefabBuilder = Scenes.BuildPrefab;
         EngineLoop.SceneBuilder = name =>
         {

@@ -14,7 +14,7 @@ public static class Scenes
     {
         { "EmptyScene", new[] { typeof(EmptyScene) } },
         { "Intro", new[] { typeof(MeldeLia.PrivadorFb), typeof(MeldeLia.PrivadorGPGS), typeof(PrivadorAnalytics),
-            typeof(MeldeLia.PrivadorGreedyGame), typeof(Logos) } },
+            typeof(MeldeLia.PrivadorGreedyGame), typeof(BundleVersionChecker), typeof(ServerTimerGetter), typeof(Logos) } },
         { "Menu", new[] { typeof(Privador.UI.UIScreenManager), typeof(Privador.UI.UIPopUpManager), typeof(MainMenu), typeof(Options) } },
         { "Loading", new[] { typeof(LevelLoadManager) } },
         { "Stadium", new[] { typeof(SceneData), typeof(GameParameters), typeof(ResourceItems), typeof(CameraManager),
@@ -42,7 +42,7 @@ public static class Scenes
             GameObject go = new GameObject(type.Name);
             go.SetActive(false);
             Component script = go.AddComponent(type);
-            FillSceneReferences(script);
+            FillSceneReferences(script, held);
             if (script is Privador.UI.UIScreenManager)
             {
                 screens = go.transform;
@@ -68,13 +68,20 @@ public static class Scenes
         }
     }
 
-    static void FillSceneReferences(Component script)
+    /// <summary>Fills the serialized fields that the scene would: bare GameObjects, empty arrays and lists, the scene's
+    /// own script of a field's type, and the text that a setting GAME_&lt;field name&gt; gives a field.</summary>
+    static void FillSceneReferences(Component script, List<GameObject> scene)
     {
         for (Type t = script.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
         {
             foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
                 bool serialized = field.IsPublic || field.IsDefined(typeof(SerializeField), false);
+                string setting = Environment.GetEnvironmentVariable("GAME_" + field.Name);
+                if (serialized && field.FieldType == typeof(string) && setting != null)
+                {
+                    field.SetValue(script, setting);
+                }
                 if (!serialized || field.IsStatic || field.IsInitOnly || field.GetValue(script) != null)
                 {
                     continue;
@@ -92,6 +99,11 @@ public static class Scenes
                 else if (field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(List<>))
                 {
                     field.SetValue(script, Activator.CreateInstance(field.FieldType));
+                }
+                else if (typeof(MonoBehaviour).IsAssignableFrom(field.FieldType))
+                {
+                    GameObject holder = scene.Find(go => go.GetComponent(field.FieldType) != null);
+                    if (holder != null) field.SetValue(script, holder.GetComponent(field.FieldType));
                 }
             }
         }

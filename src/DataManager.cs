@@ -1109,11 +1109,11 @@ public class DataManager : SingleTon<DataManager>
             FetchData(_resourceFolderPath + "PlayerDataScripObj", DataType.PlayerProperties);
         }
 
-        // Only these two paths carry the persistent data prefix, so only they can be overridden by
-        // a file on the device. The rest load straight from bundled resources.
+        // The files the version check downloads carry the persistent data prefix, so a file on the
+        // device overrides the bundled one. StoreItems loads straight from bundled resources.
         FetchData(false, _applicationPath + _resourceFolderPath + "TeamProps", DataType.TeamInfo);
-        FetchData(false, _resourceFolderPath + "DailyRewards", DataType.DailyRewardsData);
-        FetchData(false, _resourceFolderPath + "ChallengeModePlayers", DataType.PlayersChallengeMode);
+        FetchData(false, _applicationPath + _resourceFolderPath + "DailyRewards", DataType.DailyRewardsData);
+        FetchData(false, _applicationPath + _resourceFolderPath + "ChallengeModePlayers", DataType.PlayersChallengeMode);
         FetchData(true, _resourceFolderPath + "StoreItems", DataType.StoreInfo);
 
         // This flag is set once every fetch has returned, whether or not each file was found or

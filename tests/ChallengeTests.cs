@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
 using System.Reflection;
-using System.Threading;
 using Privador;
 using Privador.GameConsts.Enums;
 using Privador.GameEvents;
@@ -176,57 +173,17 @@ public class ChallengeTests
         Assert.Equal(new[] { 9 }, save.GetIPLChallengeIndex());
     }
 
-    /// <summary>A stand-in of the game's web server: answers each path from the tree the project ships for that host.</summary>
-    sealed class WebServer : IDisposable
-    {
-        readonly HttpListener listener = new HttpListener();
-        public WebServer(string host)
-        {
-            string root = Path.Combine(AppContext.BaseDirectory, "Resources", "Server", host);
-            int port = 0;
-            for (int attempt = 0; attempt < 20 && !listener.IsListening; attempt++)
-            {
-                port = new System.Random().Next(20000, 60000);
-                try { listener.Prefixes.Clear(); listener.Prefixes.Add("http://127.0.0.1:" + port + "/"); listener.Start(); }
-                catch (HttpListenerException) { }
-            }
-            Environment.SetEnvironmentVariable("GAME_HTTP_HOSTS", host + "=http://127.0.0.1:" + port);
-            new Thread(() =>
-            {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext context;
-                    try { context = listener.GetContext(); } catch { return; }
-                    string file = Path.Combine(root, context.Request.Url.AbsolutePath.TrimStart('/'));
-                    byte[] body = File.Exists(file) ? File.ReadAllBytes(file) : new byte[0];
-                    context.Response.StatusCode = File.Exists(file) ? 200 : 404;
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                    context.Response.Close();
-                }
-            }) { IsBackground = true }.Start();
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("GAME_HTTP_HOSTS", null);
-            listener.Close();
-        }
-    }
-
     [Fact]
     public void TheDailyChallengeIsReadFromItsServerPlayedAndRecordedAsDone()
     {
         FreshStart();
-        using (new WebServer("static.games.example"))
+        WebServer.Start();
+        DailyTaskManager daily = SingleTon<DailyTaskManager>.Instance;
+        GameWorld.Frames(2);
+        daily.GetLiveChallenges();
+        for (int i = 0; i < 300 && daily.GetChallengesBySeries("Daily") == null; i++)
         {
-            DailyTaskManager daily = SingleTon<DailyTaskManager>.Instance;
-            GameWorld.Frames(2);
-            daily.GetLiveChallenges();
-            for (int i = 0; i < 300 && daily.GetChallengesBySeries("Daily") == null; i++)
-            {
-                Thread.Sleep(10);
-                GameWorld.Frames(1);
-            }
+            GameWorld.Frames(1);
         }
         DailyTaskManager tasks = SingleTon<DailyTaskManager>.Instance;
         Assert.Equal(new[] { "Daily" }, tasks.GetSeriesList());   // the server's list replaces the bundled one

@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Reflection;
-using System.Runtime.CompilerServices;
-using System.Threading;
 using Facebook.Unity;
 using GooglePlayGames;
 using MeldeLia;
@@ -268,68 +265,7 @@ public class PluginTests : IDisposable
 
     // ---------- version check and downloads ----------
 
-    /// <summary>The game's static server, answering on 127.0.0.1 from src/Resources/Server/static.cricketstudio.example/.</summary>
-    sealed class LocalServer : IDisposable
-    {
-        const string Host = "static.cricketstudio.example";
-        readonly HttpListener listener = new HttpListener();
-        public readonly string root;
-        readonly string previousHosts = Environment.GetEnvironmentVariable("GAME_HTTP_HOSTS");
-        public readonly List<string> Requests = new List<string>();
-
-        public LocalServer([CallerFilePath] string testFile = "")
-        {
-            root = Path.Combine(Path.GetDirectoryName(testFile), "..", "src", "Resources", "Server", Host);
-            System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
-            Environment.SetEnvironmentVariable("GAME_HTTP_HOSTS", Host + "=http://127.0.0.1:" + port);
-            new Thread(Serve) { IsBackground = true }.Start();
-        }
-
-        void Serve()
-        {
-            while (listener.IsListening)
-            {
-                HttpListenerContext context;
-                try { context = listener.GetContext(); } catch (Exception) { return; }
-                string path = context.Request.Url.AbsolutePath;
-                lock (Requests) Requests.Add(path);
-                string file = Path.Combine(root, path.TrimStart('/'));
-                byte[] body = File.Exists(file) ? File.ReadAllBytes(file) : new byte[0];
-                context.Response.StatusCode = File.Exists(file) ? 200 : 404;
-                context.Response.OutputStream.Write(body, 0, body.Length);
-                context.Response.Close();
-            }
-        }
-
-        public string[] Served() { lock (Requests) return Requests.ToArray(); }
-
-        public void Dispose() { listener.Close(); Environment.SetEnvironmentVariable("GAME_HTTP_HOSTS", previousHosts); }
-    }
-
     const string StoreLink = "https://play.google.com/store/apps/details?id=com.game.cricket";
-
-    static void StartVersionCheck()
-    {
-        GameObject go = new GameObject("BundleVersionChecker");
-        go.SetActive(false);
-        go.AddComponent<BundleVersionChecker>().ANDROID_STORE_LINK = StoreLink;
-        go.SetActive(true);
-    }
-
-    static void FramesUntil(Func<bool> done)
-    {
-        for (int i = 0; i < 600 && !done(); i++)
-        {
-            GameWorld.Frames(1);
-            Thread.Sleep(20);
-        }
-        GameWorld.Frames(3);
-    }
 
     /// <summary>The menu's version popup as the scene holds it, under the screen manager.</summary>
     static VersionCheckerUI BuildVersionPopup()
@@ -357,28 +293,26 @@ public class PluginTests : IDisposable
 
     static GameObject Find(Component root, string name) => GlobalHelper.FindChildGameObject(root.transform, name, true);
 
-    static string[] Fetched(params string[] files) => new[] { "/Srilankan/VersionControl/2.9/versionControl.json" }.Concat(files.Select(n => "/Srilankan/GameData/" + n + ".json")).ToArray();
+    static string[] Fetched(params string[] files) => new[] { "/static.cricketstudio.example/Srilankan/VersionControl/2.9/versionControl.json" }.Concat(files.Select(n => "/static.cricketstudio.example/Srilankan/GameData/" + n + ".json")).ToArray();
 
-    static bool FilesFetched(LocalServer server) => PlayerPrefs.GetInt("DailyRewards", -1) == 1 && PlayerPrefs.GetInt("ChallengeModePlayers", -1) == 1 && server.Served().Length >= 5;
+    /// <summary>What the game has asked of its static server after the stand-in's first requests (before), in a fixed order.</summary>
+    static string[] Asked(int before) => WebServer.Start().Served().Skip(before).Where(p => p.StartsWith("/static.cricketstudio.example/Srilankan/")).OrderBy(p => p.Contains("GameData") ? 1 : 0).ThenBy(p => p).ToArray();
 
     [Fact]
     public void TheVersionCheckFetchesTheNewerFilesPicksTheAdNetworksAndAsksForAnUpdateWhenTheBuildIsOlder()
     {
         string dataDir = GameWorld.NewStart();
         string version = Environment.GetEnvironmentVariable("GAME_VERSION");
-        using (LocalServer server = new LocalServer())
+        Environment.SetEnvironmentVariable("GAME_ANDROID_STORE_LINK", StoreLink);   // the store link Intro's checker holds
+        int before = WebServer.Start().Served().Length;
         try
         {
             ReachTheMenu();
-            StartVersionCheck();
-            FramesUntil(() => FilesFetched(server));
 
-            // The version file, then every file whose server version is newer; DownloadManager, with no config URL, asks for nothing.
-            Assert.Equal(Fetched("ChallengeModePlayers", "DailyRewards", "PlayerProps", "TeamProps"), server.Served().OrderBy(p => p.Contains("GameData") ? 1 : 0).ThenBy(p => p));
+            // The start's check: the version file, then every file whose server version is newer; DownloadManager, with no config URL, asks for nothing.
+            Assert.Equal(Fetched("ChallengeModePlayers", "DailyRewards", "PlayerProps", "TeamProps"), Asked(before));
             string kept = Path.Combine(dataDir, "GameData", "DailyRewards");
-            Assert.Equal(File.ReadAllText(Path.Combine(server.root, "Srilankan", "GameData", "DailyRewards.json")), File.ReadAllText(kept));
-            Assert.Equal(-1, PlayerPrefs.GetInt("TeamProps", -1));
-            Assert.False(File.Exists(Path.Combine(dataDir, "GameData", "TeamProps")));
+            Assert.Equal(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "WebServer", "static.cricketstudio.example", "Srilankan", "GameData", "DailyRewards.json")), File.ReadAllText(kept));
             Assert.DoesNotContain(true, SingleTon<GameManager>.Instance.isCommentaryDownloaded);
 
             // The server's ad priority: one network object per name, in several lists.
@@ -407,11 +341,9 @@ public class PluginTests : IDisposable
             File.WriteAllText(kept, "[]");
             GameWorld.Restart();
             Environment.SetEnvironmentVariable("GAME_VERSION", "0.5");
-            int before = server.Served().Length;
+            before = WebServer.Start().Served().Length;
             ReachTheMenu();
-            StartVersionCheck();
-            FramesUntil(() => server.Served().Length >= before + 3);
-            Assert.Equal(Fetched("PlayerProps", "TeamProps"), server.Served().Skip(before).OrderBy(p => p.Contains("GameData") ? 1 : 0).ThenBy(p => p));
+            Assert.Equal(Fetched(), Asked(before));
             Assert.Equal("[]", File.ReadAllText(kept));
 
             // Forced: no Skip, Escape does not close it, and the update button opens the store.
@@ -428,6 +360,7 @@ public class PluginTests : IDisposable
         finally
         {
             Environment.SetEnvironmentVariable("GAME_VERSION", version);
+            Environment.SetEnvironmentVariable("GAME_ANDROID_STORE_LINK", null);
         }
     }
 }

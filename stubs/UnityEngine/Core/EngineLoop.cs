@@ -38,6 +38,8 @@ namespace UnityEngine
 
         public static void Tick(float deltaTime)
         {
+            // While a web request is out, a frame lasts its time for real, so a wait counted in frames measures the network's.
+            if (WebExchange.pending > 0) System.Threading.Thread.Sleep((int)(deltaTime * 1000));
             Time.Advance(deltaTime);
             Input.BeginFrame();
             if (pendingScene != null) PerformSceneLoad();

@@ -25,8 +25,12 @@ namespace UnityEngine
         public string networkError { get; private set; }
         public string httpError { get; private set; }
 
+        // The exchanges not yet done, that EngineLoop waits for in real time.
+        internal static int pending;
+
         public void Start(string url, string method, byte[] body, string contentType)
         {
+            System.Threading.Interlocked.Increment(ref pending);
             Task.Run(() => Run(url, method, body, contentType));
         }
 
@@ -89,6 +93,7 @@ namespace UnityEngine
             {
                 data = data ?? new byte[0];
                 done = true;
+                System.Threading.Interlocked.Decrement(ref pending);
             }
         }
 
