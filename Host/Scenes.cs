@@ -16,7 +16,7 @@ public static class Scenes
         { "Intro", new[] { typeof(MeldeLia.PrivadorFb), typeof(MeldeLia.PrivadorGPGS), typeof(PrivadorAnalytics),
             typeof(MeldeLia.PrivadorGreedyGame), typeof(Logos) } },
         { "Menu", new[] { typeof(Privador.UI.UIScreenManager), typeof(Privador.UI.UIPopUpManager), typeof(MainMenu), typeof(Options) } },
-        { "Loading", new[] { typeof(LevelLoadManager) } },
+        { "Loading", new[] { typeof(LevelLoadManager), typeof(LoadingTips) } },
         { "Stadium", new[] { typeof(SceneData), typeof(GameParameters), typeof(ResourceItems), typeof(CameraManager),
             typeof(ParticleManager), typeof(PlayerManagement), typeof(GameMechanics), typeof(SessionManager),
             typeof(ScoreManager), typeof(HUD), typeof(InGameManager) } },

@@ -10,9 +10,10 @@ public static class GlobalHelper
 {
     /// <summary>
     /// Depth-first search of the descendants of parent for the first object with this name; null
-    /// when none matches. Without includeInactive, inactive objects and their children are skipped.
+    /// when none matches. Hidden objects are found too, unless includeInactive is false: then
+    /// inactive objects and their children are skipped.
     /// </summary>
-    public static GameObject FindChildGameObject(this Transform parent, string name, bool includeInactive = false)
+    public static GameObject FindChildGameObject(this Transform parent, string name, bool includeInactive = true)
     {
         if (parent == null)
         {

@@ -59,18 +59,25 @@ public class LevelLoadManager : MonoBehaviour
                 StartCoroutine(LoadLevel("Demo"));
                 break;
 
+            case Enums.Scenes.Day:
+            // The contest's rigs are stadium A's day ground, where its timer mode plays.
+            case Enums.Scenes.RigA:
+            case Enums.Scenes.RigAWkt:
             case Enums.Scenes.InGameStadiumA_DAY:
                 StartCoroutine(LoadLevel("InGameStadiumA_DAY"));
                 break;
 
+            case Enums.Scenes.Night:
             case Enums.Scenes.InGameStadiumA_NIGHT:
                 StartCoroutine(LoadLevel("InGameStadiumA_NIGHT"));
                 break;
 
+            case Enums.Scenes.Beach:
             case Enums.Scenes.InGameStadium_Beach:
                 StartCoroutine(LoadLevel("InGameStadium_Beach"));
                 break;
 
+            case Enums.Scenes.BeachNight:
             case Enums.Scenes.InGameStadium_City:
                 StartCoroutine(LoadLevel("InGameStadium_City"));
                 break;

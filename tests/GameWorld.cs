@@ -34,6 +34,27 @@ public static class GameWorld
         }
     }
 
+    /// <summary>Starts the game to the menu, with the menu screen's own children that its click handler looks at.</summary>
+    public static MainMenu ReachTheMenu()
+    {
+        Program.Run(300);
+        MainMenu mainMenu = UnityEngine.Object.FindObjectOfType<MainMenu>();
+        if (GlobalHelper.FindChildGameObject(mainMenu.transform, "MyTeamInfoPopup") == null) Stadium.Child(mainMenu.gameObject, "MyTeamInfoPopup").SetActive(false);
+        if (GlobalHelper.FindChildGameObject(mainMenu.transform, "StoreInfoPopup") == null) Stadium.Child(mainMenu.gameObject, "StoreInfoPopup").SetActive(false);
+        if (mainMenu.GetComponent<ScrollCheck>() == null) mainMenu.gameObject.AddComponent<ScrollCheck>();
+        return mainMenu;
+    }
+
+    /// <summary>A screen of the manager, hidden as a scene holds the screens it does not show yet.</summary>
+    public static T Screen<T>(GameObject manager, string name, Privador.UI.UIEnums.UIScreenID id) where T : Privador.UI.UIScreen
+    {
+        GameObject go = Stadium.Child(manager, name);
+        go.SetActive(false);
+        T screen = go.AddComponent<T>();
+        screen.screenID = id;
+        return screen;
+    }
+
     public static T Add<T>() where T : Component
     {
         return new GameObject(typeof(T).Name).AddComponent<T>();

@@ -431,6 +431,11 @@ namespace Privador
                 _purchasedStoreItems.Add(item);
                 SaveManager.SetString(PURCHASED_STORE_ITEMS_KEY, string.Join(",", _purchasedStoreItems));
                 PlayerPrefs.Save();
+                // The store screen, where there is one, shows the item owned at once.
+                if (Store.GetInstance() != null)
+                {
+                    Store.GetInstance().RefreshInappItemsAfterPurchase();
+                }
             }
 
             if (showMessage && UIPopUpManager.Instance != null)
