@@ -18,7 +18,7 @@ public static class Scenes
         { "Menu", new[] { typeof(Privador.UI.UIScreenManager), typeof(Privador.UI.UIPopUpManager), typeof(MainMenu), typeof(Options) } },
         { "Loading", new[] { typeof(LevelLoadManager), typeof(LoadingTips) } },
         { "Stadium", new[] { typeof(SceneData), typeof(GameParameters), typeof(ResourceItems), typeof(CameraManager),
-            typeof(ParticleManager), typeof(PlayerManagement), typeof(GameMechanics), typeof(SessionManager),
+            typeof(ParticleManager), typeof(PlayerManagement), typeof(GameMechanics), typeof(Privador.PlayerStats), typeof(SessionManager),
             typeof(ScoreManager), typeof(HUD), typeof(InGameManager) } },
         { "MiniKeeperGame", new[] { typeof(MiniGameUI), typeof(Launcher), typeof(Bm_SoundKeeperMode) } },
         { "DragRace", new[] { typeof(DragRacing.IGameInfo), typeof(DragRacing.SFXManager), typeof(DragRacing.Timer),

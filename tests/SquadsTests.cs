@@ -12,17 +12,6 @@ using static MatchFlowTests;
 
 public class SquadsTests
 {
-    /// <summary>The stadium scenes the host builds, each with the scoring sheet that its SessionManager finds.</summary>
-    static void StadiumsKeepScore()
-    {
-        System.Action<string> build = EngineLoop.SceneBuilder;
-        EngineLoop.SceneBuilder = name =>
-        {
-            new GameObject("PlayerStats").AddComponent<PlayerStats>();   // under GameMechanics in the scene
-            build(name);
-        };
-    }
-
     /// <summary>The stadium's two sessions once the toss hands the innings over: eleven players each, of their own side.</summary>
     static void AssertTwoElevens(Nation batting, Nation bowling)
     {
@@ -84,7 +73,6 @@ public class SquadsTests
         setup.OnClick(new GameObject("OverSelection").AddComponent<Button>());
         GameWorld.Frames(1);
         int before = Program.ScenesReached.Count;
-        StadiumsKeepScore();
         play.onClick.Invoke();
         GameWorld.Frames(30);
         Assert.Equal(new[] { "Loading", "InGameStadium_Beach" }, Program.ScenesReached.Skip(before).Take(2));
@@ -163,7 +151,6 @@ public class SquadsTests
 
         Tournament screen = Stadium.TournamentScreen();
         int before = Program.ScenesReached.Count;
-        StadiumsKeepScore();
         screen.OnClick(Btn("LeagueSelection_next"));
         GameWorld.Frames(30);
         Assert.Equal("Loading", Program.ScenesReached[before]);
