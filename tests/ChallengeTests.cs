@@ -16,7 +16,7 @@ public class ChallengeTests
     /// The stadium's objects the modes read, as the scene holds them (MatchTests' pattern), plus the HUD with the
     /// given children. GameMechanics, PlayerManagement and the players wake but stay disabled (art and animation).
     /// </summary>
-    static HUD Stadium(params string[] hudChildren)
+    internal static HUD Stadium(params string[] hudChildren)
     {
         GameManager game = SingleTon<GameManager>.Instance;
         game.TeamA = Nation.India;
@@ -57,7 +57,7 @@ public class ChallengeTests
     }
 
     /// <summary>A delivery as the stadium reports it when it is over.</summary>
-    static void Ball(int runs, WicketType wicket = WicketType.None, int batsman = 1, BallType type = BallType.Valid)
+    internal static void Ball(int runs, WicketType wicket = WicketType.None, int batsman = 1, BallType type = BallType.Valid)
     {
         BallData ball = new BallData();
         ball.SetBallData(28, type, false);
@@ -78,7 +78,7 @@ public class ChallengeTests
         }
     }
 
-    static void FreshStart()
+    internal static void FreshStart()
     {
         GameWorld.NewStart();
         NextStart();
@@ -231,7 +231,7 @@ public class ChallengeTests
         Assert.Equal(5, sixes.challengeProgressTracker.noOfSixes);
     }
 
-    static SuperSixesChallenge StartSuperSixes()
+    internal static SuperSixesChallenge StartSuperSixes()
     {
         FreshStart();
         SuperSixesModeManager manager = SingleTon<SuperSixesModeManager>.Instance;

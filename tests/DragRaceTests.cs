@@ -47,17 +47,6 @@ public class DragRaceTests : IDisposable
         return menu;
     }
 
-    internal static MainMenu ReachTheMenu()
-    {
-        Program.Run(300);
-        MainMenu mainMenu = UnityEngine.Object.FindObjectOfType<MainMenu>();
-        // The menu screen's own children that its click handler looks at.
-        if (GlobalHelper.FindChildGameObject(mainMenu.transform, "MyTeamInfoPopup", true) == null) Child(mainMenu.gameObject, "MyTeamInfoPopup").SetActive(false);
-        if (GlobalHelper.FindChildGameObject(mainMenu.transform, "StoreInfoPopup", true) == null) Child(mainMenu.gameObject, "StoreInfoPopup").SetActive(false);
-        if (mainMenu.GetComponent<ScrollCheck>() == null) mainMenu.gameObject.AddComponent<ScrollCheck>();
-        return mainMenu;
-    }
-
     static Button MenuButton(BikesMenu panel, string name)
     {
         return GlobalHelper.FindChildGameObject(panel.transform, name, true).GetComponent<Button>();
@@ -67,7 +56,7 @@ public class DragRaceTests : IDisposable
     public void ABikeBoughtWithCoinsIsPickedAndThePlayButtonStartsItsCareerRace()
     {
         GameWorld.NewStart();
-        MainMenu mainMenu = ReachTheMenu();
+        MainMenu mainMenu = GameWorld.ReachTheMenu();
         SingleTon<StoreManager>.Instance.AddCoins(2000);
         BikesMenu panel = BuildBikesPanel(mainMenu.transform);
         GameWorld.Frames(1);

@@ -21,15 +21,6 @@ public class MatchFlowTests
         return child;
     }
 
-    internal static T Screen<T>(GameObject manager, string name, UIEnums.UIScreenID id) where T : UIScreen
-    {
-        GameObject go = Child(manager, name);
-        go.SetActive(false);
-        T screen = go.AddComponent<T>();
-        screen.screenID = id;
-        return screen;
-    }
-
     /// <summary>A team list of the team screen: one item per team, as its CircularScroll holds them once built.</summary>
     internal static GameObject TeamPanel(GameObject screen, string name, int teams)
     {
@@ -65,11 +56,11 @@ public class MatchFlowTests
         manager.SetActive(false);
         UIScreenManager screens = manager.AddComponent<UIScreenManager>();
         // The difficulty picker's id is set in the scene; LevelSelection is no other screen's id here.
-        Diffuculty difficulty = Screen<Diffuculty>(manager, "Difficulty", UIEnums.UIScreenID.LevelSelection);
+        Diffuculty difficulty = GameWorld.Screen<Diffuculty>(manager, "Difficulty", UIEnums.UIScreenID.LevelSelection);
         difficulty.gameObject.SetActive(true);
         screens.screenToStart = UIEnums.UIScreenID.LevelSelection;
 
-        Exibition teamScreen = Screen<Exibition>(manager, "Exibition", UIEnums.UIScreenID.Exibition);
+        Exibition teamScreen = GameWorld.Screen<Exibition>(manager, "Exibition", UIEnums.UIScreenID.Exibition);
         ExhibitionModeUI teamUI = teamScreen.gameObject.AddComponent<ExhibitionModeUI>();
         List<Nation> userTeams = DataManager.Instance.GetAvailableTeams(true).Where(n => n != Nation.None).ToList();
         GameObject userPanel = TeamPanel(teamScreen.gameObject, "UserTeamPanel", userTeams.Count);
@@ -78,7 +69,7 @@ public class MatchFlowTests
         Child(teamScreen.gameObject, "OppTxt", typeof(Text));
         Button teamNext = Child(teamScreen.gameObject, "NextScreen", typeof(Button)).GetComponent<Button>();
 
-        Exibition setup = Screen<Exibition>(manager, "EX_Exibition", UIEnums.UIScreenID.EX_Exibition);
+        Exibition setup = GameWorld.Screen<Exibition>(manager, "EX_Exibition", UIEnums.UIScreenID.EX_Exibition);
         setup.stadiumSelectionPanel = Child(setup.gameObject, "StadiumPanel");
         setup.overSelectionPanel = Child(setup.gameObject, "OversPanel");
         Toggle galle = Child(setup.stadiumSelectionPanel, "Stadium_4", typeof(Toggle)).GetComponent<Toggle>();
@@ -180,7 +171,7 @@ public class MatchFlowTests
         GameObject manager = new GameObject("InGameUI");
         manager.SetActive(false);
         manager.AddComponent<UIScreenManager>().screenToStart = UIEnums.UIScreenID.HUD;
-        Screen<UIScreen>(manager, "HUD", UIEnums.UIScreenID.HUD).gameObject.SetActive(true);
+        GameWorld.Screen<UIScreen>(manager, "HUD", UIEnums.UIScreenID.HUD).gameObject.SetActive(true);
         return manager;
     }
 
@@ -203,7 +194,7 @@ public class MatchFlowTests
 
     static TossUI TossScreen(GameObject manager)
     {
-        TossUI toss = Screen<TossUI>(manager, "Toss", UIEnums.UIScreenID.Toss);
+        TossUI toss = GameWorld.Screen<TossUI>(manager, "Toss", UIEnums.UIScreenID.Toss);
         foreach (string name in new[] { "ChooseCoinSide", "SelectMode", "SelectBattingCotrolType", "UserLost", "ChangeDecission", "ChangeDecissionWithCoins" })
         {
             Child(toss.gameObject, name);
@@ -271,7 +262,7 @@ public class MatchFlowTests
     public void PauseStopsTheMatchResumeReturnsToTheHudAndQuitGoesBackToTheMenu()
     {
         GameObject manager = StartMatch(2, fromMenu: true);
-        PauseUI pause = Screen<PauseUI>(manager, "Pause", UIEnums.UIScreenID.PauseMenu);
+        PauseUI pause = GameWorld.Screen<PauseUI>(manager, "Pause", UIEnums.UIScreenID.PauseMenu);
         Child(pause.gameObject, "Pause_Restart", typeof(Button));
         Child(pause.gameObject, "Pause_RestartTXt", typeof(Text));
         pause.WindowPanels = new[] { "Main", "Controls", "Confirm", "Help" }.Select(n => Child(pause.gameObject, n)).ToArray();
@@ -320,7 +311,7 @@ public class MatchFlowTests
         GridTemplate template = rowPrefab.AddComponent<GridTemplate>();
         template.group = Child(rowPrefab, "Group");
         for (int i = 0; i < 7; i++) Child(template.group, "Item" + i, typeof(Text));
-        ScoreCardUI card = Screen<ScoreCardUI>(manager, "ScoreCard", UIEnums.UIScreenID.ScoreCard);
+        ScoreCardUI card = GameWorld.Screen<ScoreCardUI>(manager, "ScoreCard", UIEnums.UIScreenID.ScoreCard);
         ListItem list = card.gameObject.AddComponent<ListItem>();
         list.itemsNeeded = 2;
         list.gridTemplate = rowPrefab;

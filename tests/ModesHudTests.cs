@@ -1,4 +1,3 @@
-using System.Reflection;
 using Privador;
 using Privador.GameConsts.Enums;
 using UnityEngine;
@@ -11,20 +10,9 @@ using static Stadium;
 /// </summary>
 public class ModesHudTests
 {
-    /// <summary>ChallengeTests' fresh start, stadium (HUD given back), ball and super-sixes start, used as they are.</summary>
-    static object InChallengeTests(string name, params object[] args)
-    {
-        return typeof(ChallengeTests).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
-    }
-
-    static HUD StadiumHud()
-    {
-        return (HUD)InChallengeTests("Stadium", (object)new string[0]);
-    }
-
     static void Ball(int runs)
     {
-        InChallengeTests("Ball", runs, WicketType.None, 1, BallType.Valid);
+        ChallengeTests.Ball(runs);
     }
 
     static Text Label(GameObject parent, string name)
@@ -40,7 +28,7 @@ public class ModesHudTests
     [Fact]
     public void ADominatorCategoryAndTaskArePickedOnItsScreenAndItsCountersMoveWithEachBoundary()
     {
-        InChallengeTests("FreshStart");
+        ChallengeTests.FreshStart();
         GameObject root = new GameObject("DominatorScreen");
         root.SetActive(false);
         Child(Child(root, "CategoryView"), "FlagsHolder");
@@ -71,7 +59,7 @@ public class ModesHudTests
         Assert.Equal(GameMode.Dominator, SingleTon<GameManager>.Instance.GameMode);
 
         GameWorld.Frames(1);
-        HUD hud = StadiumHud();
+        HUD hud = ChallengeTests.Stadium();
         new GameObject("TimerAudio_Slow").AddComponent<AudioSource>();
         new GameObject("TimerAudio_Fast").AddComponent<AudioSource>();
         GameObject counters = new GameObject("DominatorHUD");
@@ -109,12 +97,12 @@ public class ModesHudTests
     [Fact]
     public void AStoryChaptersGoalCounterShowsOnTheHud()
     {
-        InChallengeTests("FreshStart");
+        ChallengeTests.FreshStart();
         StoryModeManager story = SingleTon<StoryModeManager>.Instance;
         story.StoryModeCurrentIndex = 1;                          // the second chapter: 25 more without a wicket
         story.StartStoryMode();
         GameWorld.Frames(1);
-        HUD hud = StadiumHud();
+        HUD hud = ChallengeTests.Stadium();
         GameObject goals = Child(hud.gameObject, "Goals");
         goals.SetActive(false);
         foreach (string c in new[] { "SixesCount", "FoursCount", "BoundariesCount" }) Label(Child(goals, c), c + "Txt");
@@ -134,7 +122,7 @@ public class ModesHudTests
     /// <summary>ChallengeTests' super-sixes start (80 m, 6 balls, bat 0 recommended), with the HUD's hearts, bat popup and distance marker.</summary>
     static SuperSixesChallenge SuperSixes(out LivesDisplay hearts, out Text batText, out DistanceMarker marker)
     {
-        SuperSixesChallenge challenge = (SuperSixesChallenge)InChallengeTests("StartSuperSixes");
+        SuperSixesChallenge challenge = ChallengeTests.StartSuperSixes();
         GameObject hud = HUD.Instance.gameObject;
         GameObject lives = new GameObject("Lives");
         lives.SetActive(false);

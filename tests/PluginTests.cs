@@ -42,17 +42,6 @@ public class PluginTests : IDisposable
         return child;
     }
 
-    static MainMenu ReachTheMenu()
-    {
-        Program.Run(300);
-        MainMenu mainMenu = UnityEngine.Object.FindObjectOfType<MainMenu>();
-        // The menu screen's own children that its click handler looks at.
-        if (GlobalHelper.FindChildGameObject(mainMenu.transform, "MyTeamInfoPopup", true) == null) Child(mainMenu.gameObject, "MyTeamInfoPopup").SetActive(false);
-        if (GlobalHelper.FindChildGameObject(mainMenu.transform, "StoreInfoPopup", true) == null) Child(mainMenu.gameObject, "StoreInfoPopup").SetActive(false);
-        if (mainMenu.GetComponent<ScrollCheck>() == null) mainMenu.gameObject.AddComponent<ScrollCheck>();
-        return mainMenu;
-    }
-
     /// <summary>The ad networks that AdManager holds for one kind of ad, in the order it tries them.</summary>
     static List<IAdBase> Networks(string kind)
     {
@@ -66,7 +55,7 @@ public class PluginTests : IDisposable
     public void ARewardedVideoWatchedToItsRewardFromTheMenuPaysTheCoinsAndASkippedOnePaysNothing()
     {
         GameWorld.NewStart();
-        MainMenu menu = ReachTheMenu();
+        MainMenu menu = GameWorld.ReachTheMenu();
         AdManager.Instance.Init("{\"VideoAds\":[\"zedo\"]}");
         WnEReward zedoSdk = new WnEReward();
         Button watch = new GameObject("WatchVideoBtn").AddComponent<Button>();
@@ -106,7 +95,7 @@ public class PluginTests : IDisposable
     public void QuittingFromTheMenuShowsTheFirstReadyInterstitialOfThePriorityAndQuitsWhenItCloses()
     {
         GameWorld.NewStart();
-        MainMenu menu = ReachTheMenu();
+        MainMenu menu = GameWorld.ReachTheMenu();
         AdManager.Instance.Init("{\"Interstitial\":[\"admob\",\"nosuchnetwork\",\"unityads\"]}");
         List<IAdBase> interstitials = Networks("Interstitial");
         Assert.Equal(new[] { typeof(NormetixAdMob), typeof(NormetixUnityAds) }, interstitials.Select(n => n.GetType()));
@@ -307,7 +296,7 @@ public class PluginTests : IDisposable
         int before = WebServer.Start().Served().Length;
         try
         {
-            ReachTheMenu();
+            GameWorld.ReachTheMenu();
 
             // The start's check: the version file, then every file whose server version is newer; DownloadManager, with no config URL, asks for nothing.
             Assert.Equal(Fetched("ChallengeModePlayers", "DailyRewards", "PlayerProps", "TeamProps"), Asked(before));
@@ -342,7 +331,7 @@ public class PluginTests : IDisposable
             GameWorld.Restart();
             Environment.SetEnvironmentVariable("GAME_VERSION", "0.5");
             before = WebServer.Start().Served().Length;
-            ReachTheMenu();
+            GameWorld.ReachTheMenu();
             Assert.Equal(Fetched(), Asked(before));
             Assert.Equal("[]", File.ReadAllText(kept));
 

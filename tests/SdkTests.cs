@@ -41,7 +41,7 @@ public class SdkTests : IDisposable
     public void TheKeeperGameStartedFromTheMenuHoldsItsLauncherSoItsGameOverScreenShowsTheRound()
     {
         GameWorld.NewStart();
-        MainMenu menu = DragRaceTests.ReachTheMenu();
+        MainMenu menu = GameWorld.ReachTheMenu();
         Action<string> build = EngineLoop.SceneBuilder;
         EngineLoop.SceneBuilder = name => { build(name); if (name == "MiniKeeperGame") LayOutKeeperScreens(); };
         menu.OnClick(new GameObject("KeepingPlay").AddComponent<Button>());

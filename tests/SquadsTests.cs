@@ -36,7 +36,7 @@ public class SquadsTests
         manager.SetActive(false);
         UIScreenManager screens = manager.AddComponent<UIScreenManager>();
         screens.screenToStart = UIEnums.UIScreenID.BeachExhibition;
-        Exibition teamScreen = Screen<Exibition>(manager, "BeachExhibition", UIEnums.UIScreenID.BeachExhibition);
+        Exibition teamScreen = GameWorld.Screen<Exibition>(manager, "BeachExhibition", UIEnums.UIScreenID.BeachExhibition);
         teamScreen.gameObject.AddComponent<ExhibitionModeUI>().IsBeach = true;
         teamScreen.gameObject.SetActive(true);
         GameObject userPanel = TeamPanel(teamScreen.gameObject, "UserTeamPanel", 6);
@@ -45,7 +45,7 @@ public class SquadsTests
         Child(teamScreen.gameObject, "OppTxt", typeof(Text));
         Button teamNext = Child(teamScreen.gameObject, "NextScreen", typeof(Button)).GetComponent<Button>();
 
-        Exibition setup = Screen<Exibition>(manager, "EX_Exibition", UIEnums.UIScreenID.EX_Exibition);
+        Exibition setup = GameWorld.Screen<Exibition>(manager, "EX_Exibition", UIEnums.UIScreenID.EX_Exibition);
         setup.stadiumSelectionPanel = Child(setup.gameObject, "StadiumPanel");
         for (int i = 1; i < 5; i++) Child(setup.stadiumSelectionPanel, "Stadium_" + i, typeof(Toggle));
         setup.overSelectionPanel = Child(setup.gameObject, "OversPanel");
@@ -103,7 +103,7 @@ public class SquadsTests
             for (int i = 1; i <= 6; i++) Child(Child(screen.LeagueList, "Leauges_" + pool + i), "Label", typeof(Text));
         Child(screen.LeagueList, "PoolAtxt");
         Child(screen.LeagueList, "PoolBtxt");
-        Exibition overs = Screen<Exibition>(manager, "TournamentOverScreen", UIEnums.UIScreenID.TournamentOverScreen);
+        Exibition overs = GameWorld.Screen<Exibition>(manager, "TournamentOverScreen", UIEnums.UIScreenID.TournamentOverScreen);
         overs.gameObject.AddComponent<ExhibitionModeUI>().TournamentOverSelection = true;
         Button oversNext = Child(overs.gameObject, "NextScreen", typeof(Button)).GetComponent<Button>();
         Child(overs.gameObject, "FixedOvers").AddComponent<StaticOverPanel>().noOfOvers = 5;

@@ -172,13 +172,7 @@ public static class Stadium
     {
         SingleTon<DataManager>.Instance.GetAvailableTeamsCount();   // the data manager has loaded its files
         new GameObject("Resources").AddComponent<ResourceItems>().TeamImages_Edge = new Sprite[40];
-        new GameObject("BowlingMarker");
-        GameObject mechanics = new GameObject("GameMechanics");
-        mechanics.SetActive(false);
-        GameMechanics gm = mechanics.AddComponent<GameMechanics>();
-        gm.enabled = false;
-        gm.bowlingBallObj = new GameObject("Ball");
-        Child(mechanics, "PlayerStats").AddComponent<PlayerStats>();
+        GameObject mechanics = Mechanics().gameObject;
         GameObject players = new GameObject("PlayerManagement");
         players.SetActive(false);
         players.AddComponent<PlayerManagement>().enabled = false;
