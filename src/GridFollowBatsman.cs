@@ -1,18 +1,25 @@
 using UnityEngine;
+using Privador.GameConsts.Enums;
 
 /// <summary>
-/// Keeps the grid of bat contact positions in front of the batsman. SetGridOffset mirrors the grid
-/// sideways, which is needed when the batsman changes from right to left handed and back.
+/// Keeps the grid of bat contact positions in front of the batsman. The scene lays the grid out for a
+/// right-hander; SetGridOffset mirrors that layout sideways while the current batsman is left handed.
 /// </summary>
 public class GridFollowBatsman : MonoBehaviour
 {
+    Vector3 _rightHandPos;
+    Vector3 _rightHandScale;
+
+    void Awake()
+    {
+        _rightHandPos = transform.localPosition;
+        _rightHandScale = transform.localScale;
+    }
+
     public void SetGridOffset()
     {
-        Vector3 pos = transform.localPosition;
-        pos.x = -pos.x;
-        transform.localPosition = pos;
-        Vector3 scale = transform.localScale;
-        scale.x = -scale.x;
-        transform.localScale = scale;
+        float side = PlayerManagement.Instance.currentBatsman.Properties.battingStyle == BattingStyle.LeftHand ? -1f : 1f;
+        transform.localPosition = new Vector3(side * _rightHandPos.x, _rightHandPos.y, _rightHandPos.z);
+        transform.localScale = new Vector3(side * _rightHandScale.x, _rightHandScale.y, _rightHandScale.z);
     }
 }
