@@ -133,4 +133,43 @@ public class StadiumJobsTests
             Bowl(runs[ball]);
         }
     }
+
+    /// <summary>The joystick of the HUD as the stadium holds it: its preset buttons, text, direction, ground and map of fielders.</summary>
+    static JoystickControl Joystick()
+    {
+        GameObject go = new GameObject("Joystick");
+        go.SetActive(false);
+        Child(go, "Setup").AddComponent<RectTransform>();
+        foreach (string side in new[] { "Left", "Right" }) Child(go, side).AddComponent<Button>();
+        Child(go, "Direction").AddComponent<Image>();
+        Child(go, "PresetInfoTxt").AddComponent<Text>();
+        Child(go, "Ground");
+        GameObject map = Child(go, "UIFielders");
+        map.AddComponent<RectTransform>();
+        for (int i = 0; i < 11; i++) Child(map, "Dot" + i).AddComponent<RectTransform>();
+        return go.AddComponent<JoystickControl>();
+    }
+
+    [Fact]
+    public void TheJoysticksPresetButtonSetsTheNextField()
+    {
+        GameWorld.NewStart();
+        JoystickControl joystick = Joystick();
+        StartStadium(joystick);
+        InGameManager.Instance.OnTossSelected(false);            // the user bowls and sets the field
+        joystick.gameObject.SetActive(true);
+        PlayerManagement players = PlayerManagement.Instance;
+        Vector3[] before = Array.ConvertAll(players.Fielders, f => f.transform.position);
+
+        joystick.transform.Find("Right").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(Presets.PresetType.P2, players.CurrentPreset);
+        Vector3 centre = ScoreManager.Instance.scoringCenter.position;
+        for (int i = 0; i < players.Fielders.Length; i++)
+        {
+            Vector3 at = players.Fielders[i].transform.position;
+            Assert.NotEqual(before[i], at);
+            Assert.InRange(Vector3.Distance(at, centre), 5f, ScoreManager.Instance.fourRadius);   // off the pitch, inside the rope
+            Assert.Equal(MyPlayer.PlayerAction.PA_FieldingIdle, players.Fielders[i].CurrentPlayerAction);
+        }
+    }
 }
