@@ -72,8 +72,8 @@ public class BallMovement : MonoBehaviour
 
     /// <summary>
     /// Clears the previous ball's outcome, aims the ball from where it is (the bowler's wrist) at
-    /// the pitching point with the speed chosen on the meter, and tells GameMechanics where and
-    /// when it reaches the batsman.
+    /// the pitching point with the speed chosen on the meter, tells GameMechanics where and when
+    /// it reaches the batsman, and starts recording the delivery for the replay.
     /// </summary>
     void StartDelivery()
     {
@@ -123,6 +123,8 @@ public class BallMovement : MonoBehaviour
         mechanics.TimeToPlayShotAnimation = Mathf.Max(0f, timeToCrease - PlayerActionImp.FrameTimeToPlayBattingAnim);
         mechanics.StartTimer = true;
         curBallState = BallState.BOWLING;
+        ReplaySystem.RecordGameObject(gameObject, true);
+        ReplaySystem.StartRecording();
     }
 
     /// <summary>
@@ -428,14 +430,16 @@ public class BallMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// Ends the delivery: the ball's outcome goes to GameMechanics, which moves the match on to
-    /// the next ball, the ball is put away and the bowler walks back to the mark.
+    /// Ends the delivery: its recording stops, the ball's outcome goes to GameMechanics, which
+    /// moves the match on to the next ball, the ball is put away and the bowler walks back to the
+    /// mark.
     /// </summary>
     public void BowlerBackToBowlingMark()
     {
         CancelInvoke();
         curBallState = BallState.NONE;
         velocityVector = Vector3.zero;
+        ReplaySystem.StopRecording();
         GameMechanics mechanics = GameMechanics.Instance;
         if (_isBallLive && mechanics._ballData != null)
         {

@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Stands in for the EZ Replay Manager asset: while recording it keeps, every frame, the position
+/// Stands in for the EZ Replay Manager asset: while recording it keeps, from the frame it starts
+/// and every frame after, the position
 /// and rotation of each object marked for recording; playing puts the recorded frames back on the
 /// objects, from one frame to another (-1: the last), a given number of frames per step.
 /// </summary>
@@ -56,6 +57,17 @@ public class EZReplayManager : MonoBehaviour
         _frame = 0;
         _action = ActionMode.RECORD;
         _view = ViewMode.LIVE;
+        Capture();
+    }
+
+    void Capture()
+    {
+        foreach (Marked m in _marked)
+        {
+            m.positions.Add(m.isWorldPos ? m.go.transform.position : m.go.transform.localPosition);
+            m.rotations.Add(m.isWorldPos ? m.go.transform.rotation : m.go.transform.localRotation);
+        }
+        _frame++;
     }
 
     public void stop()
@@ -99,12 +111,7 @@ public class EZReplayManager : MonoBehaviour
         _marked.RemoveAll(m => m.go == null);
         if (_action == ActionMode.RECORD)
         {
-            foreach (Marked m in _marked)
-            {
-                m.positions.Add(m.isWorldPos ? m.go.transform.position : m.go.transform.localPosition);
-                m.rotations.Add(m.isWorldPos ? m.go.transform.rotation : m.go.transform.localRotation);
-            }
-            _frame++;
+            Capture();
         }
         else if (_action == ActionMode.PLAY)
         {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Per-build settings, loaded by GameManager from the "ProjectSettings" resource. The values below
-/// stand in for that asset: a Sri Lanka build with no replay system.
+/// stand in for that asset: a Sri Lanka build with the replay system.
 /// </summary>
 public class ProjectConfiguration : ScriptableObject
 {
@@ -17,7 +17,7 @@ public class ProjectConfiguration : ScriptableObject
     }
 
     public GameType gameType = GameType.Srilanka;
-    public bool allowReplaySystem = false;
+    public bool allowReplaySystem = true;
     public bool enableBallTrailAlways = false;
     public int specificPlayerId = -1;
     public int WatchVideoRewardCoins = 50;

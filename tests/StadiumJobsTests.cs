@@ -41,6 +41,8 @@ public class StadiumJobsTests
         Child(stadium, "BattingTimingSlider").AddComponent<Slider>();
         Child(stadium, "Target");
         Child(stadium, "UIScreenManager").AddComponent<UIScreenManager>();
+        GameObject sound = Child(stadium, "AudioManager");
+        sound.AddComponent<AudioManager>().myaudio = sound.AddComponent<AudioSource>();
         GameObject sceneData = Child(stadium, "SceneData");
         foreach (string cam in new[] { "CatchCamera", "FieldingCam", "CelebrationCamera" }) Child(sceneData, cam);
         SceneData art = sceneData.AddComponent<SceneData>();
@@ -59,12 +61,14 @@ public class StadiumJobsTests
         gm.swipeTimings = new[] { new GameMechanics.SwipeTimings(), new GameMechanics.SwipeTimings(), new GameMechanics.SwipeTimings() };
         gm._ballSpeedForBatting = new GameMechanics.BallSpeedForBatting();
         gm._ballTextures = Blank(8);
+        gm.AudioFiles = new AudioClip[24];                       // the scene's sound slots, no sounds
         gm.bowlingBallObj = Child(mechanics, "BowlingBall");
         gm.bowlingBallObj.AddComponent<BallMovement>();
         gm.bowlingBallObj.SetActive(false);
         gm.fakeBall = Child(mechanics, "FakeBall");
         gm.fakeBall.AddComponent<MeshRenderer>();
         Child(mechanics, "PlayerStats").AddComponent<PlayerStats>();
+        Child(mechanics, "ThirdUmpire_Hoarding");
         GameObject cells = Child(mechanics, "BallPositions");
         gm.gridPosList = new List<Transform>();
         foreach (float y in new[] { 1.0f, 0.6f, 0.2f })
@@ -103,6 +107,7 @@ public class StadiumJobsTests
         overlay.AddComponent<Image>();
         overlay.AddComponent<HUDController>();
         Child(overlay, "FieldersMap").AddComponent<FieldersSetupUI>().gameObject.SetActive(false);   // shown while the user sets a field
+        Child(hud, "ScoreDisplay").AddComponent<ScoreDisplay>();
         if (onHud != null) onHud.transform.SetParent(hud.transform, false);
         Child(stadium, "InputManager").AddComponent<InputManager>();
         Child(stadium, "ScoreManager").AddComponent<ScoreManager>();
@@ -171,5 +176,46 @@ public class StadiumJobsTests
             Assert.InRange(Vector3.Distance(at, centre), 5f, ScoreManager.Instance.fourRadius);   // off the pitch, inside the rope
             Assert.Equal(MyPlayer.PlayerAction.PA_FieldingIdle, players.Fielders[i].CurrentPlayerAction);
         }
+    }
+
+    [Fact]
+    public void ADeliveryThatBowlsTheBatsmanIsRecordedAndPlayedBackAfterIt()
+    {
+        GameWorld.NewStart();
+        StartStadium();
+        InGameManager.Instance.OnTossSelected(true);
+        GameWorld.Frames(5);                                     // the stadium's first frames put the players on their marks
+        GameMechanics gm = GameMechanics.Instance;
+        gm.MarkerPos = new Vector3(-9f, 0f, 5f);                  // on middle stump: the batsman misses and is bowled
+        gm.ReleaseTheBall(new Vector3(-9f, 2f, -12f));
+        Transform ball = gm.bowlingBallObj.transform;
+        List<Vector3> flight = new List<Vector3> { ball.position };
+        for (int i = 0; i < 200 && gm.bowlingBallObj.activeSelf; i++)
+        {
+            GameWorld.Frames(1);
+            flight.Add(ball.position);
+        }
+        Assert.Equal(WicketType.Bowled, gm.WicketType);
+        Assert.False(gm.bowlingBallObj.activeSelf);               // the delivery is over
+        Assert.True(ReplaySystem.IsRecorded);
+        Assert.False(ReplaySystem.IsRecording());
+
+        // The umpire gives the batsman out; once his signal is over, the replay.
+        for (int i = 0; i < 400 && !ReplaySystem.IsReplay(); i++) GameWorld.Frames(1);
+        Assert.Equal(InGameManager.InGameStateType.IGS_Replay, InGameManager.Instance.CurrentState);
+        Assert.True(ReplaySystem.IsReplay());
+        List<Vector3> replayed = new List<Vector3>();
+        for (int i = 0; i < 200 && ReplaySystem.IsReplay(); i++)
+        {
+            replayed.Add(ball.position);
+            GameWorld.Frames(1);
+        }
+        Assert.False(ReplaySystem.IsReplay());
+        Assert.True(replayed.Count > 10);
+        Assert.All(replayed, p => Assert.Contains(p, flight));
+        Assert.Equal(flight[flight.Count - 1], ball.position);     // played to the end of the delivery
+        Assert.False(ReplaySystem.IsRecorded);                     // a recording is played once
+        GameWorld.Frames(1);
+        Assert.NotEqual(InGameManager.InGameStateType.IGS_Replay, InGameManager.Instance.CurrentState);
     }
 }
