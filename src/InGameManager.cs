@@ -759,6 +759,10 @@ public class InGameManager : MonoBehaviour {
     }
 
     void OnDestroy () {
+        if (Privador.EventManager.Instance)
+        {
+            RemoveListners();
+        }
     }
 
 	/// <summary>
