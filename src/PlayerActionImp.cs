@@ -91,8 +91,9 @@ public class PlayerActionImp
     }
 
     /// <summary>
-    /// The bowler at the mark. After a moment the AI picks a pitching point and its swing and
-    /// starts the run; the user goes on to choose the direction.
+    /// The bowler at the mark. After a moment the AI picks a pitching point and its swing, oversteps
+    /// on a ball the match marked as a no-ball, and starts the run; the user goes on to choose the
+    /// direction.
     /// </summary>
     public class BowlingIdle : PlayerState
     {
@@ -129,6 +130,10 @@ public class PlayerActionImp
                     BowlingMarker.Instance.PlaceMarker(marker);
                 }
                 GameMechanics.Instance.SetSwing(_player.GetSwingControlSpeed(), true);
+                if (InGameManager.Instance.IsNoBall(SessionManager.Instance.GetNumberOfBallsBowled()))
+                {
+                    GameMechanics.Instance.BallType = BallType.LegNoBall;
+                }
                 _player.SetStateTo(MyPlayer.PlayerAction.PA_BowlingRun);
             }
             else
