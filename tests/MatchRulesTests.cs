@@ -11,109 +11,6 @@ using static Stadium;
 
 public class MatchRulesTests
 {
-    // As MatchSidesTests lays out the pitch: the bowler runs in from low z toward the batsman at high z.
-    static readonly Vector3 BattingStumps = new Vector3(-9f, 0f, 10f);
-    static readonly Vector3 BowlingStumps = new Vector3(-9f, 0f, -10f);
-
-    /// <summary>
-    /// The stadium as MatchSidesTests rebuilds it (players with faces and kits, fielders, camera manager), with
-    /// the HUD's overlay of PlayTests (run button, tutorial texts, the given batting control) and any extra HUD
-    /// part the test hands in, and the scene's event system.
-    /// </summary>
-    static void StartStadium(Vector3? fielderAt = null, Component onOverlay = null, Component onHud = null)
-    {
-        GameManager game = SingleTon<GameManager>.Instance;
-        game.GameMode = GameMode.Exibition;
-        game.TeamA = Nation.India;
-        game.TeamB = Nation.Australia;
-        game.numberOfOvers = 2;
-        SingleTon<DataManager>.Instance.GetAvailableTeamsCount();
-        LoadTeams(game);
-
-        GameObject stadium = new GameObject("Stadium");
-        stadium.SetActive(false);
-        GameObject marker = At(stadium, "BowlingMarker", new Vector3(-9f, 0f, 4.5f));
-        Child(marker, "MarkerMesh").AddComponent<MeshRenderer>();
-        Child(marker, "TutorialMarker");
-        marker.AddComponent<BowlingMarker>();
-        At(stadium, "ShortLength", new Vector3(-9f, 0f, 2f));
-        At(stadium, "FullLength", new Vector3(-9f, 0f, 7f));
-        At(stadium, "BowlingStumps", BowlingStumps);
-        Child(stadium, "BattingBroadcastCam");
-        Child(stadium, "BattingTimingSlider").AddComponent<Slider>();
-        Child(stadium, "Target");
-        Child(stadium, "Cameras").AddComponent<CameraManager>();
-        Child(stadium, "EventSystem").AddComponent<EventSystem>();
-        GameObject sceneData = Child(stadium, "SceneData");
-        foreach (string cam in new[] { "CatchCamera", "FieldingCam", "CelebrationCamera" }) Child(sceneData, cam);
-        SceneData art = sceneData.AddComponent<SceneData>();
-        art.faceTextures = Blank(8);
-        art.numTextures = Blank(10);
-        foreach (Nation nation in new[] { Nation.India, Nation.Australia })
-        {
-            SceneData.TeamJerseyData kit = new SceneData.TeamJerseyData { team = nation, nationTex = new Texture2D(8, 8, TextureFormat.RGBA32, false) };
-            kit.Update();
-            art.teamJerseyData.Add(kit);
-        }
-
-        GameObject mechanics = Child(stadium, "GameMechanics");
-        GameMechanics gm = mechanics.AddComponent<GameMechanics>();
-        gm.timerModeElements = new GameObject[0];
-        gm.swipeTimings = new[] { new GameMechanics.SwipeTimings(), new GameMechanics.SwipeTimings(), new GameMechanics.SwipeTimings() };
-        gm._ballSpeedForBatting = new GameMechanics.BallSpeedForBatting();
-        gm._ballTextures = Blank(8);
-        gm.bowlingBallObj = Child(mechanics, "BowlingBall");
-        gm.bowlingBallObj.AddComponent<BallMovement>();
-        gm.bowlingBallObj.SetActive(false);
-        gm.fakeBall = Child(mechanics, "FakeBall");
-        gm.fakeBall.AddComponent<MeshRenderer>();
-        Child(mechanics, "PlayerStats").AddComponent<PlayerStats>();
-        GameObject cells = Child(mechanics, "BallPositions");
-        gm.gridPosList = new List<Transform>();
-        foreach (float y in new[] { 1.0f, 0.6f, 0.2f })
-            foreach (float x in new[] { -9.3f, -9f, -8.7f })
-                gm.gridPosList.Add(At(cells, "Cell", new Vector3(x, y, BattingStumps.z)).transform);
-        At(mechanics, "pfWickets", BattingStumps).AddComponent<Stumps>();
-        At(mechanics, "pfBowlingWickets", BowlingStumps).AddComponent<Stumps>();
-        PlayableShots shots = mechanics.AddComponent<PlayableShots>();
-        shots.gridsList = new List<Grid>();
-        for (int i = 0; i < 9; i++) shots.gridsList.Add(new Grid { playableDirs = new List<SwipeDirection> { SwipeDirection.Up, SwipeDirection.Right } });
-
-        GameObject players = Child(stadium, "PlayerManagement");
-        players.AddComponent<PlayerManagement>();
-        AddPlayer(players, "Batsman", BattingStumps + new Vector3(0.5f, 0f, 0f));
-        AddPlayer(players, "Bowler", Vector3.zero);
-        AddPlayer(players, "Keeper", BattingStumps + new Vector3(0f, 0f, 8f));
-        AddPlayer(players, "Runner", Vector3.zero);
-        if (fielderAt != null) AddPlayer(players, "Fielder", fielderAt.Value).tag = "Fielder";
-        Child(players, "Umpire").AddComponent<Umpire>().enabled = false;
-
-        GameObject hud = Child(stadium, "HUD");
-        hud.AddComponent<HUD>();
-        GameObject overlay = Child(hud, "HUDController");
-        foreach (string part in new[] { "RUN", "Setup", "PowershotDescription", "StumpingPreview", "Arrow", "ArrowGroup" }) Child(overlay, part);
-        GameObject run = overlay.transform.Find("RUN").gameObject;
-        run.AddComponent<Button>().image = run.AddComponent<Image>();
-        run.AddComponent<Animator>();
-        Child(run, "Label").AddComponent<Text>();
-        overlay.transform.Find("Setup").gameObject.AddComponent<RectTransform>();
-        overlay.transform.Find("PowershotDescription").gameObject.SetActive(false);   // a page shown on demand
-        Child(overlay, "HelpTxt").AddComponent<Text>();
-        Child(overlay, "TapArea").AddComponent<Image>();
-        overlay.AddComponent<Image>();
-        overlay.AddComponent<HUDController>();
-        overlay.AddComponent<HUDControllerTutorial>();
-        if (onOverlay != null) onOverlay.transform.SetParent(overlay.transform, false);
-        if (onHud != null) onHud.transform.SetParent(hud.transform, false);
-        Child(stadium, "InputManager").AddComponent<InputManager>();
-        Child(stadium, "ScoreManager").AddComponent<ScoreManager>();
-
-        stadium.SetActive(true);
-        GameWorld.Add<InGameManager>();
-        GameWorld.Add<SessionManager>();
-        GameWorld.Frames(1);
-    }
-
     static void Tap(Vector3 at)
     {
         Input.mousePosition = at;
@@ -168,7 +65,7 @@ public class MatchRulesTests
     public void AThrowThatBreaksTheStumpsBeforeTheRunnerMakesHisGroundRunsHimOut()
     {
         GameWorld.NewStart();
-        StartStadium(fielderAt: new Vector3(-25f, 0f, 2f));
+        MatchStadium(fielders: new[] { new Vector3(-25f, 0f, 2f) });
         // The non-striker is the slower: furthest from his ground, the throw goes to the keeper's end he runs to.
         BallData ball = DriveSquareAndRun(5f, 3f);
         Assert.Equal(WicketType.Runout, ball.WicketInfo.WicketType);
@@ -183,7 +80,7 @@ public class MatchRulesTests
     public void ARunnerWhoMakesHisGroundBeforeTheThrowArrivesIsNotOut()
     {
         GameWorld.NewStart();
-        StartStadium(fielderAt: new Vector3(-25f, 0f, 2f));
+        MatchStadium(fielders: new[] { new Vector3(-25f, 0f, 2f) });
         BallData ball = DriveSquareAndRun(5f, 5f);
         Assert.True(GameMechanics.Instance.IsStumped);          // the throw still broke the stumps, too late
         Assert.Equal(WicketType.None, ball.WicketInfo.WicketType);
@@ -230,7 +127,7 @@ public class MatchRulesTests
         GameWorld.NewStart();
         SingleTon<GameManager>.Instance.BattingControlType = BattingControlsType.Tap;
         BattingControlsUI panel = ClassicPanel();
-        StartStadium(onHud: panel);
+        MatchStadium(onHud: panel);
         panel.gameObject.SetActive(true);
         GameWorld.Frames(1);
         Assert.Same(panel, HUD.Instance.GetBattingControlsUI());
@@ -301,7 +198,7 @@ public class MatchRulesTests
     {
         GameWorld.NewStart();
         SwipeBattingControl control = SwipeControl();
-        StartStadium(onOverlay: control);
+        MatchStadium(onOverlay: control);
         control.gameObject.SetActive(true);
         InGameManager.Instance.OnTossSelected(true);
         TutorialManager tutorial = SingleTon<TutorialManager>.Instance;

@@ -11,100 +11,17 @@ using static Stadium;
 
 public class MatchSidesTests
 {
-    // The pitch as the stadium lays it out: the bowler runs in from low z toward the batsman at high z, the full-length
-    // marker nearer the batsman than the short-length one (the order AIController's length bands and the marker drag read).
-    static readonly Vector3 BattingStumps = new Vector3(-9f, 0f, 10f);
-    static readonly Vector3 FullLength = new Vector3(-9f, 0f, 7f);
-    static readonly Vector3 ShortLength = new Vector3(-9f, 0f, 2f);
-
-    /// <summary>
-    /// The stadium as PlayTests rebuilds it, with what the sides, the bowling meters and the fielding read: SceneData's
-    /// face and number textures and one kit per team (blank placeholders of the scene's art), the players with faces
-    /// and bodies, one fielder, the HUD's bowling meters, the camera manager. PlayerManagement runs.
-    /// </summary>
-    static void StartStadium(Vector3? fielderAt = null)
+    /// <summary>The stadium (Stadium.MatchStadium) with the HUD's bowling meters and the given fielders.</summary>
+    static void StartStadium(params Vector3[] fielders)
     {
-        GameManager game = SingleTon<GameManager>.Instance;
-        game.GameMode = GameMode.Exibition;
-        game.TeamA = Nation.India;
-        game.TeamB = Nation.Australia;
-        game.numberOfOvers = 2;
-        SingleTon<DataManager>.Instance.GetAvailableTeamsCount();
-        LoadTeams(game);
-
-        GameObject stadium = new GameObject("Stadium");
-        stadium.SetActive(false);
-        GameObject marker = At(stadium, "BowlingMarker", (FullLength + ShortLength) / 2f);
-        Child(marker, "MarkerMesh").AddComponent<MeshRenderer>();
-        Child(marker, "TutorialMarker");
-        marker.AddComponent<BowlingMarker>();
-        At(stadium, "ShortLength", ShortLength);
-        At(stadium, "FullLength", FullLength);
-        At(stadium, "BowlingStumps", new Vector3(-9f, 0f, -10f));
-        Child(stadium, "BattingBroadcastCam");
-        Child(stadium, "BattingTimingSlider").AddComponent<Slider>();
-        Child(stadium, "Target");
-        Child(stadium, "Cameras").AddComponent<CameraManager>();
-        GameObject sceneData = Child(stadium, "SceneData");
-        foreach (string cam in new[] { "CatchCamera", "FieldingCam", "CelebrationCamera" }) Child(sceneData, cam);
-        SceneData art = sceneData.AddComponent<SceneData>();
-        art.faceTextures = Blank(8);
-        art.numTextures = Blank(10);
-        foreach (Nation nation in new[] { Nation.India, Nation.Australia })
-        {
-            SceneData.TeamJerseyData kit = new SceneData.TeamJerseyData { team = nation, nationTex = new Texture2D(8, 8, TextureFormat.RGBA32, false) };
-            kit.Update();                                        // the inspector names the kit after its team
-            art.teamJerseyData.Add(kit);
-        }
-
-        GameObject mechanics = Child(stadium, "GameMechanics");
-        GameMechanics gm = mechanics.AddComponent<GameMechanics>();
-        gm.timerModeElements = new GameObject[0];
-        gm.swipeTimings = new[] { new GameMechanics.SwipeTimings(), new GameMechanics.SwipeTimings(), new GameMechanics.SwipeTimings() };
-        gm._ballSpeedForBatting = new GameMechanics.BallSpeedForBatting();
-        gm._ballTextures = Blank(8);
-        gm.bowlingBallObj = Child(mechanics, "BowlingBall");
-        gm.bowlingBallObj.AddComponent<BallMovement>();
-        gm.bowlingBallObj.SetActive(false);                      // the match ball waits, hidden, for a delivery
-        gm.fakeBall = Child(mechanics, "FakeBall");
-        gm.fakeBall.AddComponent<MeshRenderer>();
-        Child(mechanics, "PlayerStats").AddComponent<PlayerStats>();
-        GameObject cells = Child(mechanics, "BallPositions");
-        gm.gridPosList = new List<Transform>();
-        foreach (float y in new[] { 1.0f, 0.6f, 0.2f })
-            foreach (float x in new[] { -9.3f, -9f, -8.7f })
-                gm.gridPosList.Add(At(cells, "Cell", new Vector3(x, y, BattingStumps.z)).transform);
-        At(mechanics, "pfWickets", BattingStumps).AddComponent<Stumps>();
-        PlayableShots shots = mechanics.AddComponent<PlayableShots>();
-        shots.gridsList = new List<Grid>();                      // the shots each cell allows, as set in the inspector
-        for (int i = 0; i < 9; i++) shots.gridsList.Add(new Grid { playableDirs = new List<SwipeDirection> { SwipeDirection.Up, SwipeDirection.Right } });
-
-        GameObject players = Child(stadium, "PlayerManagement");
-        players.AddComponent<PlayerManagement>();
-        AddPlayer(players, "Batsman", BattingStumps + new Vector3(0.5f, 0f, 0f));
-        AddPlayer(players, "Bowler", Vector3.zero);
-        AddPlayer(players, "Keeper", BattingStumps + new Vector3(0f, 0f, 8f));
-        AddPlayer(players, "Runner", Vector3.zero);
-        if (fielderAt != null) AddPlayer(players, "Fielder", fielderAt.Value).tag = "Fielder";
-        Child(players, "Umpire").AddComponent<Umpire>().enabled = false;
-
-        GameObject hud = Child(stadium, "HUD");
-        hud.AddComponent<HUD>();
-        GameObject meters = Child(hud, "BowlingControls");
+        GameObject meters = new GameObject("BowlingControls");
         Child(Child(meters, "SwingMeter"), "Swinger").AddComponent<Image>();
         Child(Child(meters, "SpeedMeter"), "SpeedOverlay").AddComponent<Image>();
         Child(meters, "TimingLabel").AddComponent<Text>();
         foreach (string dir in new[] { "leftDr", "MidDir", "rightDr" }) Child(meters, dir).AddComponent<Toggle>();
         foreach (string part in new[] { "SideSelectionToggleGroup", "TutBg", "RightSwipe" }) Child(meters, part);
         Child(Child(meters, "TutorialMessage"), "Text").AddComponent<Text>();
-        meters.AddComponent<BowlingControls>();
-        Child(stadium, "InputManager").AddComponent<InputManager>();
-        Child(stadium, "ScoreManager").AddComponent<ScoreManager>();
-
-        stadium.SetActive(true);
-        GameWorld.Add<InGameManager>();
-        GameWorld.Add<SessionManager>();
-        GameWorld.Frames(1);
+        MatchStadium(onHud: meters.AddComponent<BowlingControls>(), fielders: fielders);
     }
 
     static void Tap()
@@ -291,7 +208,7 @@ public class MatchSidesTests
     public void ABallHitInTheAirToAFielderIsCaught()
     {
         GameWorld.NewStart();
-        StartStadium(fielderAt: new Vector3(-40f, 0f, 10f));
+        StartStadium(new Vector3(-40f, 0f, 10f));
         InGameManager.Instance.OnTossSelected(true);             // the user bats, the computer fields
         PlayerManagement players = PlayerManagement.Instance;
         MyPlayer fielder = players.Fielders[0];

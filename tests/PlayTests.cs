@@ -10,94 +10,14 @@ using static Stadium;
 
 public class PlayTests
 {
-    static readonly Vector3 BattingStumps = new Vector3(-9f, 0f, -5f);
-
-    /// <summary>
-    /// The stadium as the scene holds it for play: the pitch markers, GameMechanics (with its stumps, ball positions and
-    /// match ball), the players (awake, their state machines registered), the HUD with its overlay and the given batting
-    /// control, the input manager, the scoring objects. Returns the HUD's overlay.
-    /// </summary>
-    static HUDController StartStadium(BattingInputControl controlOnHud = null)
+    /// <summary>The stadium (Stadium.MatchStadium) with the given batting control on the HUD's overlay, and the particle manager that shows the taps.</summary>
+    static HUDController StartStadium(Component control = null)
     {
-        GameManager game = SingleTon<GameManager>.Instance;
-        game.GameMode = GameMode.Exibition;
-        game.TeamA = Nation.India;
-        game.TeamB = Nation.Australia;
-        game.numberOfOvers = 2;
-        SingleTon<DataManager>.Instance.GetAvailableTeamsCount();
-        LoadTeams(game);
-
-        GameObject stadium = new GameObject("Stadium");
-        stadium.SetActive(false);
-        GameObject marker = Child(stadium, "BowlingMarker");
-        Child(marker, "MarkerMesh");
-        Child(marker, "TutorialMarker");
-        marker.AddComponent<BowlingMarker>();
-        At(stadium, "ShortLength", new Vector3(-9f, 0f, 3f));
-        At(stadium, "FullLength", new Vector3(-9f, 0f, -2f));
-        At(stadium, "BowlingStumps", new Vector3(-9f, 0f, 15f));
-        Child(stadium, "BattingBroadcastCam");
-        Child(stadium, "BattingTimingSlider").AddComponent<Slider>();
-        Child(stadium, "Target");
-        GameObject sceneData = Child(stadium, "SceneData");
-        foreach (string cam in new[] { "CatchCamera", "FieldingCam", "CelebrationCamera" }) Child(sceneData, cam);
-        sceneData.AddComponent<SceneData>().faceTextures = new Texture[8];
-
-        GameObject mechanics = Child(stadium, "GameMechanics");
-        GameMechanics gm = mechanics.AddComponent<GameMechanics>();
-        gm.timerModeElements = new GameObject[0];
-        gm.swipeTimings = new[] { new GameMechanics.SwipeTimings(), new GameMechanics.SwipeTimings(), new GameMechanics.SwipeTimings() };
-        gm._ballSpeedForBatting = new GameMechanics.BallSpeedForBatting();
-        gm.bowlingBallObj = Child(mechanics, "BowlingBall");
-        gm.fakeBall = Child(mechanics, "FakeBall");
-        gm.bowlingBallObj.AddComponent<BallMovement>();
-        Child(mechanics, "PlayerStats").AddComponent<PlayerStats>();
-        GameObject cells = Child(mechanics, "BallPositions");
-        gm.gridPosList = new List<Transform>();
-        foreach (float y in new[] { 1.0f, 0.6f, 0.2f })          // SHORT, GOOD, FULL rows at the batting crease
-            foreach (float x in new[] { -9.3f, -9f, -8.7f })     // LEFT, STRAIGHT, RIGHT columns
-                gm.gridPosList.Add(At(cells, "Cell", new Vector3(x, y, BattingStumps.z)).transform);
-        At(mechanics, "pfWickets", BattingStumps).AddComponent<Stumps>();
-        mechanics.AddComponent<PlayableShots>();
-
-        GameObject players = Child(stadium, "PlayerManagement");
-        players.AddComponent<PlayerManagement>().enabled = false;
-        foreach (string name in new[] { "Batsman", "Bowler", "Keeper", "Runner" })
-        {
-            GameObject go = Child(players, name);
-            go.AddComponent<AIController>();
-            MyPlayer player = go.AddComponent<MyPlayer>();
-            player.Faces = new[] { new GameObject("Face0"), new GameObject("Face1") };
-            player.Faces[1].AddComponent<MeshRenderer>();
-        }
-        players.transform.Find("Batsman").position = new Vector3(-8.5f, 0f, -5f);
-        Child(players, "Umpire").AddComponent<Umpire>().enabled = false;
-
-        GameObject hud = Child(stadium, "HUD");
-        hud.AddComponent<HUD>();
-        GameObject overlay = Child(hud, "HUDController");
-        foreach (string part in new[] { "RUN", "Setup", "PowershotDescription", "StumpingPreview", "Arrow", "ArrowGroup" }) Child(overlay, part);
-        GameObject run = overlay.transform.Find("RUN").gameObject;
-        run.AddComponent<Button>().image = run.AddComponent<Image>();
-        Child(overlay.transform.Find("RUN").gameObject, "Label").AddComponent<Text>();
-        overlay.transform.Find("Setup").gameObject.AddComponent<RectTransform>();
-        Child(overlay, "HelpTxt").AddComponent<Text>();
-        Child(overlay, "TapArea").AddComponent<Image>();
-        overlay.AddComponent<Image>();
-        HUDController hudController = overlay.AddComponent<HUDController>();
-        overlay.AddComponent<HUDControllerTutorial>();
-        if (controlOnHud != null) controlOnHud.transform.SetParent(overlay.transform, false);
-        Child(stadium, "InputManager").AddComponent<InputManager>();
-        Child(stadium, "ScoreManager").AddComponent<ScoreManager>();
-        GameObject particles = Child(stadium, "ParticleManager");
+        HUDController hud = MatchStadium(onOverlay: control);
+        GameObject particles = new GameObject("ParticleManager");
         Child(particles, "TapParticle").AddComponent<ParticleSystem>();
         particles.AddComponent<ParticleManager>();
-
-        stadium.SetActive(true);
-        GameWorld.Add<InGameManager>();
-        GameWorld.Add<SessionManager>();
-        GameWorld.Frames(1);
-        return hudController;
+        return hud;
     }
 
     static SwipeBattingControl SwipeControl()
@@ -179,10 +99,10 @@ public class PlayTests
         players.currentBatsman.Properties = DataManager.Instance.GetPlayerData(1);
         players.currentBowler.Properties = DataManager.Instance.GetPlayerData(28);
         GameMechanics gm = GameMechanics.Instance;
-        gm.MarkerPos = new Vector3(-9f, 0f, -3f);
+        gm.MarkerPos = new Vector3(-9f, 0f, 8f);
 
         // The bowler lets go at the wrist; the batsman plays no shot.
-        gm.ReleaseTheBall(new Vector3(-9f, 2f, 14f));
+        gm.ReleaseTheBall(new Vector3(-9f, 2f, -9f));
         Assert.Equal(MyPlayer.PlayerAction.PA_ReadyToBat, players.currentBatsman.CurrentPlayerAction);
         GameWorld.Frames(45);
         Assert.Equal(WicketType.Bowled, gm.WicketType);
@@ -196,8 +116,8 @@ public class PlayTests
         PlayerManagement.Instance.currentBatsman.Properties = DataManager.Instance.GetPlayerData(1);
         PlayerManagement.Instance.currentBowler.Properties = DataManager.Instance.GetPlayerData(28);
         GameMechanics gm = GameMechanics.Instance;
-        gm.MarkerPos = new Vector3(-9f, 0f, -3f);
-        gm.ReleaseTheBall(new Vector3(-9f, 2f, 14f));
+        gm.MarkerPos = new Vector3(-9f, 0f, 8f);
+        gm.ReleaseTheBall(new Vector3(-9f, 2f, -9f));
 
         // Where the bat meets the ball (the shot animation's moment), the ball leaves the bat.
         BallMovement ball = gm._ballMovementScriptObj;

@@ -4,8 +4,10 @@ using System.Reflection;
 using Privador;
 using Privador.GameConsts.Enums;
 using Privador.GameEvents;
+using Privador.UI;
 using SimpleJSON;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -165,6 +167,127 @@ public static class Stadium
         GameComplete screen = go.AddComponent<GameComplete>();
         go.SetActive(true);
         return screen;
+    }
+
+    // The pitch as the stadium lays it out: the bowler runs in from low z toward the batsman at high z, the full-length
+    // marker nearer the batsman than the short-length one (the order AIController's length bands and the marker drag read).
+    public static readonly Vector3 BattingStumps = new Vector3(-9f, 0f, 10f);
+    public static readonly Vector3 BowlingStumps = new Vector3(-9f, 0f, -10f);
+    public static readonly Vector3 FullLength = new Vector3(-9f, 0f, 7f);
+    public static readonly Vector3 ShortLength = new Vector3(-9f, 0f, 2f);
+
+    /// <summary>
+    /// The stadium as the scene holds it for a two-over exhibition match, India against Australia (LoadTeams' squads,
+    /// or the shipped ones): the pitch markers, SceneData's face and number textures and one kit per team (blank
+    /// placeholders of the scene's art), GameMechanics on the batting stumps' line with the grid of bat contact cells
+    /// (laid out for a right-hander) under its GridFollowBatsman, both stumps, the match ball and the shots each cell
+    /// allows, the players with faces and bodies and the given fielders, the camera manager (with one rig of each kind
+    /// if asked), the HUD with its overlay, the given parts on the overlay and on the HUD, the input and scoring managers.
+    /// Returns the HUD's overlay.
+    /// </summary>
+    public static HUDController MatchStadium(bool shippedSquads = false, bool cameraRig = false, Component onOverlay = null, Component onHud = null, Vector3[] fielders = null)
+    {
+        GameManager game = SingleTon<GameManager>.Instance;
+        game.GameMode = GameMode.Exibition;
+        game.TeamA = Nation.India;
+        game.TeamB = Nation.Australia;
+        game.numberOfOvers = 2;
+        SingleTon<DataManager>.Instance.GetAvailableTeamsCount();     // the shipped squads
+        if (!shippedSquads) LoadTeams(game);
+
+        GameObject stadium = new GameObject("Stadium");
+        stadium.SetActive(false);
+        GameObject marker = At(stadium, "BowlingMarker", (FullLength + ShortLength) / 2f);
+        Child(marker, "MarkerMesh").AddComponent<MeshRenderer>();
+        Child(marker, "TutorialMarker");
+        marker.AddComponent<BowlingMarker>();
+        At(stadium, "ShortLength", ShortLength);
+        At(stadium, "FullLength", FullLength);
+        At(stadium, "BowlingStumps", BowlingStumps);
+        Child(stadium, "BattingBroadcastCam");
+        Child(stadium, "BattingTimingSlider").AddComponent<Slider>();
+        Child(stadium, "Target");
+        Child(stadium, "UIScreenManager").AddComponent<UIScreenManager>();
+        Child(stadium, "EventSystem").AddComponent<EventSystem>();
+        GameObject sound = Child(stadium, "AudioManager");
+        sound.AddComponent<AudioManager>().myaudio = sound.AddComponent<AudioSource>();
+        GameObject sceneData = Child(stadium, "SceneData");
+        foreach (string cam in new[] { "CatchCamera", "FieldingCam", "CelebrationCamera" }) Child(sceneData, cam);
+        SceneData art = sceneData.AddComponent<SceneData>();
+        art.faceTextures = Blank(8);
+        art.numTextures = Blank(10);
+        foreach (Nation nation in new[] { Nation.India, Nation.Australia })
+        {
+            SceneData.TeamJerseyData kit = new SceneData.TeamJerseyData { team = nation, nationTex = new Texture2D(8, 8, TextureFormat.RGBA32, false) };
+            kit.Update();                                        // the inspector names the kit after its team
+            art.teamJerseyData.Add(kit);
+        }
+
+        GameObject mechanics = At(stadium, "GameMechanics", new Vector3(BattingStumps.x, 0f, 0f));
+        GameMechanics gm = mechanics.AddComponent<GameMechanics>();
+        gm.timerModeElements = new GameObject[0];
+        gm.swipeTimings = new[] { new GameMechanics.SwipeTimings(), new GameMechanics.SwipeTimings(), new GameMechanics.SwipeTimings() };
+        gm._ballSpeedForBatting = new GameMechanics.BallSpeedForBatting();
+        gm._ballTextures = Blank(8);
+        gm.AudioFiles = new AudioClip[24];                       // the scene's sound slots, no sounds
+        gm.bowlingBallObj = Child(mechanics, "BowlingBall");
+        gm.bowlingBallObj.AddComponent<BallMovement>();
+        gm.bowlingBallObj.SetActive(false);                      // the match ball waits, hidden, for a delivery
+        gm.fakeBall = Child(mechanics, "FakeBall");
+        gm.fakeBall.AddComponent<MeshRenderer>();
+        Child(mechanics, "PlayerStats").AddComponent<PlayerStats>();
+        Child(mechanics, "ThirdUmpire_Hoarding");
+        GameObject cells = Child(mechanics, "BallPositions");
+        gm.gridPosList = new List<Transform>();
+        foreach (float y in new[] { 1.0f, 0.6f, 0.2f })          // SHORT, GOOD, FULL rows at the batting crease
+            foreach (float x in new[] { -9.3f, -9f, -8.7f })     // off, middle, leg for a right-hander
+                gm.gridPosList.Add(At(cells, "Cell", new Vector3(x, y, BattingStumps.z)).transform);
+        cells.AddComponent<GridFollowBatsman>();
+        At(mechanics, "pfWickets", BattingStumps).AddComponent<Stumps>();
+        At(mechanics, "pfBowlingWickets", BowlingStumps).AddComponent<Stumps>();
+        PlayableShots shots = mechanics.AddComponent<PlayableShots>();
+        shots.gridsList = new List<Grid>();                      // the shots each cell allows, as set in the inspector
+        for (int i = 0; i < 9; i++) shots.gridsList.Add(new Grid { playableDirs = new List<SwipeDirection> { SwipeDirection.Up, SwipeDirection.Right } });
+
+        GameObject players = Child(stadium, "PlayerManagement");
+        players.AddComponent<PlayerManagement>();
+        AddPlayer(players, "Batsman", BattingStumps + new Vector3(0.5f, 0f, 0f));
+        AddPlayer(players, "Bowler", Vector3.zero);
+        AddPlayer(players, "Keeper", BattingStumps + new Vector3(0f, 0f, 8f));
+        AddPlayer(players, "Runner", Vector3.zero);
+        for (int i = 0; fielders != null && i < fielders.Length; i++) AddPlayer(players, "Fielder" + i, fielders[i]).tag = "Fielder";
+        Child(players, "Umpire").AddComponent<Umpire>().enabled = false;
+        GameObject cameras = Child(stadium, "Cameras");
+        if (cameraRig) foreach (CameraID id in System.Enum.GetValues(typeof(CameraID))) Child(cameras, id.ToString()).AddComponent<GameCamera>().camType = id;
+        cameras.AddComponent<CameraManager>();
+
+        GameObject hud = Child(stadium, "HUD");
+        hud.AddComponent<HUD>();
+        GameObject overlay = Child(hud, "HUDController");
+        foreach (string part in new[] { "RUN", "Setup", "PowershotDescription", "StumpingPreview", "Arrow", "ArrowGroup" }) Child(overlay, part);
+        GameObject run = overlay.transform.Find("RUN").gameObject;
+        run.AddComponent<Button>().image = run.AddComponent<Image>();
+        run.AddComponent<Animator>();
+        Child(run, "Label").AddComponent<Text>();
+        overlay.transform.Find("Setup").gameObject.AddComponent<RectTransform>();
+        overlay.transform.Find("PowershotDescription").gameObject.SetActive(false);   // a page shown on demand
+        Child(overlay, "HelpTxt").AddComponent<Text>();
+        Child(overlay, "TapArea").AddComponent<Image>();
+        overlay.AddComponent<Image>();
+        HUDController hudController = overlay.AddComponent<HUDController>();
+        overlay.AddComponent<HUDControllerTutorial>();
+        Child(overlay, "FieldersMap").AddComponent<FieldersSetupUI>().gameObject.SetActive(false);   // shown while the user sets a field
+        Child(hud, "ScoreDisplay").AddComponent<ScoreDisplay>();
+        if (onOverlay != null) onOverlay.transform.SetParent(overlay.transform, false);
+        if (onHud != null) onHud.transform.SetParent(hud.transform, false);
+        Child(stadium, "InputManager").AddComponent<InputManager>();
+        Child(stadium, "ScoreManager").AddComponent<ScoreManager>();
+
+        stadium.SetActive(true);
+        GameWorld.Add<InGameManager>();
+        GameWorld.Add<SessionManager>();
+        GameWorld.Frames(1);
+        return hudController;
     }
 
     /// <summary>The stadium's scoring objects, as the scene holds them (see MatchTests), for the teams already set.</summary>
