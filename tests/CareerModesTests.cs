@@ -31,39 +31,6 @@ public class CareerModesTests
         EngineLoop.SceneBuilder = null;   // a scene load only clears the world: the test builds what the scene holds
     }
 
-    /// <summary>The stadium's objects a challenge match reads, as the scene holds them (ChallengeTests' pattern).</summary>
-    static void Stadium()
-    {
-        GameManager game = SingleTon<GameManager>.Instance;
-        SingleTon<DataManager>.Instance.GetAvailableTeamsCount();
-        LoadTeams(game);
-        new GameObject("BowlingMarker");
-        GameObject mechanics = new GameObject("GameMechanics");
-        mechanics.SetActive(false);
-        GameMechanics gm = mechanics.AddComponent<GameMechanics>();
-        gm.enabled = false;
-        gm.bowlingBallObj = new GameObject("Ball");
-        gm._ballMovementScriptObj = gm.bowlingBallObj.AddComponent<BallMovement>();
-        gm._ballMovementScriptObj.enabled = false;
-        gm.timerModeElements = new GameObject[0];
-        Child(mechanics, "PlayerStats").AddComponent<PlayerStats>();
-        GameObject players = new GameObject("PlayerManagement");
-        players.SetActive(false);
-        players.AddComponent<PlayerManagement>().enabled = false;
-        foreach (string name in new[] { "Batsman", "Bowler", "Keeper", "Runner" })
-        {
-            GameObject go = Child(players, name);
-            go.AddComponent<AIController>().enabled = false;
-            go.AddComponent<MyPlayer>().enabled = false;
-        }
-        Child(players, "Umpire").AddComponent<Umpire>().enabled = false;
-        mechanics.SetActive(true);
-        players.SetActive(true);
-        new GameObject("HUD").AddComponent<HUD>();
-        GameWorld.Add<InGameManager>();
-        GameWorld.Frames(1);
-    }
-
     static void Ball(int runs)
     {
         BallData ball = new BallData();
@@ -93,7 +60,8 @@ public class CareerModesTests
         Assert.Equal(GameMode.Series, game.GameMode);
         Assert.Equal(Nation.Australia, game.TeamB);
         GameWorld.Frames(1);
-        Stadium();
+        LoadTeams(SingleTon<GameManager>.Instance);
+        ScoringStadium();
         Challenge first = series.currentSeriesChallenges;
         Assert.Equal(1, first.challengeID);                      // 30 more runs on the 120 already made
         first.StartChallenge();
@@ -171,7 +139,8 @@ public class CareerModesTests
         GameManager game = SingleTon<GameManager>.Instance;
         Assert.Equal(GameMode.Story, game.GameMode);
         GameWorld.Frames(1);
-        Stadium();
+        LoadTeams(SingleTon<GameManager>.Instance);
+        ScoringStadium();
         Challenge chapter = story.currentStoryChallenge;
         Assert.Equal(5, chapter.challengeID);
         chapter.StartChallenge();

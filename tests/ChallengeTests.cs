@@ -12,48 +12,15 @@ using static Stadium;
 
 public class ChallengeTests
 {
-    /// <summary>
-    /// The stadium's objects the modes read, as the scene holds them (MatchTests' pattern), plus the HUD with the
-    /// given children. GameMechanics, PlayerManagement and the players wake but stay disabled (art and animation).
-    /// </summary>
-    internal static HUD Stadium(params string[] hudChildren)
+    /// <summary>The stadium's scoring objects (Stadium.ScoringStadium) for India against Australia, with the HUD holding the given texts.</summary>
+    internal static HUD Stadium(params string[] hudTexts)
     {
         GameManager game = SingleTon<GameManager>.Instance;
         game.TeamA = Nation.India;
         game.TeamB = Nation.Australia;
-        SingleTon<DataManager>.Instance.GetAvailableTeamsCount();
         LoadTeams(game);
-        new GameObject("BowlingMarker");
-        GameObject mechanics = new GameObject("GameMechanics");
-        mechanics.SetActive(false);
-        GameMechanics gm = mechanics.AddComponent<GameMechanics>();
-        gm.enabled = false;
-        gm.bowlingBallObj = new GameObject("Ball");
-        gm._ballMovementScriptObj = gm.bowlingBallObj.AddComponent<BallMovement>();
-        gm._ballMovementScriptObj.enabled = false;
-        gm.timerModeElements = new GameObject[0];
-        Child(mechanics, "PlayerStats").AddComponent<PlayerStats>();
-        GameObject players = new GameObject("PlayerManagement");
-        players.SetActive(false);
-        players.AddComponent<PlayerManagement>().enabled = false;
-        foreach (string name in new[] { "Batsman", "Bowler", "Keeper", "Runner" })
-        {
-            GameObject go = Child(players, name);
-            go.AddComponent<AIController>().enabled = false;
-            go.AddComponent<MyPlayer>().enabled = false;
-        }
-        Child(players, "Umpire").AddComponent<Umpire>().enabled = false;
-        mechanics.SetActive(true);
-        players.SetActive(true);
-        GameObject hud = new GameObject("HUD");
-        foreach (string name in hudChildren)
-        {
-            Child(hud, name).AddComponent<Text>();
-        }
-        HUD h = hud.AddComponent<HUD>();
-        GameWorld.Add<InGameManager>();
-        GameWorld.Frames(1);
-        return h;
+        ScoringStadium(hudTexts);
+        return HUD.Instance;
     }
 
     /// <summary>A delivery as the stadium reports it when it is over.</summary>
@@ -270,7 +237,6 @@ public class ChallengeTests
         ball.AddComponent<HitSixerModeBattingBall>();
         GameMechanics.Instance._ballMovementScriptObj.curBallState = BallMovement.BallState.BAT_HIT;
         PlayerManagement.Instance.currentBatsman.transform.position = Vector3.zero;
-        InGameManager.Instance.gameObject.AddComponent<Commentator>();   // the stadium's commentary voice
         foreach (Vector3 at in new[] { new Vector3(0, 20, 50), new Vector3(0, 30, 70), new Vector3(0, 15, 84), new Vector3(0, 0, 90) })
         {
             ball.transform.position = at;                           // the flight, as physics would move it

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Privador;
 using Privador.GameConsts.Enums;
 using Privador.GameEvents;
@@ -144,29 +143,8 @@ public class MatchFlowTests
         game.TeamA = Nation.India;
         game.TeamB = Nation.Australia;
         game.numberOfOvers = overs;
-        SingleTon<DataManager>.Instance.GetAvailableTeamsCount();
         LoadTeams(game);
-        new GameObject("BowlingMarker");
-        new GameObject("AudioManager").AddComponent<AudioManager>();
-        GameObject mechanics = new GameObject("GameMechanics");
-        mechanics.SetActive(false);
-        GameMechanics gm = mechanics.AddComponent<GameMechanics>();
-        gm.enabled = false;
-        gm.bowlingBallObj = new GameObject("Ball");
-        Child(mechanics, "PlayerStats").AddComponent<PlayerStats>();
-        GameObject players = new GameObject("PlayerManagement");
-        players.SetActive(false);
-        PlayerManagement pm = players.AddComponent<PlayerManagement>();
-        pm.enabled = false;
-        // What its Start leaves when no fielder is tagged (the rest of Start places players through art).
-        typeof(PlayerManagement).GetField("_fielders", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pm, new MyPlayer[0]);
-        foreach (string name in new[] { "Batsman", "Bowler", "Keeper", "Runner" }) Player(players.transform, name);
-        Child(players, "Umpire").AddComponent<Umpire>().enabled = false;
-        mechanics.SetActive(true);
-        players.SetActive(true);
-        GameWorld.Add<InGameManager>().gameObject.AddComponent<Commentator>();
-        GameWorld.Add<SessionManager>();
-        GameWorld.Frames(1);
+        ScoringStadium();
 
         GameObject manager = new GameObject("InGameUI");
         manager.SetActive(false);

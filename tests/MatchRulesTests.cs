@@ -4,7 +4,6 @@ using Privador;
 using Privador.GameConsts.Enums;
 using Privador.GameEvents;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using static Stadium;

@@ -20,32 +20,8 @@ public class MatchTests
         game.TeamA = Nation.India;
         game.TeamB = Nation.Australia;
         game.numberOfOvers = overs;
-        SingleTon<DataManager>.Instance.GetAvailableTeamsCount();   // the data manager has loaded its files
         LoadTeams(game);
-        // GameMechanics, PlayerManagement and the players wake (their references are what scoring reads) but stay
-        // disabled: their Start/Update drive art and animation that the stand-in does not have.
-        new GameObject("BowlingMarker");
-        GameObject mechanics = new GameObject("GameMechanics");
-        mechanics.SetActive(false);
-        GameMechanics gm = mechanics.AddComponent<GameMechanics>();
-        gm.enabled = false;
-        gm.bowlingBallObj = new GameObject("Ball");
-        GameObject stats = new GameObject("PlayerStats");
-        stats.transform.SetParent(mechanics.transform, false);
-        stats.AddComponent<PlayerStats>();
-        GameObject players = new GameObject("PlayerManagement");
-        players.SetActive(false);
-        players.AddComponent<PlayerManagement>().enabled = false;
-        foreach (string name in new[] { "Batsman", "Bowler", "Keeper", "Runner" }) Player(players.transform, name);
-        GameObject umpire = new GameObject("Umpire");
-        umpire.transform.SetParent(players.transform, false);
-        umpire.AddComponent<Umpire>().enabled = false;
-        mechanics.SetActive(true);
-        players.SetActive(true);
-        GameWorld.Add<InGameManager>();
-        SessionManager sessions = GameWorld.Add<SessionManager>();
-        GameWorld.Frames(1);
-        return sessions;
+        return ScoringStadium();
     }
 
     [Fact]

@@ -73,24 +73,7 @@ public class MultiplayerMatchTests
         game.TeamA = Nation.Custom;
         game.TeamB = Nation.Dhoni11;
         game.numberOfOvers = 1;
-        new GameObject("BowlingMarker");
-        GameObject mechanics = new GameObject("GameMechanics");
-        mechanics.SetActive(false);
-        GameMechanics gm = mechanics.AddComponent<GameMechanics>();
-        gm.enabled = false;
-        gm.bowlingBallObj = new GameObject("Ball");
-        Child(mechanics, "PlayerStats").AddComponent<PlayerStats>();
-        GameObject players = new GameObject("PlayerManagement");
-        players.SetActive(false);
-        players.AddComponent<PlayerManagement>().enabled = false;
-        foreach (string name in new[] { "Batsman", "Bowler", "Keeper", "Runner" }) Player(players.transform, name);
-        Child(players, "Umpire").AddComponent<Umpire>().enabled = false;
-        mechanics.SetActive(true);
-        players.SetActive(true);
-        GameWorld.Add<InGameManager>();
-        SessionManager sessions = GameWorld.Add<SessionManager>();
-        GameWorld.Frames(1);
-        return sessions;
+        return ScoringStadium();
     }
 
     static void WaitFor(NetworkEventManager side, NetworkEventManager.NetEvent state)

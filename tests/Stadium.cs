@@ -16,9 +16,10 @@ using UnityEngine.UI;
 /// </summary>
 public static class Stadium
 {
-    // India are players 1-11, Australia 21-31; the last four of each side bowl.
+    // India are players 1-11, Australia 21-31; the last four of each side bowl (in place of the data files' squads).
     public static void LoadTeams(GameManager game)
     {
+        SingleTon<DataManager>.Instance.GetAvailableTeamsCount();   // the data manager has loaded its files
         string players = "{";
         string teams = "{";
         foreach (var side in new[] { new { Nation = "India", First = 1 }, new { Nation = "Australia", First = 21 } })
@@ -76,7 +77,7 @@ public static class Stadium
     }
 
     /// <summary>
-    /// The stadium's GameMechanics with the parts its Awake looks up (the bowling marker, the ball, PlayerStats),
+    /// The stadium's GameMechanics with the parts its Awake looks up (the bowling marker, the ball with its movement, PlayerStats),
     /// disabled (its Start and Update drive art and animation) and its object not yet active: it wakes when the
     /// caller activates it.
     /// </summary>
@@ -88,6 +89,9 @@ public static class Stadium
         GameMechanics gm = mechanics.AddComponent<GameMechanics>();
         gm.enabled = false;
         gm.bowlingBallObj = new GameObject("Ball");
+        gm._ballMovementScriptObj = gm.bowlingBallObj.AddComponent<BallMovement>();
+        gm._ballMovementScriptObj.enabled = false;
+        gm.timerModeElements = new GameObject[0];
         Child(mechanics, "PlayerStats").AddComponent<PlayerStats>();
         return gm;
     }
@@ -290,24 +294,30 @@ public static class Stadium
         return hudController;
     }
 
-    /// <summary>The stadium's scoring objects, as the scene holds them (see MatchTests), for the teams already set.</summary>
-    public static SessionManager ScoringStadium()
+    /// <summary>
+    /// The stadium's scoring objects, as the scene holds them, for the teams already set, with the HUD holding the given
+    /// texts. GameMechanics, PlayerManagement and the players wake (their references are what scoring reads) but stay
+    /// disabled: their Start/Update drive art and animation that the stand-in does not have.
+    /// </summary>
+    public static SessionManager ScoringStadium(params string[] hudTexts)
     {
         SingleTon<DataManager>.Instance.GetAvailableTeamsCount();   // the data manager has loaded its files
         new GameObject("Resources").AddComponent<ResourceItems>().TeamImages_Edge = new Sprite[40];
+        new GameObject("AudioManager").AddComponent<AudioManager>();
         GameObject mechanics = Mechanics().gameObject;
         GameObject players = new GameObject("PlayerManagement");
         players.SetActive(false);
-        players.AddComponent<PlayerManagement>().enabled = false;
-        foreach (string name in new[] { "Batsman", "Bowler", "Keeper", "Runner" })
-        {
-            GameObject p = Child(players, name);
-            p.AddComponent<AIController>().enabled = false;
-            p.AddComponent<MyPlayer>().enabled = false;
-        }
+        PlayerManagement pm = players.AddComponent<PlayerManagement>();
+        pm.enabled = false;
+        // What its Start leaves when no fielder is tagged (the rest of Start places players through art).
+        typeof(PlayerManagement).GetField("_fielders", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pm, new MyPlayer[0]);
+        foreach (string name in new[] { "Batsman", "Bowler", "Keeper", "Runner" }) Player(players.transform, name);
         Child(players, "Umpire").AddComponent<Umpire>().enabled = false;
         mechanics.SetActive(true);
         players.SetActive(true);
+        GameObject hud = new GameObject("HUD");
+        foreach (string name in hudTexts) Child(hud, name).AddComponent<Text>();
+        hud.AddComponent<HUD>();
         GameWorld.Add<InGameManager>().gameObject.AddComponent<Commentator>();
         SessionManager sessions = GameWorld.Add<SessionManager>();
         GameWorld.Frames(1);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Privador;
 using Privador.GameConsts.Enums;
-using Privador.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
