@@ -2,7 +2,6 @@ using System.Linq;
 using System.Reflection;
 using Privador;
 using Privador.GameConsts.Enums;
-using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -105,9 +104,7 @@ public class PlayOffTests
         Nation second = cup.Quarters[1];
         Assert.Equal(second, game.TeamB);
 
-        // The first play-off, won in the stadium (the two sides given squads), pays the play-off reward on the game-over screen.
-        LoadTeams(game);
-        game.TeamInfo = JSONNode.Parse("{\"MumbaiBlasters\":\"1-2-3-4-5-6-7-8-9-10-11\",\"" + second + "\":\"21-22-23-24-25-26-27-28-29-30-31\"}");
+        // The first play-off, won in the stadium, pays the play-off reward on the game-over screen.
         ScoringStadium();
         StartInnings(second);
         for (int i = 0; i < 10; i++) Bowl(0, WicketType.Bowled);
