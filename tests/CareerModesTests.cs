@@ -12,11 +12,6 @@ using static Stadium;
 
 public class CareerModesTests
 {
-    internal static Button Btn(string name)
-    {
-        return new GameObject(name).AddComponent<Button>();
-    }
-
     /// <summary>A new process: the tournament is a plain static object, made anew when the app starts again.</summary>
     static void NextStart()
     {

@@ -21,23 +21,6 @@ public class CareerTests
         return screen;
     }
 
-    static Button Btn(string name)
-    {
-        return new GameObject(name).AddComponent<Button>();
-    }
-
-    static void Bowl(int runs, WicketType wicket = WicketType.None)
-    {
-        SessionManager s = SessionManager.Instance;
-        BallData ball = new BallData();
-        ball.SetBallData(s.ActiveBowlerID, BallType.Valid, false);
-        ball.SetBattingData(s.ActiveBatsmanID, Vector3.zero, Vector3.zero, 1f);
-        ball.SetScoreInfo(runs, 0);
-        ball.SetWicketsInfo(wicket, wicket == WicketType.None ? -1 : s.ActiveBatsmanID);
-        EventManager.Instance.QueueEvent(new BallCompleted(ball));
-        GameWorld.Frames(1);
-    }
-
     static void AllOut()
     {
         for (int i = 0; i < 10; i++) Bowl(0, WicketType.Bowled);

@@ -153,23 +153,6 @@ public class MatchFlowTests
         return manager;
     }
 
-    static Button Btn(string name)
-    {
-        return new GameObject(name).AddComponent<Button>();
-    }
-
-    static void Bowl(int runs, WicketType wicket = WicketType.None)
-    {
-        SessionManager s = SessionManager.Instance;
-        BallData ball = new BallData();
-        ball.SetBallData(s.ActiveBowlerID, BallType.Valid, false);
-        ball.SetBattingData(s.ActiveBatsmanID, Vector3.zero, Vector3.zero, 1f);
-        ball.SetScoreInfo(runs, 0);
-        ball.SetWicketsInfo(wicket, wicket == WicketType.None ? -1 : s.ActiveBatsmanID);
-        EventManager.Instance.QueueEvent(new BallCompleted(ball));
-        GameWorld.Frames(1);
-    }
-
     static TossUI TossScreen(GameObject manager)
     {
         TossUI toss = GameWorld.Screen<TossUI>(manager, "Toss", UIEnums.UIScreenID.Toss);

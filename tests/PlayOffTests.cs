@@ -9,11 +9,6 @@ using static Stadium;
 
 public class PlayOffTests
 {
-    static Button Btn(string name)
-    {
-        return new GameObject(name).AddComponent<Button>();
-    }
-
     /// <summary>The stadium's leagues screen with its finals layout, as the scene holds it, shown as the tournament's match opens.</summary>
     static LeaguesScreen LeaguesScreen()
     {

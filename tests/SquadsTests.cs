@@ -110,15 +110,15 @@ public class SquadsTests
         manager.SetActive(true);
         GameWorld.Frames(1);
 
-        screen.OnClick(Btn("bigBashBtn"));
+        screen.OnClick(Stadium.Btn("bigBashBtn"));
         Assert.True(screen.iplScreen.activeSelf);                    // the Big Bash's description
-        screen.OnClick(Btn("ChooseIPLTeam"));
+        screen.OnClick(Stadium.Btn("ChooseIPLTeam"));
         GameWorld.Frames(2);
         Nation[] bigBash = { Nation.SydneySixes, Nation.BrisbaneChampion, Nation.MelbourneRiders, Nation.PerthBlasters,
             Nation.SydneyFighter, Nation.MelbourneChampions, Nation.AdelaideChallengers, Nation.HobartRiders };
         Assert.Equal(bigBash, list.GetComponentsInChildren<CheckNation>().Select(t => t.Objectnation));
         screen.Userteam = Nation.HobartRiders;                       // what the team scroll's highlight sets (ScrollController)
-        screen.OnClick(Btn("TeamSelection_Next"));
+        screen.OnClick(Stadium.Btn("TeamSelection_Next"));
         Assert.Equal(UIEnums.UIScreenID.TournamentOverScreen, screens.currentScreen);
         oversNext.onClick.Invoke();
         GameWorld.Frames(1);
@@ -151,7 +151,7 @@ public class SquadsTests
 
         Tournament screen = Stadium.TournamentScreen();
         int before = Program.ScenesReached.Count;
-        screen.OnClick(Btn("LeagueSelection_next"));
+        screen.OnClick(Stadium.Btn("LeagueSelection_next"));
         GameWorld.Frames(30);
         Assert.Equal("Loading", Program.ScenesReached[before]);
         Assert.StartsWith("InGameStadium", Program.ScenesReached[before + 1]);

@@ -50,6 +50,11 @@ public static class Stadium
         return player;
     }
 
+    public static Button Btn(string name)
+    {
+        return new GameObject(name).AddComponent<Button>();
+    }
+
     public static void Bowl(int runs, WicketType wicket = WicketType.None, BallType type = BallType.Valid, int extras = 0)
     {
         SessionManager s = SessionManager.Instance;
