@@ -138,13 +138,7 @@ public class MatchFlowTests
         {
             Program.Run(300);
         }
-        GameManager game = SingleTon<GameManager>.Instance;
-        game.GameMode = GameMode.Exibition;
-        game.TeamA = Nation.India;
-        game.TeamB = Nation.Australia;
-        game.numberOfOvers = overs;
-        LoadTeams(game);
-        ScoringStadium();
+        ExhibitionMatch(overs);
 
         GameObject manager = new GameObject("InGameUI");
         manager.SetActive(false);

@@ -15,13 +15,7 @@ public class MatchTests
     static SessionManager StartMatch(int overs)
     {
         GameWorld.NewStart();
-        GameManager game = SingleTon<GameManager>.Instance;
-        game.GameMode = GameMode.Exibition;
-        game.TeamA = Nation.India;
-        game.TeamB = Nation.Australia;
-        game.numberOfOvers = overs;
-        LoadTeams(game);
-        return ScoringStadium();
+        return ExhibitionMatch(overs);
     }
 
     [Fact]

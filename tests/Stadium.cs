@@ -299,6 +299,18 @@ public static class Stadium
         return hudController;
     }
 
+    /// <summary>The scoring stadium of an exhibition match, India against Australia, of the given overs.</summary>
+    public static SessionManager ExhibitionMatch(int overs)
+    {
+        GameManager game = SingleTon<GameManager>.Instance;
+        game.GameMode = GameMode.Exibition;
+        game.TeamA = Nation.India;
+        game.TeamB = Nation.Australia;
+        game.numberOfOvers = overs;
+        LoadTeams(game);
+        return ScoringStadium();
+    }
+
     /// <summary>
     /// The stadium's scoring objects, as the scene holds them, for the teams already set, with the HUD holding the given
     /// texts. GameMechanics, PlayerManagement and the players wake (their references are what scoring reads) but stay
