@@ -35,14 +35,7 @@ public class MatchRulesTests
         EventManager.Instance.AddListener<BallCompleted>(e => balls.Add(e.Balldata));
 
         GameMechanics gm = GameMechanics.Instance;
-        gm.MarkerPos = new Vector3(-9.3f, 0f, 5f);
-        gm.ReleaseTheBall(new Vector3(-10f, 2f, -12f));
-        BallMovement ball = gm._ballMovementScriptObj;
-        for (int i = 0; i < 60 && ball.transform.position.z < BattingStumps.z - 0.5f; i++) GameWorld.Frames(1);
-        InGameManager.Instance.PreviousDirection = SwipeDirection.Right;
-        ball.AngleOfElevationFromBat = 3f;
-        ball.BatSpeed = 20f;
-        ball.ChangeBallState(BallMovement.BallState.BAT_HIT);
+        BallMovement ball = HitAtTheCrease(SwipeDirection.Right, 3f, 20f);
         HUD.Instance.HudController.transform.Find("RUN").GetComponent<Button>().onClick.Invoke();
         Assert.Equal(MyPlayer.PlayerAction.PA_BatsmanRunning, players.currentBatsman.CurrentPlayerAction);
         Assert.Equal(MyPlayer.PlayerAction.PA_BatsmanRunning, players.Runner.CurrentPlayerAction);

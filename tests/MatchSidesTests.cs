@@ -212,16 +212,8 @@ public class MatchSidesTests
         PlayerManagement players = PlayerManagement.Instance;
         MyPlayer fielder = players.Fielders[0];
         GameMechanics gm = GameMechanics.Instance;
-        gm.MarkerPos = new Vector3(-9.3f, 0f, 5f);
-        gm.ReleaseTheBall(new Vector3(-10f, 2f, -12f));
-        BallMovement ball = gm._ballMovementScriptObj;
-        for (int i = 0; i < 60 && ball.transform.position.z < BattingStumps.z - 0.5f; i++) GameWorld.Frames(1);
-
         // The bat meets the ball: lofted square on the off side, towards the fielder.
-        InGameManager.Instance.PreviousDirection = SwipeDirection.Right;
-        ball.AngleOfElevationFromBat = 35f;
-        ball.BatSpeed = 19f;
-        ball.ChangeBallState(BallMovement.BallState.BAT_HIT);
+        BallMovement ball = HitAtTheCrease(SwipeDirection.Right, 35f, 19f);
         for (int i = 0; i < 150 && gm.WicketType == WicketType.None; i++) GameWorld.Frames(1);
 
         Assert.Equal(WicketType.Caught, gm.WicketType);

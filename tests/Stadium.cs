@@ -180,6 +180,21 @@ public static class Stadium
 
     // The pitch as the stadium lays it out: the bowler runs in from low z toward the batsman at high z, the full-length
     // marker nearer the batsman than the short-length one (the order AIController's length bands and the marker drag read).
+    /// <summary>A ball bowled on off stump that the striker hits, as it reaches him, in the given direction.</summary>
+    public static BallMovement HitAtTheCrease(SwipeDirection direction, float elevation, float batSpeed)
+    {
+        GameMechanics gm = GameMechanics.Instance;
+        gm.MarkerPos = new Vector3(-9.3f, 0f, 5f);
+        gm.ReleaseTheBall(new Vector3(-10f, 2f, -12f));
+        BallMovement ball = gm._ballMovementScriptObj;
+        for (int i = 0; i < 60 && ball.transform.position.z < BattingStumps.z - 0.5f; i++) GameWorld.Frames(1);
+        InGameManager.Instance.PreviousDirection = direction;
+        ball.AngleOfElevationFromBat = elevation;
+        ball.BatSpeed = batSpeed;
+        ball.ChangeBallState(BallMovement.BallState.BAT_HIT);
+        return ball;
+    }
+
     public static readonly Vector3 BattingStumps = new Vector3(-9f, 0f, 10f);
     public static readonly Vector3 BowlingStumps = new Vector3(-9f, 0f, -10f);
     public static readonly Vector3 FullLength = new Vector3(-9f, 0f, 7f);
