@@ -141,17 +141,9 @@ public class MatchRulesTests
 
     static SwipeBattingControl SwipeControl()
     {
-        GameObject go = new GameObject("SwipeControl");
-        go.SetActive(false);
-        foreach (string name in new[] { "Loft", "Ground" })
-        {
-            GameObject t = Child(go, name);
-            t.AddComponent<Toggle>();
-            t.AddComponent<Animator>();
-        }
-        SwipeBattingControl swipe = go.AddComponent<SwipeBattingControl>();
+        SwipeBattingControl swipe = PlayTests.SwipeControl();
         // The HUD holds the tap control beside it, hidden while the swipe control is used.
-        GameObject tap = Child(go, "TapControl");
+        GameObject tap = Child(swipe.gameObject, "TapControl");
         tap.SetActive(false);
         foreach (SwipeDirection dir in new[] { SwipeDirection.Up, SwipeDirection.Left })
         {

@@ -20,7 +20,7 @@ public class PlayTests
         return hud;
     }
 
-    static SwipeBattingControl SwipeControl()
+    internal static SwipeBattingControl SwipeControl()
     {
         GameObject go = new GameObject("SwipeControl");
         go.SetActive(false);
