@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static Privador.ItemsUnlockManager;
+using static EconomyTests;
 
 /// <summary>
 /// Upgrades, reward claims and the packs bought with coins: the story-mode upgrade screen, the rewards screen, the
@@ -35,17 +36,6 @@ public class EconomyRewardsTests : IDisposable
     {
         Resources.PrefabBuilder = null;
         PlayerStats.TotalNoOfWins = 0;
-    }
-
-    static GameObject Child(GameObject parent, string name, params Type[] components)
-    {
-        GameObject child = new GameObject(name);
-        foreach (Type t in components)
-        {
-            child.AddComponent(t);
-        }
-        child.transform.SetParent(parent.transform, false);
-        return child;
     }
 
     static GameObject Find(Component root, string name)
@@ -326,47 +316,12 @@ public class EconomyRewardsTests : IDisposable
     // ---------- the store's pack ----------
 
     /// <summary>
-    /// The store screen as the Menu scene holds it (its windows, panels, the bat scroll's tiles, the store art by
-    /// sprite name), with the Titan pack's tile in the packs list as the store makes it from its pack prefab.
+    /// The store screen as the Menu scene holds it, with the Titan pack's tile in the packs list as the store makes it
+    /// from its pack prefab.
     /// </summary>
     static Store BuildStore(out StoreItemID titan)
     {
-        SimpleJSON.JSONNode data = SimpleJSON.JSON.Parse(Resources.Load<TextAsset>("GameData/StoreItems").text);
-        new GameObject("Resources").AddComponent<ResourceItems>().StoreItems = Enumerable.Range(0, data.Count).Select(i =>
-        {
-            Sprite sprite = Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero);
-            sprite.name = data[i.ToString()]["ImageName"];
-            return sprite;
-        }).ToArray();
-        GameObject screen = new GameObject("StoreSrilanka");
-        screen.SetActive(false);
-        Store store = screen.AddComponent<Store>();
-        store.storeWindow = Enumerable.Range(0, 5).Select(i => Child(screen, "Window" + i)).ToArray();
-        GameObject info = store.storeWindow[1];
-        foreach (string name in new[] { "BatImage", "BallImage", "PackImage" }) Child(info, name, typeof(Image));
-        Child(Child(info, "EquipBTN", typeof(Button)), "Label", typeof(Text));
-        Child(Child(info, "PriceData", typeof(Text)), "Image", typeof(Image));
-        Child(info, "BuyNowBTN", typeof(Button));
-        foreach (string name in new[] { "ItemName", "SkillInfoTxt", "InfoPanelTxt" }) Child(info, name, typeof(Text));
-        Child(store.storeWindow[4], "SuccesfulPurchaseMessage_Txt", typeof(Text));
-        foreach (string name in new[] { "MainStoreItems", "BatItems_panel", "BowlItems_Panel", "PacksItems_panel", "CoinsItems_Panel",
-            "SpecialShotItems_Panel", "TournamentItems_Panel", "ReviveItems_Panel", "Coin_Items", "Bat_Items_list", "Ball_Items_list",
-            "Packs_Items_list", "Coins_Items_list", "Cash_Items" })
-        {
-            Child(screen, name);
-        }
-        Child(screen, "DummyButton(DontDelete)", typeof(Button));
-        store.Loading = Child(screen, "Loading");
-        store.storeItemPrefab = new GameObject("StoreItem");
-        store.StoreObjects = Enumerable.Range(0, 3).Select(i => Child(screen, "Scroll" + i)).ToArray();
-        for (int i = 0; i < 23; i++)
-        {
-            GameObject tile = Child(store.StoreObjects[1], "Tile", typeof(Button), typeof(StoreItemID));
-            Child(tile, "Lock");
-            Child(tile, "Store_Item_Icon", typeof(Image));
-        }
-        screen.SetActive(true);
-
+        Store store = EconomyTests.BuildStore();
         GameObject pack = Child(Find(store, "Packs_Items_list"), "PACKS", typeof(Button));
         Child(pack, "Store_Item_Icon", typeof(Image));
         Child(pack, "Price_Data", typeof(Text));

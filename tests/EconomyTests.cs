@@ -12,7 +12,7 @@ using Xunit;
 
 public class EconomyTests
 {
-    static GameObject Child(GameObject parent, string name, params Type[] components)
+    internal static GameObject Child(GameObject parent, string name, params Type[] components)
     {
         GameObject child = new GameObject(name);
         foreach (Type t in components)
@@ -28,35 +28,29 @@ public class EconomyTests
         return new GameObject(name).AddComponent<Button>();
     }
 
-    // The store screen as the Menu scene holds it: its windows, panels and lists by name.
-    static Store BuildStore()
+    /// <summary>
+    /// The store screen as the Menu scene holds it: its windows, panels and lists by name, the bat and ball scrolls'
+    /// tiles and the store art by sprite name.
+    /// </summary>
+    internal static Store BuildStore()
     {
-        // The store's art, one sprite per item image named as StoreItems.json names it.
-        ResourceItems art = new GameObject("Resources").AddComponent<ResourceItems>();
-        art.StoreItems = Enumerable.Range(0, 37).Select(i =>
+        SimpleJSON.JSONNode data = SimpleJSON.JSON.Parse(Resources.Load<TextAsset>("GameData/StoreItems").text);
+        new GameObject("Resources").AddComponent<ResourceItems>().StoreItems = Enumerable.Range(0, data.Count).Select(i =>
         {
             Sprite sprite = Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero);
-            sprite.name = SimpleJSON.JSON.Parse(Resources.Load<TextAsset>("GameData/StoreItems").text)[i.ToString()]["ImageName"];
+            sprite.name = data[i.ToString()]["ImageName"];
             return sprite;
         }).ToArray();
         GameObject screen = new GameObject("StoreSrilanka");
         screen.SetActive(false);
         Store store = screen.AddComponent<Store>();
-        store.storeWindow = new GameObject[5];
-        for (int i = 0; i < 5; i++)
-        {
-            store.storeWindow[i] = Child(screen, "Window" + i);
-        }
+        store.storeWindow = Enumerable.Range(0, 5).Select(i => Child(screen, "Window" + i)).ToArray();
         GameObject info = store.storeWindow[1];
-        Child(info, "BatImage", typeof(Image));
-        Child(info, "BallImage", typeof(Image));
-        Child(info, "PackImage", typeof(Image));
+        foreach (string name in new[] { "BatImage", "BallImage", "PackImage" }) Child(info, name, typeof(Image));
         Child(Child(info, "EquipBTN", typeof(Button)), "Label", typeof(Text));
         Child(Child(info, "PriceData", typeof(Text)), "Image", typeof(Image));
         Child(info, "BuyNowBTN", typeof(Button));
-        Child(info, "ItemName", typeof(Text));
-        Child(info, "SkillInfoTxt", typeof(Text));
-        Child(info, "InfoPanelTxt", typeof(Text));
+        foreach (string name in new[] { "ItemName", "SkillInfoTxt", "InfoPanelTxt" }) Child(info, name, typeof(Text));
         Child(store.storeWindow[4], "SuccesfulPurchaseMessage_Txt", typeof(Text));
         foreach (string name in new[] { "MainStoreItems", "BatItems_panel", "BowlItems_Panel", "PacksItems_panel", "CoinsItems_Panel",
             "SpecialShotItems_Panel", "TournamentItems_Panel", "ReviveItems_Panel", "Coin_Items", "Bat_Items_list", "Ball_Items_list",
@@ -68,11 +62,7 @@ public class EconomyTests
         store.Loading = Child(screen, "Loading");
         // The bat and ball scrolls hold one tile per item of their kind (23 bats, 9 balls in StoreItems.json).
         store.storeItemPrefab = new GameObject("StoreItem");
-        store.StoreObjects = new GameObject[3];
-        for (int i = 0; i < 3; i++)
-        {
-            store.StoreObjects[i] = Child(screen, "Scroll" + i);
-        }
+        store.StoreObjects = Enumerable.Range(0, 3).Select(i => Child(screen, "Scroll" + i)).ToArray();
         for (int i = 0; i < 23 + 9; i++)
         {
             GameObject tile = Child(store.StoreObjects[i < 23 ? 1 : 2], "Tile", typeof(Button), typeof(StoreItemID));

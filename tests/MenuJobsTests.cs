@@ -130,20 +130,6 @@ public class MenuJobsTests
         Assert.Equal(UIEnums.UIScreenID.Tournaments_MatchCenter, screens.currentScreen);
     }
 
-    /// <summary>Another player's device signed in to the lobby, on its own objects.</summary>
-    static MatchMaker OtherPlayer(string loginName)
-    {
-        GameObject device = new GameObject(loginName);
-        Object.DontDestroyOnLoad(device);
-        device.AddComponent<NetworkEventManager>();
-        MatchMaker matcher = device.AddComponent<MatchMaker>();
-        GameWorld.Frames(1);
-        PlayerPrefs.SetString("facebookId", loginName);
-        matcher.OnLoginSuccessful();
-        GameWorld.Frames(3);
-        return matcher;
-    }
-
     static GameObject Row(MultiplayerUI screen, MatchMaker player)
     {
         return GlobalHelper.FindChildGameObject(screen.transform, player.MyDetails.serverId);
@@ -163,8 +149,8 @@ public class MenuJobsTests
         Program.Run(300);
         MatchMaker me = MatchMaker.Instance;                    // this device's, before the others'
         NetworkEventManager.Instance.ToString();
-        MatchMaker rival = OtherPlayer("rival");
-        MatchMaker friend = OtherPlayer("friend");
+        MatchMaker rival = MultiplayerTests.SignIn("rival", true);
+        MatchMaker friend = MultiplayerTests.SignIn("friend", true);
         // This player made a multiplayer id before, so opening the screen signs in.
         PlayerPrefs.SetString("facebookId", "me");
         PlayerPrefs.SetString("MultiplayerUID", "me");
@@ -295,27 +281,14 @@ public class MenuJobsTests
     public void APaidSpecialShotsPackShowsOwnedOnTheStoreAtOnce()
     {
         GameWorld.NewStart();
-        new GameObject("Resources").AddComponent<ResourceItems>().StoreItems = new Sprite[0];
-        GameObject go = new GameObject("StoreSrilanka");
-        go.SetActive(false);
-        Store store = go.AddComponent<Store>();
-        store.storeWindow = Enumerable.Range(0, 5).Select(i => Child(go, "Window" + i)).ToArray();
-        Part<Text>(store.storeWindow[4], "SuccesfulPurchaseMessage_Txt");
-        foreach (string name in new[] { "MainStoreItems", "BatItems_panel", "BowlItems_Panel", "PacksItems_panel", "CoinsItems_Panel",
-            "Coin_Items", "Bat_Items_list", "Ball_Items_list", "Packs_Items_list", "Coins_Items_list", "Cash_Items" })
-        {
-            Child(go, name);
-        }
-        Child(Child(go, "TournamentItems_Panel"), "Tournaments_Items_list");
-        Child(Child(go, "ReviveItems_Panel"), "RevivesPanel");
-        GameObject shots = Child(Child(go, "SpecialShotItems_Panel"), "SpShots_Items_list");
+        Store store = EconomyTests.BuildStore();
+        Child(store.transform.Find("TournamentItems_Panel").gameObject, "Tournaments_Items_list");
+        Child(store.transform.Find("ReviveItems_Panel").gameObject, "RevivesPanel");
+        GameObject shots = Child(store.transform.Find("SpecialShotItems_Panel").gameObject, "SpShots_Items_list");
         foreach (string name in new[] { "FrontFootShot", "DilscoopShot", "_360Shot", "SPComboPack" })
         {
             Part<Text>(Part<Button>(shots, name).gameObject, "PriceValue");
         }
-        Part<Button>(go, "DummyButton(DontDelete)");
-        store.Loading = Child(go, "Loading");
-        go.SetActive(true);
 
         store.OnClick(new GameObject("SpecialShots_Mode").AddComponent<Button>());
         Button combo = GlobalHelper.FindChildGameObject(shots.transform, "SPComboPack").GetComponent<Button>();

@@ -20,46 +20,15 @@ public class MultiplayerMatchTests
         return GlobalHelper.FindChildGameObject(root.transform, name, true).GetComponent<T>();
     }
 
-    /// <summary>A player signed in to the lobby; the other device's player has its objects on its own object.</summary>
-    static MatchMaker SignIn(string loginName, bool other)
-    {
-        MatchMaker matcher = MatchMaker.Instance;
-        if (other)
-        {
-            GameObject go = new GameObject("Opponent");
-            Object.DontDestroyOnLoad(go);
-            go.AddComponent<NetworkEventManager>();
-            matcher = go.AddComponent<MatchMaker>();
-        }
-        else
-        {
-            NetworkEventManager.Instance.ToString();
-        }
-        GameWorld.Frames(1);
-        PlayerPrefs.SetString("facebookId", loginName);
-        matcher.OnLoginSuccessful();
-        GameWorld.Frames(3);
-        return matcher;
-    }
-
-    /// <summary>Two players matched by an accepted invitation, their match started and their teams swapped.</summary>
+    /// <summary>
+    /// A new start with two players matched by an accepted invitation, their match started and their teams swapped.
+    /// </summary>
     static NetworkEventManager[] StartNetworkMatch()
     {
-        MatchMaker me = SignIn("me", false);
-        MatchMaker other = SignIn("other", true);
-        other.JoinRequest(int.Parse(me.MyDetails.serverId));
-        GameWorld.Frames(2);
-        me.RespondToRequest(int.Parse(other.MyDetails.serverId), true);
-        GameWorld.Frames(2);
-        NetworkEventManager mine = NetworkEventManager.Instance;
-        NetworkEventManager theirs = other.GetComponent<NetworkEventManager>();
-        Assert.True(mine.StartClient(me.Opponentdetails.serverId));
-        Assert.True(theirs.StartClient(other.Opponentdetails.serverId));
-        me.OnStartGame();
-        other.OnStartGame();
+        NetworkEventManager[] sides = MultiplayerTests.StartMatch();
         GameWorld.Frames(40);
-        Assert.Equal(NetworkEventManager.NetEvent.PLAYERS, mine.CurentEvent);
-        return new[] { mine, theirs };
+        Assert.Equal(NetworkEventManager.NetEvent.PLAYERS, sides[0].CurentEvent);
+        return sides;
     }
 
     /// <summary>
@@ -139,8 +108,6 @@ public class MultiplayerMatchTests
     [Fact]
     public void TheBattingSidesBallResultsSentOverTheNetworkMakeTheBowlingSidesScoreThenBothSeeTheGameOver()
     {
-        GameWorld.NewStart();
-        SfsServer.Reset();
         NetworkEventManager[] sides = StartNetworkMatch();
         NetworkEventManager mine = sides[0], theirs = sides[1];
         SessionManager s = BuildStadium();
@@ -182,8 +149,6 @@ public class MultiplayerMatchTests
     [Fact]
     public void WhenTheOpponentLeavesMidMatchThisSideIsDisconnected()
     {
-        GameWorld.NewStart();
-        SfsServer.Reset();
         NetworkEventManager[] sides = StartNetworkMatch();
         // The opponent's pause menu takes it back to the main menu, which stops its client.
         sides[1].StopClient(true);

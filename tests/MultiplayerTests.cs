@@ -71,7 +71,7 @@ public class MultiplayerTests
     /// Signs a player in under a login name and waits until the MatchMaker is in the lobby. The game's own player
     /// uses the game's MatchMaker and NetworkEventManager; another player in this process has them on its own object.
     /// </summary>
-    static MatchMaker SignIn(string loginName, bool other)
+    internal static MatchMaker SignIn(string loginName, bool other)
     {
         MatchMaker matcher = MatchMaker.Instance;
         if (other)
@@ -148,11 +148,15 @@ public class MultiplayerTests
         Assert.Equal("me", other.Opponentdetails.facebookId);
     }
 
-    /// <summary>Two players matched by an accepted invitation, with their match started as MultiplayerUI starts it.</summary>
-    static NetworkEventManager[] StartMatch(out MatchMaker me, out MatchMaker other)
+    /// <summary>
+    /// A new start with two players matched by an accepted invitation, with their match started as MultiplayerUI
+    /// starts it.
+    /// </summary>
+    internal static NetworkEventManager[] StartMatch()
     {
-        me = SignIn("me", false);
-        other = SignIn("other", true);
+        NewWorld();
+        MatchMaker me = SignIn("me", false);
+        MatchMaker other = SignIn("other", true);
         other.JoinRequest(Id(me));
         GameWorld.Frames(2);
         me.RespondToRequest(Id(other), true);
@@ -169,9 +173,7 @@ public class MultiplayerTests
     [Fact]
     public void TwoMatchedPlayersSwapIdsAndTeamsThenTakeOppositeRolesAndLoadTheSameGround()
     {
-        NewWorld();
-        MatchMaker me, other;
-        NetworkEventManager[] sides = StartMatch(out me, out other);
+        NetworkEventManager[] sides = StartMatch();
         NetworkEventManager mine = sides[0], theirs = sides[1];
         mine.SetRandomStadium();
         GameWorld.Frames(40);
@@ -201,15 +203,13 @@ public class MultiplayerTests
     [Fact]
     public void AChatMessageReachesTheOpponentWithItsSeparatorsIntact()
     {
-        NewWorld();
-        MatchMaker me, other;
-        NetworkEventManager[] sides = StartMatch(out me, out other);
+        NetworkEventManager[] sides = StartMatch();
         GameWorld.Frames(5);
         sides[0].SendPrivateMessage("well_played #1");
         GameWorld.Frames(2);
         ChatMessenger.PrivateMessage received = sides[1].GetMessenger().GetMessages().Single();
         Assert.Equal("well_played #1", received.message);
-        Assert.Equal(Id(me), received.user);
+        Assert.Equal(Id(MatchMaker.Instance), received.user);
     }
 
     [Fact]
@@ -255,9 +255,7 @@ public class MultiplayerTests
     [Fact]
     public void AfterTheTossBothSidesAgreeWhoWonWhoBatsAndWhoBowls()
     {
-        NewWorld();
-        MatchMaker me, other;
-        NetworkEventManager[] sides = StartMatch(out me, out other);
+        NetworkEventManager[] sides = StartMatch();
         NetworkEventManager loser = sides[0], winner = sides[1];
         GameManager.Instance.GameMode = Privador.GameConsts.Enums.GameMode.MultiPlayer;
         GameWorld.Frames(40);
