@@ -23,11 +23,6 @@ public class EconomyTests
         return child;
     }
 
-    static Button Named(string name)
-    {
-        return new GameObject(name).AddComponent<Button>();
-    }
-
     /// <summary>
     /// The store screen as the Menu scene holds it: its windows, panels and lists by name, the bat and ball scrolls'
     /// tiles and the store art by sprite name.
@@ -91,7 +86,7 @@ public class EconomyTests
 
     static void Click(Store store, string name)
     {
-        store.OnClick(Named(name));
+        store.OnClick(Stadium.Btn(name));
     }
 
     [Fact]
