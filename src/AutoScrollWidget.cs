@@ -36,7 +36,7 @@ public class AutoScrollWidget : MonoBehaviour
         for (int i = 0, length = temp.Length; i < length; i++)
         {
             // GetComponentsInChildren also returns the parent itself, so the parent is skipped.
-            if (temp[i].GetInstanceID() == parentRectTransform.GetInstanceID())
+            if (temp[i].GetInstanceID() == parentRectTransform.GetInstanceID() || temp[i].parent != transform)
             {
                 continue;
             }
