@@ -128,6 +128,10 @@ public class BowlingMarker : MonoBehaviour
         tutorialTarget.SetActive(true);
         // make the target visible to user for demonstration of dir swipes
          GameMechanics.Instance.TargetObject.SetActive(true);
+        initPos = transform.position;
+        targetPos = GameMechanics.Instance.TargetObject.transform.position;
+        tuttimer = 0;
+        isTargetAnimation = true;
     }
 
     public void SwitchState(MarkerState state)
