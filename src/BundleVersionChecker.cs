@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using System.IO;
 using System;
+using System.Globalization;
 using PluginManager;
 using SimpleJSON;
 
@@ -205,12 +206,12 @@ public class BundleVersionChecker : MonoBehaviour
 		{
             if (platformSpecificVersionInfo.ContainsKey("curVersion"))
             {
-                _serverCurrentVersion = Convert.ToSingle(platformSpecificVersionInfo["curVersion"]);
+                _serverCurrentVersion = Convert.ToSingle(platformSpecificVersionInfo["curVersion"], CultureInfo.InvariantCulture);
             }
 
             if (platformSpecificVersionInfo.ContainsKey("forceUpdateVersion"))
             {
-                _serverForceUpdateVersion = Convert.ToSingle(platformSpecificVersionInfo["forceUpdateVersion"]);
+                _serverForceUpdateVersion = Convert.ToSingle(platformSpecificVersionInfo["forceUpdateVersion"], CultureInfo.InvariantCulture);
             }
 
             if (platformSpecificVersionInfo.ContainsKey("updateMessage"))
@@ -293,9 +294,7 @@ public class BundleVersionChecker : MonoBehaviour
 	{
 		if (_serverForceUpdateVersion != null && _serverCurrentVersion != null) 
 		{
-			float currentVersionValue = Convert.ToSingle (CurrentVersion);
-
-			if (currentVersionValue < _serverForceUpdateVersion) 
+			if (CompareVersions (CurrentVersion, _serverForceUpdateVersion.Value) < 0) 
 			{
                  
                 UpdateType typeOfUpdate = UpdateType.FORCEUPDATE;
@@ -308,7 +307,7 @@ public class BundleVersionChecker : MonoBehaviour
 					BundleVersionInfo.Instance.SetUpdateInfo (true, typeOfUpdate);
 				}
 			} 
-			else if (currentVersionValue < _serverCurrentVersion) 
+			else if (CompareVersions (CurrentVersion, _serverCurrentVersion.Value) < 0) 
 			{
 				UpdateType typeOfUpdate = UpdateType.UPDATEINFO;
 				if (_loadImageFromServer) 
@@ -327,6 +326,24 @@ public class BundleVersionChecker : MonoBehaviour
 				IsVersionCheckDone = true;
 			}
 		}
+	}
+
+	private static int CompareVersions(string appVersion, float serverVersion)
+	{
+		string[] a = appVersion.Split ('.');
+		string[] b = serverVersion.ToString (CultureInfo.InvariantCulture).Split ('.');
+		int count = Math.Max (a.Length, b.Length);
+		for (int i = 0; i < count; i++)
+		{
+			int x = 0, y = 0;
+			if (i < a.Length)
+				int.TryParse (a[i], NumberStyles.Integer, CultureInfo.InvariantCulture, out x);
+			if (i < b.Length)
+				int.TryParse (b[i], NumberStyles.Integer, CultureInfo.InvariantCulture, out y);
+			if (x != y)
+				return x < y ? -1 : 1;
+		}
+		return 0;
 	}
 
 	private void AssignFileVersionData(Dictionary<string, object> jsonNode)

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -26,5 +27,26 @@ public class StartTests
         Assert.InRange(ServerTimerInfo.Instance.ServerDateTimeAtLaunch.Value, DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow);
         // The first day's reward, due from that server time on a first start.
         Assert.Equal(1, SingleTon<DailyRewardManager>.Instance.GetTodayReward.day);
+    }
+
+    [Theory]
+    [InlineData("fr-FR")]   // decimal comma: the build's version "1.0" is no number there
+    public void TheStartReachesTheMenuWithTheServerTimeOnADeviceOfAnotherLocale(string locale)
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo(locale);
+        try
+        {
+            GameWorld.NewStart();
+            BundleVersionInfo.Instance.IsFilesVersionCheckDone = false;
+            ServerTimerInfo.Instance.IsTimeGettingDone = false;
+            Program.Run(300);
+            Assert.Equal(new[] { "EmptyScene", "Intro", "Menu" }, Program.ScenesReached);
+            Assert.InRange(ServerTimerInfo.Instance.ServerDateTimeAtLaunch.Value, DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 }
