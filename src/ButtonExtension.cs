@@ -50,13 +50,15 @@ public class ButtonExtension : Button
 
 	private Color GetTargetColor()
 	{
-		// Any state not listed here, such as Selected, falls through to white and logs an error.
+		// Any state not listed here falls through to white and logs an error.
 		if (this.currentSelectionState == SelectionState.Normal)
 			return colors.normalColor;
 		else if (this.currentSelectionState == SelectionState.Highlighted)
 			return colors.highlightedColor;
 		else if (this.currentSelectionState == SelectionState.Pressed)
 			return colors.pressedColor;
+		else if (this.currentSelectionState == SelectionState.Selected)
+			return colors.selectedColor;
 		else if (this.currentSelectionState == SelectionState.Disabled)
 			return colors.disabledColor;
 		else

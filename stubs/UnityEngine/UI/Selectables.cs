@@ -10,6 +10,7 @@ namespace UnityEngine.UI
         public Color normalColor { get; set; }
         public Color highlightedColor { get; set; }
         public Color pressedColor { get; set; }
+        public Color selectedColor { get; set; }
         public Color disabledColor { get; set; }
         public float colorMultiplier { get; set; }
         public float fadeDuration { get; set; }
@@ -22,6 +23,7 @@ namespace UnityEngine.UI
                 block.normalColor = new Color(1f, 1f, 1f, 1f);
                 block.highlightedColor = new Color(0.96f, 0.96f, 0.96f, 1f);
                 block.pressedColor = new Color(0.78f, 0.78f, 0.78f, 1f);
+                block.selectedColor = new Color(0.96f, 0.96f, 0.96f, 1f);
                 block.disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f);
                 block.colorMultiplier = 1f;
                 block.fadeDuration = 0.1f;
