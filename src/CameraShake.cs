@@ -30,7 +30,7 @@ public class CameraShake : MonoBehaviour
     void Start()
     {
         _baseCameraPos = transform.localPosition;
-        _baseCameraRotation = transform.rotation;
+        _baseCameraRotation = transform.localRotation;
     }
 
     /// <summary>.
@@ -42,9 +42,9 @@ public class CameraShake : MonoBehaviour
     /// <returns></returns>
 	private IEnumerator Shake(Transform tr, float shakeIntensity, float time)
     {
-        //Cache the cameras original position & Rotation
-        Vector3 originalPos = tr.localPosition;
-        Quaternion originalRotation = tr.localRotation;
+        //Use the cached base position & Rotation of the camera
+        Vector3 originalPos = _baseCameraPos;
+        Quaternion originalRotation = _baseCameraRotation;
 
         //Interpolation values for the time values
         float t = 0f;
@@ -72,8 +72,7 @@ public class CameraShake : MonoBehaviour
 
         //Reset the camera position
         transform.localPosition = originalPos;
-        // This restores the pose cached when the coroutine started, so the camera ends where it
-        // began.
+        // This restores the cached base pose, so the camera ends at its base position.
         transform.localRotation = originalRotation;
     }
     /// <summary>
