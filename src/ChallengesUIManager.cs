@@ -57,7 +57,7 @@ public class ChallengesUIManager : MonoBehaviour
                             GameObject button_parent = Instantiate(Buttons);
                             button_parent.name = "Button_" + k;
                             button_parent.transform.SetParent(button_set.transform, false);
-                            for (int l = 0; l < 4; l++)
+                            for (int l = 0; l < 4 && i < ChallengeManager.Instance.challenges.Count; l++)
                             {
                                 GameObject SubChild = Instantiate(challengeElement);
                                 if (ChallengeManager.Instance.challenges[i].IsBattingChallenge())
