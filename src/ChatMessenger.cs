@@ -145,6 +145,14 @@ public class ChatMessenger : MonoBehaviour
                 indices.Add(msg.id);
             }
         }
+        indices.Sort();
+        for (int i = 1; i < indices.Count; i++)
+        {
+            for (int j = indices[i - 1] + 1; j < indices[i]; j++)
+            {
+                lostIndices.Add(j);
+            }
+        }
         lostIndices.Sort();
 
         return lostIndices;
