@@ -472,7 +472,10 @@ public class ChatMessengerUI : MonoBehaviour
                         }
                     }
                 }
-                UpdateMessages(messenger.GetMessages());
+                if (isOn)
+                {
+                    UpdateMessages(messenger.GetMessages());
+                }
             }
         }
         else
