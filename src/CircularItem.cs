@@ -54,9 +54,8 @@ public class CircularItem : MonoBehaviour {
 	}
 
 	public Vector3 ScreenPoint() {
-		// This transforms an already world-space position again, so the result is not
-		// rect.position unless the transform is identity.
-		return rect.TransformPoint(rect.position);
+		// Returns the item's world-space position.
+		return rect.position;
 	}
 
 	public void SetPosition(float x, float y) {
