@@ -327,12 +327,12 @@ public class CircularScroll : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 			{
 				if(isVertical)
 				{
-						intialOrder [lastIndex].SetPosition (intialOrder [lastIndex].GetLocalPosition ().x, intialOrder [0].GetLocalPosition ().y - intialOrder [0].GetHeight () - offset);
+						intialOrder [lastIndex].SetPosition (intialOrder [lastIndex].GetLocalPosition ().x, intialOrder [0].GetLocalPosition ().y - intialOrder [lastIndex].GetHeight () - offset);
 				}
 				else
 				{
 
-					intialOrder [lastIndex].SetPosition (intialOrder [0].GetLocalPosition ().x - intialOrder [0].GetWidth () - offset, intialOrder [lastIndex].GetLocalPosition ().y);
+					intialOrder [lastIndex].SetPosition (intialOrder [0].GetLocalPosition ().x - intialOrder [lastIndex].GetWidth () - offset, intialOrder [lastIndex].GetLocalPosition ().y);
 				}
 
 				// This rotates right by one: the old last item becomes the first.
@@ -538,7 +538,7 @@ public class CircularScroll : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 								item.transform.Find("HighLight").GetComponent<Image>().color = new Color(item.transform.Find("HighLight").GetComponent<Image>().color.r,item.transform.Find("HighLight").GetComponent<Image>().color.g,item.transform.Find("HighLight").GetComponent<Image>().color.b,1f);
 
 							}
-							if(_TextFadeAway && item.transform.Find("Label") != null){
+							if(_TextFadeAway && item.transform.Find("Label") != null && item.transform.Find("HighLight") != null){
 								item.transform.Find("Label").GetComponent<Text>().color = new Color(item.transform.Find("HighLight").GetComponent<Image>().color.r,item.transform.Find("HighLight").GetComponent<Image>().color.g,item.transform.Find("HighLight").GetComponent<Image>().color.b,1f);
 							}
 							if (ChangeTextColor && GlobalHelper.FindChildGameObject (item.transform, "OversTxt", true) != null && GlobalHelper.FindChildGameObject (item.transform, "OversTxt_Child", true) != null) {
@@ -553,7 +553,7 @@ public class CircularScroll : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 
 
 							}
-							if(_TextFadeAway && item.transform.Find("Label") != null){
+							if(_TextFadeAway && item.transform.Find("Label") != null && item.transform.Find("HighLight") != null){
 								item.transform.Find("Label").GetComponent<Text>().color = new Color(item.transform.Find("HighLight").GetComponent<Image>().color.r,item.transform.Find("HighLight").GetComponent<Image>().color.g,item.transform.Find("HighLight").GetComponent<Image>().color.b,1f);
 							}
 							if (ChangeTextColor && GlobalHelper.FindChildGameObject (item.transform, "OversTxt", true) != null && GlobalHelper.FindChildGameObject (item.transform, "OversTxt_Child", true) != null) {
