@@ -46,7 +46,7 @@ public class ClassicButtonControl : MonoBehaviour {
             // Toggles are matched by the name "ShotToggle_" plus the enum name, e.g.
             // "ShotToggle_Left".
             string name = "ShotToggle_" + dir.ToString();
-            if (Toggle.name.Equals(name))
+            if (Toggle.name.Equals(name, System.StringComparison.OrdinalIgnoreCase))
             {
                 Toggle.GetComponent<Toggle>().isOn = true;
             }
