@@ -24,6 +24,7 @@ public class CoinsDisplay : MonoBehaviour
     /// Static, so only one counter in any scene can animate at a time.
     /// </summary>
     private static bool _isCoinsUpdating;
+    private bool _ownsTick;
 
     void Awake()
     {
@@ -53,6 +54,16 @@ public class CoinsDisplay : MonoBehaviour
             _coinsText.text = StoreManager.Instance.GetCoins().ToString();
         }
         
+    }
+
+    private void OnDisable()
+    {
+        // Deactivation stops the tick coroutine, so release the flag it held.
+        if (_ownsTick)
+        {
+            _ownsTick = false;
+            _isCoinsUpdating = false;
+        }
     }
     // Update is called once per frame
     void Update()
@@ -89,7 +100,10 @@ public class CoinsDisplay : MonoBehaviour
             delta = 1;
         // When inactive no coroutine starts, but the updating flag set in Update stays true.
         if (gameObject.activeInHierarchy)
+        {
+            _ownsTick = true;
             StartCoroutine(TickValue(curCoins, coins, _coinsText, delta));
+        }
     }
 
 
@@ -109,6 +123,7 @@ public class CoinsDisplay : MonoBehaviour
         textElement.text = currentVal.ToString("0");
         // Records the reached total and frees the flag so the next change can animate.
         _totalCoins = targetVal;
+        _ownsTick = false;
         _isCoinsUpdating = false;
     }
 }

@@ -109,6 +109,23 @@ public class EconomyTests
     }
 
     [Fact]
+    public void TheCoinCounterFollowsTheWalletAfterAScreenChangeHidesItMidCount()
+    {
+        GameWorld.NewStart();
+        StoreManager wallet = SingleTon<StoreManager>.Instance;
+        GameObject counter = new GameObject("Coins");
+        Text shown = Child(counter, "Count", typeof(Text)).GetComponent<Text>();
+        counter.AddComponent<CoinsDisplay>();
+        wallet.AddCoins(1000);
+        GameWorld.Frames(5);                       // counting up takes about a hundred frames
+        counter.SetActive(false);
+        counter.SetActive(true);
+        wallet.AddCoins(500);
+        GameWorld.Frames(200);
+        Assert.Equal("1500", shown.text);
+    }
+
+    [Fact]
     public void TheStoreSellsABatForCoinsRefusesItWithoutAndEquipsIt()
     {
         GameWorld.NewStart();
