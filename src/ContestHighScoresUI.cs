@@ -28,6 +28,9 @@ public class ContestHighScoresUI : UIScreen
 
     public override void OnValueChange(Toggle t, bool val)
     {
+        if (!val)
+            return;
+
         switch(t.name)
         {
             case "DAILY":

@@ -24,6 +24,9 @@ public class MenuHighScoresUI : UIScreen
     }
     public override void OnValueChange(Toggle t, bool val) 
     { 
+        if (!val)
+            return;
+
         switch (t.name) 
         {
             case "DAILY":
