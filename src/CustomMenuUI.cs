@@ -1337,6 +1337,26 @@ public class CustomMenuUI : UIScreen
                 NextButton.SetActive(false);
                 CloseButton.SetActive(true);
                 BackToPoolSelectionBTN.SetActive(true);
+                if (tutorialType != TutType.MAX)
+                {
+                    string lifted = LiftedTutorialElement(tutorialType);
+                    if (parentHolder != null && lifted != null)
+                    {
+                        GlobalHelper.FindChildGameObject(this.transform, lifted, true).transform.SetParent(parentHolder);
+                    }
+                    parentHolder = null;
+                    if (tutorialType == TutType.POOL)
+                    {
+                        GameObject poolPlayers = GlobalHelper.FindChildGameObject(this.transform, "PlayerPool_Players", true);
+                        UIUtil.SetInteractability(GlobalHelper.FindChildGameObject(poolPlayers.transform, "PoolB", true).GetComponent<Button>(), true);
+                        UIUtil.SetInteractability(GlobalHelper.FindChildGameObject(poolPlayers.transform, "PoolC", true).GetComponent<Button>(), true);
+                    }
+                    if (nextButtonParent != null)
+                    {
+                        NextButton.transform.SetParent(nextButtonParent);
+                        CloseButton.transform.SetParent(closeButtonParent);
+                    }
+                }
                 tutorialType = TutType.MAX;
                 break;
             case "Coins":
@@ -1346,6 +1366,22 @@ public class CustomMenuUI : UIScreen
     }
     #endregion
 
+
+    private string LiftedTutorialElement(TutType type)
+    {
+        switch (type)
+        {
+            case TutType.TEAMNAME: return "Edit";
+            case TutType.MYSQUAD:
+            case TutType.MYTEAM: return "PanelScroll";
+            case TutType.TOTALPOOL:
+            case TutType.AVAIALABLEPOOL: return "PoolCount";
+            case TutType.ONESTAR_PLAYERS: return "PoolC";
+            case TutType.POOL: return "PlayerPool_Players";
+            case TutType.SWAPPLAYER: return "PoolScroll";
+            default: return null;
+        }
+    }
 
     void ShowWarningText(bool isEnable, string msg = null)
     {
@@ -1599,13 +1635,13 @@ public class CustomMenuUI : UIScreen
     }
 
     /// <summary>
-    /// Sets the flag and role icon on a squad row. The nation is used minus one as an index, so
-    /// nation 0 is out of range here.
+    /// Sets the flag and role icon on a squad row. The nation is used minus one as an index, and
+    /// nation 0 gets no flag.
     /// </summary>
     void UpdateTeamMemberIcon(GameObject itemGo, TeamMaker.PlayerStat stat)
     {
         Image typeImage = GlobalHelper.FindChildGameObject(itemGo.transform, "Type", true).GetComponent<Image>();
-        if (GlobalHelper.FindChildGameObject(itemGo.transform, "Flag", true) != null)
+        if ((int)stat.playerData.nation != 0 && GlobalHelper.FindChildGameObject(itemGo.transform, "Flag", true) != null)
         {
             GlobalHelper.FindChildGameObject(itemGo.transform, "Flag", true).GetComponent<Image>().sprite = _ResourceItem.GetComponent<ResourceItems>().TeamImages_Edge[((int)stat.playerData.nation) - 1];
         }
@@ -2113,7 +2149,15 @@ public class CustomMenuUI : UIScreen
             int playerId = int.Parse(sourcePlayer);
             swapPlayer.GetComponent<Text>().text = maker.AllPlayers[int.Parse(destPlayer)].playerData.GetName();
             rightTeamPlayer.GetComponent<Text>().text = maker.AllPlayers[playerId].playerData.GetName();
-            rightTeamPlayer.GetComponentInParent<Image>().sprite = playersImages_Edge[((int)maker.AllPlayers[playerId].playerData.nation)-1];
+            int portraitIdx = ((int)maker.AllPlayers[playerId].playerData.nation) - 1;
+            if (portraitIdx >= playersImages_Edge.Length)
+            {
+                portraitIdx = playersImages_Edge.Length - 1;
+            }
+            if (portraitIdx >= 0)
+            {
+                rightTeamPlayer.GetComponentInParent<Image>().sprite = playersImages_Edge[portraitIdx];
+            }
         }
     }
 

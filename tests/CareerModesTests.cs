@@ -192,7 +192,7 @@ public class CareerModesTests
         foreach (string name in new[] { "txtMyPlayer", "txtTeamPlayer" }) Child(popup, name).AddComponent<Text>();
         GameObject message = Child(go, "MessagePopup");
         Child(message, "msgCancel").AddComponent<Button>();
-        foreach (string name in new[] { "TutorialPanel", "TutorialPoolPlayersPanel", "poolATip", "poolCTip", "DonePopup", "PoolAPanel", "PoolBPanel", "PoolCPanel" }) Child(go, name);
+        foreach (string name in new[] { "TutorialPanel", "TutorialPoolPlayersPanel", "poolATip", "poolCTip", "DonePopup", "PoolAPanel", "PoolBPanel", "PoolCPanel", "YourTeamTut", "ArrowAnim" }) Child(go, name);
         foreach (string name in new[] { "doneBtn", "TeamNamePanel", "Edit" }) Child(go, name).AddComponent<Button>();
         foreach (string name in new[] { "PoolA_Tog", "PoolB_Tog", "PoolC_Tog" }) Child(go, name).AddComponent<Toggle>();
         CustomMenuUI screen = go.AddComponent<CustomMenuUI>();
@@ -214,9 +214,24 @@ public class CareerModesTests
         screen.selectedPlayerTemplate = Row("SquadRow", "Name", "Rating");
         screen.PlayerTypeImages = sprites.Take(6).ToArray();
         screen.playersImages_Edge = sprites;
+        screen.Txt = Enumerable.Range(0, 9).Select(i => Child(Child(go, "Tut" + i), "Text").AddComponent<Text>()).ToArray();
         go.SetActive(true);
         GameWorld.Frames(1);
         return screen;
+    }
+
+    [Fact]
+    public void SkippingTheCustomTeamTourAtItsFirstStepLeavesTheNameEditorAndTheButtonsInView()
+    {
+        FreshStart();
+        WorldCup.currentTournament = WorldCup.TournamentType.WorldCup;
+        CustomMenuUI screen = CustomTeamScreen();                 // a first visit: the tour lifts Edit onto its panel
+        GameObject edit = GlobalHelper.FindChildGameObject(screen.transform, "Edit", true);
+        Assert.Equal("TutorialPanel", edit.transform.parent.name);
+        screen.OnClick(Btn("CloseTutorial"));
+        Assert.True(edit.activeInHierarchy);
+        Assert.Same(screen.transform, screen.NextButton.transform.parent);
+        Assert.True(screen.CloseButton.activeInHierarchy);
     }
 
     static Toggle ListRow(CustomMenuUI screen, string list, string playerId)
