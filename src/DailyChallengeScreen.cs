@@ -105,7 +105,8 @@ public class DailyChallengeScreen : UIScreen
                 // The series list is fetched only once; later visits reuse the cached list.
                 if (currentSeries.Count == 0) 
                 {
-                    currentSeries = SingleTon<DailyTaskManager>.Instance.GetSeriesList();
+                    ClearSeriesList();
+                    RefreshSeriesList();
                 }
 
           

@@ -160,7 +160,28 @@ public class ChallengeTests
         Assert.Equal(20, today.primaryConditions.oversLimit);     // 2 more overs after 18
         Assert.False(today.locked);
 
-        tasks.StartDailyChallenge(today);
+        // The menu's daily screen: the series button lists its tasks, and the task's play button starts it.
+        GameObject root = new GameObject("DailyChallenge");
+        root.SetActive(false);
+        Child(Child(root, "SeriesView"), "SeriesHolder");
+        GameObject holder = Child(Child(root, "TasksView"), "TasksHolder");
+        DailyChallengeScreen screen = root.AddComponent<DailyChallengeScreen>();
+        screen.seriesPrefab = new GameObject("Series");
+        screen.seriesPrefab.AddComponent<Button>();
+        screen.taskPrefab = new GameObject("Task");
+        GameObject play = Child(screen.taskPrefab, "TaskPlay");
+        play.AddComponent<Button>();
+        play.AddComponent<Image>();
+        foreach (GameObject go in new[] { screen.seriesPrefab, screen.taskPrefab }) foreach (string n in new[] { "Caption", "Desc" }) Child(go, n).AddComponent<Text>();
+        Child(play, "Text").AddComponent<Text>();
+        foreach (string n in new[] { "Retry", "lock" }) Child(play, n);
+        foreach (string n in new[] { "Play", "Batting", "Bowling" }) Child(screen.taskPrefab, n);
+        Child(screen.seriesPrefab, "Notification");
+        root.SetActive(true);
+        GlobalHelper.FindChildGameObject(root.transform, "Daily", true).GetComponent<Button>().onClick.Invoke();
+        GameWorld.Frames(16);                                        // the task rows are built half a second later
+        holder.GetComponentInChildren<Button>().onClick.Invoke();
+        Assert.Same(today, tasks.currentTask);
         GameManager game = SingleTon<GameManager>.Instance;
         Assert.Equal(GameMode.DailyChallenge, game.GameMode);
         Assert.NotEqual(Privador.GameConsts.Enums.Scenes.KeeperMode, game.SceneToLoad);
