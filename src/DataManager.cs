@@ -124,7 +124,9 @@ public class DataManager : SingleTon<DataManager>
                     return null;
                 return ReadPlayerPropertyRecord(data, id);
             }
-            return SingleTon<DataManager>.Instance.playerDataRecords[id];
+            PlayerData record;
+            SingleTon<DataManager>.Instance.playerDataRecords.TryGetValue(id, out record);
+            return record;
         }
 
         /// <summary>
@@ -390,7 +392,7 @@ public class DataManager : SingleTon<DataManager>
         }
         // Splitting on both separators yields alternating key and value tokens. Index i is a key
         // and i + 1 is its value. The key must be an exact Nation enum name, or Enum.Parse throws.
-        string[] split = SavedString.Split(new[] { '_', '*' }, StringSplitOptions.RemoveEmptyEntries);
+        string[] split = SavedString.TrimEnd('*').Split(new[] { '_', '*' }, StringSplitOptions.None);
 
         for (int i = 0; i < split.Length; i += 2)
         {
@@ -918,7 +920,7 @@ public class DataManager : SingleTon<DataManager>
 
             if (onlyBowlers)
             {
-                if (playerData.IsBowler())
+                if (playerData != null && playerData.IsBowler())
                 {
                     dictionary.Add(id, playerData);
                 }
