@@ -26,6 +26,14 @@ public class DisplayBoundaries : MonoBehaviour {
 		_targetCountHolder = GlobalHelper.FindChildGameObject (this.transform, "PartershipScore");
 
         _boundariesCountHolder = GlobalHelper.FindChildGameObject(this.transform, "BoundariesCount");
+        if (_boundariesCountHolder != null)
+        {
+            GameObject boundariesTxtObj = GlobalHelper.FindChildGameObject(_boundariesCountHolder.transform, "BoundariesCountTxt");
+            if (boundariesTxtObj != null)
+            {
+                _boundariesCountText = boundariesTxtObj.GetComponent<Text>();
+            }
+        }
 
         _sixesCountTxt = GlobalHelper.FindChildGameObject(this.transform, "SixesCountTxt").GetComponent<Text>();
 		_foursCountTxt = GlobalHelper.FindChildGameObject(this.transform, "FoursCountTxt").GetComponent<Text>();
@@ -56,8 +64,8 @@ public class DisplayBoundaries : MonoBehaviour {
 			_foursCountTxt.text =  fours.ToString ("00")+ "/" + maxFours.ToString ("00");
 		}
 
-        // _boundariesCountText is never assigned in this class, so this block runs only if it is
-        // set from elsewhere. Otherwise the boundaries counter keeps its scene state.
+        // This block runs only when both boundaries objects were found in Awake. Otherwise the
+        // boundaries counter keeps its scene state.
         if(_boundariesCountText != null && _boundariesCountHolder != null)
         {
             if (maxBoundaries < 0)
