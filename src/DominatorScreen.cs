@@ -182,7 +182,7 @@ public class DominatorScreen : UIScreen
                 categoryPlayers = categoryplayername.Split(',');
 
             int categoryId = node["ID"].AsInt;
-            dominatorCategory.Add(categoryName, new DominatorCategory(categoryName, categoryPrice, categoryPlayers, categoryId));
+            dominatorCategory.Add(string.IsNullOrEmpty(categoryName) ? "\0" + i : categoryName, new DominatorCategory(categoryName, categoryPrice, categoryPlayers, categoryId));
             
         }
     }
@@ -214,7 +214,7 @@ public class DominatorScreen : UIScreen
 
             // An empty name marks a placeholder category, shown as upcoming with its button
             // disabled.
-            if (string.IsNullOrEmpty(scnene.Key))
+            if (string.IsNullOrEmpty(scnene.Value.categoryName))
             {
                 GlobalHelper.FindChildGameObject(go.transform, "categoryImage", true).GetComponent<Image>().sprite = defaultCategoryImg;
                 GlobalHelper.FindChildGameObject(go.transform, "categoryName", true).GetComponent<Text>().text = TextUtils.Get("UPCOMING");
