@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 namespace DragRacing
 {
@@ -66,44 +67,44 @@ namespace DragRacing
             _bikeColor = int.Parse(node.Attributes.GetNamedItem("aiBikeTex").Value);
 			_aiTexture = int.Parse(node.Attributes.GetNamedItem("aiTex").Value);
 
-			// float.Parse here follows the current culture's number format, so the file's decimal
-			// separator must match it.
-			_weight = float.Parse(node.Attributes.GetNamedItem("w").Value);
-			_grip = float.Parse(node.Attributes.GetNamedItem("grip").Value);
+			// float.Parse here uses the invariant culture's number format, so the file's decimal
+			// separator is a dot on every device.
+			_weight = float.Parse(node.Attributes.GetNamedItem("w").Value, CultureInfo.InvariantCulture);
+			_grip = float.Parse(node.Attributes.GetNamedItem("grip").Value, CultureInfo.InvariantCulture);
 			
-			_wheelDiameter = float.Parse(node.Attributes.GetNamedItem("wd").Value);
+			_wheelDiameter = float.Parse(node.Attributes.GetNamedItem("wd").Value, CultureInfo.InvariantCulture);
 			
 			// g_n fills _gearRatio0; g_1 to g_6 fill ratios 1 to 6 in order.
-			_gearRatio0 = float.Parse(node.Attributes.GetNamedItem("g_n").Value);
-			_gearRatio1 = float.Parse(node.Attributes.GetNamedItem("g_1").Value);
-			_gearRatio2 = float.Parse(node.Attributes.GetNamedItem("g_2").Value);
-			_gearRatio3 = float.Parse(node.Attributes.GetNamedItem("g_3").Value);
-			_gearRatio4 = float.Parse(node.Attributes.GetNamedItem("g_4").Value);
-			_gearRatio5 = float.Parse(node.Attributes.GetNamedItem("g_5").Value);
-			_gearRatio6 = float.Parse(node.Attributes.GetNamedItem("g_6").Value);
+			_gearRatio0 = float.Parse(node.Attributes.GetNamedItem("g_n").Value, CultureInfo.InvariantCulture);
+			_gearRatio1 = float.Parse(node.Attributes.GetNamedItem("g_1").Value, CultureInfo.InvariantCulture);
+			_gearRatio2 = float.Parse(node.Attributes.GetNamedItem("g_2").Value, CultureInfo.InvariantCulture);
+			_gearRatio3 = float.Parse(node.Attributes.GetNamedItem("g_3").Value, CultureInfo.InvariantCulture);
+			_gearRatio4 = float.Parse(node.Attributes.GetNamedItem("g_4").Value, CultureInfo.InvariantCulture);
+			_gearRatio5 = float.Parse(node.Attributes.GetNamedItem("g_5").Value, CultureInfo.InvariantCulture);
+			_gearRatio6 = float.Parse(node.Attributes.GetNamedItem("g_6").Value, CultureInfo.InvariantCulture);
 			
-			_manualAcceleration = float.Parse(node.Attributes.GetNamedItem("ma").Value);
-			_manualDeacceleration = float.Parse(node.Attributes.GetNamedItem("md").Value);
+			_manualAcceleration = float.Parse(node.Attributes.GetNamedItem("ma").Value, CultureInfo.InvariantCulture);
+			_manualDeacceleration = float.Parse(node.Attributes.GetNamedItem("md").Value, CultureInfo.InvariantCulture);
 			
-			_autoAcceleration = float.Parse(node.Attributes.GetNamedItem("aa").Value);
-			_autoDeacceleration = float.Parse(node.Attributes.GetNamedItem("ad").Value);
+			_autoAcceleration = float.Parse(node.Attributes.GetNamedItem("aa").Value, CultureInfo.InvariantCulture);
+			_autoDeacceleration = float.Parse(node.Attributes.GetNamedItem("ad").Value, CultureInfo.InvariantCulture);
 			
-			_rpmLimit = float.Parse(node.Attributes.GetNamedItem("rpm_limit").Value);
-			_rpmPeak = float.Parse(node.Attributes.GetNamedItem("rpm_peak").Value);
+			_rpmLimit = float.Parse(node.Attributes.GetNamedItem("rpm_limit").Value, CultureInfo.InvariantCulture);
+			_rpmPeak = float.Parse(node.Attributes.GetNamedItem("rpm_peak").Value, CultureInfo.InvariantCulture);
 			
-			_frontSprocket = float.Parse(node.Attributes.GetNamedItem("fsprocket").Value);
-			_rearSprocket = float.Parse(node.Attributes.GetNamedItem("rsprocket").Value);
+			_frontSprocket = float.Parse(node.Attributes.GetNamedItem("fsprocket").Value, CultureInfo.InvariantCulture);
+			_rearSprocket = float.Parse(node.Attributes.GetNamedItem("rsprocket").Value, CultureInfo.InvariantCulture);
 
 			
-			_overHeatRPM = float.Parse(node.Attributes.GetNamedItem("orate").Value);
+			_overHeatRPM = float.Parse(node.Attributes.GetNamedItem("orate").Value, CultureInfo.InvariantCulture);
 
-            _earlyChangeRate = float.Parse(node.Attributes.GetNamedItem("early_change_rate").Value);
-            _goodChangeRate = float.Parse(node.Attributes.GetNamedItem("good_change_rate").Value);
-            _perfectChangeRate = float.Parse(node.Attributes.GetNamedItem("perfect_change_rate").Value);
-            _lateChangeRate = float.Parse(node.Attributes.GetNamedItem("late_change_rate").Value);
+            _earlyChangeRate = float.Parse(node.Attributes.GetNamedItem("early_change_rate").Value, CultureInfo.InvariantCulture);
+            _goodChangeRate = float.Parse(node.Attributes.GetNamedItem("good_change_rate").Value, CultureInfo.InvariantCulture);
+            _perfectChangeRate = float.Parse(node.Attributes.GetNamedItem("perfect_change_rate").Value, CultureInfo.InvariantCulture);
+            _lateChangeRate = float.Parse(node.Attributes.GetNamedItem("late_change_rate").Value, CultureInfo.InvariantCulture);
 
             // cash is read as a float, so fractional prizes are kept.
-            _racePrize = float.Parse(node.Attributes.GetNamedItem("cash").Value);
+            _racePrize = float.Parse(node.Attributes.GetNamedItem("cash").Value, CultureInfo.InvariantCulture);
 			
 		}
 	}

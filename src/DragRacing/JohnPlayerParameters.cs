@@ -1,6 +1,7 @@
 namespace DragRacing {
     using System.Collections.Generic;
     using System;
+    using System.Globalization;
     using System.Xml;
     using UnityEngine;
     
@@ -78,35 +79,35 @@ namespace DragRacing {
             XmlNode node = xmlDoc1.SelectSingleNode(("Bikes/" + bike_name));
             this._basictype = node.Attributes.GetNamedItem("basictype").Value;
             this._biketype = node.Attributes.GetNamedItem("biketype").Value;
-            // int.Parse and float.Parse use the current culture. Under a locale whose decimal
-            // separator is a comma, a value written as "1.5" parses wrongly or throws.
+            // float.Parse uses the invariant culture, so the file's decimal separator is a dot on
+            // every device.
             this._bikeLevel = int.Parse(node.Attributes.GetNamedItem("level").Value);
-            this._weight = float.Parse(node.Attributes.GetNamedItem("w").Value);
-            this._grip = float.Parse(node.Attributes.GetNamedItem("grip").Value);
-            this._wheelDiameter = float.Parse(node.Attributes.GetNamedItem("wd").Value);
+            this._weight = float.Parse(node.Attributes.GetNamedItem("w").Value, CultureInfo.InvariantCulture);
+            this._grip = float.Parse(node.Attributes.GetNamedItem("grip").Value, CultureInfo.InvariantCulture);
+            this._wheelDiameter = float.Parse(node.Attributes.GetNamedItem("wd").Value, CultureInfo.InvariantCulture);
             // The attribute for _gearRatio0 is "g_n", not "g_0". Gears 1 to 6 follow as g_1 to
             // g_6.
-            this._gearRatio0 = float.Parse(node.Attributes.GetNamedItem("g_n").Value);
-            this._gearRatio1 = float.Parse(node.Attributes.GetNamedItem("g_1").Value);
-            this._gearRatio2 = float.Parse(node.Attributes.GetNamedItem("g_2").Value);
-            this._gearRatio3 = float.Parse(node.Attributes.GetNamedItem("g_3").Value);
-            this._gearRatio4 = float.Parse(node.Attributes.GetNamedItem("g_4").Value);
-            this._gearRatio5 = float.Parse(node.Attributes.GetNamedItem("g_5").Value);
-            this._gearRatio6 = float.Parse(node.Attributes.GetNamedItem("g_6").Value);
-            this._manualAcceleration = float.Parse(node.Attributes.GetNamedItem("ma").Value);
-            this._manualDeacceleration = float.Parse(node.Attributes.GetNamedItem("md").Value);
-            this._autoAcceleration = float.Parse(node.Attributes.GetNamedItem("aa").Value);
-            this._autoDeacceleration = float.Parse(node.Attributes.GetNamedItem("ad").Value);
-            this._rpmLimit = float.Parse(node.Attributes.GetNamedItem("rpm_limit").Value);
-            this._rpmPeak = float.Parse(node.Attributes.GetNamedItem("rpm_peak").Value);
-            this._frontSprocket = float.Parse(node.Attributes.GetNamedItem("fsprocket").Value);
-            this._rearSprocket = float.Parse(node.Attributes.GetNamedItem("rsprocket").Value);
+            this._gearRatio0 = float.Parse(node.Attributes.GetNamedItem("g_n").Value, CultureInfo.InvariantCulture);
+            this._gearRatio1 = float.Parse(node.Attributes.GetNamedItem("g_1").Value, CultureInfo.InvariantCulture);
+            this._gearRatio2 = float.Parse(node.Attributes.GetNamedItem("g_2").Value, CultureInfo.InvariantCulture);
+            this._gearRatio3 = float.Parse(node.Attributes.GetNamedItem("g_3").Value, CultureInfo.InvariantCulture);
+            this._gearRatio4 = float.Parse(node.Attributes.GetNamedItem("g_4").Value, CultureInfo.InvariantCulture);
+            this._gearRatio5 = float.Parse(node.Attributes.GetNamedItem("g_5").Value, CultureInfo.InvariantCulture);
+            this._gearRatio6 = float.Parse(node.Attributes.GetNamedItem("g_6").Value, CultureInfo.InvariantCulture);
+            this._manualAcceleration = float.Parse(node.Attributes.GetNamedItem("ma").Value, CultureInfo.InvariantCulture);
+            this._manualDeacceleration = float.Parse(node.Attributes.GetNamedItem("md").Value, CultureInfo.InvariantCulture);
+            this._autoAcceleration = float.Parse(node.Attributes.GetNamedItem("aa").Value, CultureInfo.InvariantCulture);
+            this._autoDeacceleration = float.Parse(node.Attributes.GetNamedItem("ad").Value, CultureInfo.InvariantCulture);
+            this._rpmLimit = float.Parse(node.Attributes.GetNamedItem("rpm_limit").Value, CultureInfo.InvariantCulture);
+            this._rpmPeak = float.Parse(node.Attributes.GetNamedItem("rpm_peak").Value, CultureInfo.InvariantCulture);
+            this._frontSprocket = float.Parse(node.Attributes.GetNamedItem("fsprocket").Value, CultureInfo.InvariantCulture);
+            this._rearSprocket = float.Parse(node.Attributes.GetNamedItem("rsprocket").Value, CultureInfo.InvariantCulture);
             // _overHeatRPM is read from the "orate" attribute.
-            this._overHeatRPM = float.Parse(node.Attributes.GetNamedItem("orate").Value);
-            this._earlyChangeRate = float.Parse(node.Attributes.GetNamedItem("early_change_rate").Value);
-            this._goodChangeRate = float.Parse(node.Attributes.GetNamedItem("good_change_rate").Value);
-            this._perfectChangeRate = float.Parse(node.Attributes.GetNamedItem("perfect_change_rate").Value);
-            this._lateChangeRate = float.Parse(node.Attributes.GetNamedItem("late_change_rate").Value);
+            this._overHeatRPM = float.Parse(node.Attributes.GetNamedItem("orate").Value, CultureInfo.InvariantCulture);
+            this._earlyChangeRate = float.Parse(node.Attributes.GetNamedItem("early_change_rate").Value, CultureInfo.InvariantCulture);
+            this._goodChangeRate = float.Parse(node.Attributes.GetNamedItem("good_change_rate").Value, CultureInfo.InvariantCulture);
+            this._perfectChangeRate = float.Parse(node.Attributes.GetNamedItem("perfect_change_rate").Value, CultureInfo.InvariantCulture);
+            this._lateChangeRate = float.Parse(node.Attributes.GetNamedItem("late_change_rate").Value, CultureInfo.InvariantCulture);
         }
         
         /// <summary>
@@ -144,10 +145,10 @@ namespace DragRacing {
                 string[] Stat_list = upgrade_stat.Split(',');
                 // Field 0 of the comma list is never used. Fields 1 to 4 are each multiplied by
                 // the level before being added. If field 1 is 5 at level 2, _weight rises by 10.
-                float powerincrse = float.Parse(Stat_list[1]) * upgradedic["engine"];
-                float gripincrse = float.Parse(Stat_list[2]) * upgradedic["engine"];
-                float diameterincrse = float.Parse(Stat_list[3]) * upgradedic["engine"];
-                float speedincrse = float.Parse(Stat_list[4]) * upgradedic["engine"];
+                float powerincrse = float.Parse(Stat_list[1], CultureInfo.InvariantCulture) * upgradedic["engine"];
+                float gripincrse = float.Parse(Stat_list[2], CultureInfo.InvariantCulture) * upgradedic["engine"];
+                float diameterincrse = float.Parse(Stat_list[3], CultureInfo.InvariantCulture) * upgradedic["engine"];
+                float speedincrse = float.Parse(Stat_list[4], CultureInfo.InvariantCulture) * upgradedic["engine"];
                 // The field named power is added to _weight, and the field named speed is added to
                 // _autoAcceleration.
                 _weight += powerincrse;
@@ -159,10 +160,10 @@ namespace DragRacing {
                 string engine = ("t" + upgradedic["turbo"]);
                 string upgrade_stat = node.Attributes.GetNamedItem(engine).Value;
                 string[] Stat_list = upgrade_stat.Split(',');
-                float powerincrse = (float.Parse(Stat_list[1]) * upgradedic["turbo"]);
-                float gripincrse = (float.Parse(Stat_list[2]) * upgradedic["turbo"]);
-                float diameterincrse = (float.Parse(Stat_list[3]) * upgradedic["turbo"]);
-                float speedincrse = (float.Parse(Stat_list[4]) * upgradedic["turbo"]);
+                float powerincrse = (float.Parse(Stat_list[1], CultureInfo.InvariantCulture) * upgradedic["turbo"]);
+                float gripincrse = (float.Parse(Stat_list[2], CultureInfo.InvariantCulture) * upgradedic["turbo"]);
+                float diameterincrse = (float.Parse(Stat_list[3], CultureInfo.InvariantCulture) * upgradedic["turbo"]);
+                float speedincrse = (float.Parse(Stat_list[4], CultureInfo.InvariantCulture) * upgradedic["turbo"]);
                 _weight += powerincrse;
                 _grip += gripincrse;
                 _wheelDiameter += diameterincrse;
@@ -172,10 +173,10 @@ namespace DragRacing {
                 string engine = ("tr" + upgradedic["trans"]);
                 string upgrade_stat = node.Attributes.GetNamedItem(engine).Value;
                 string[] Stat_list = upgrade_stat.Split(',');
-                float powerincrse = (float.Parse(Stat_list[1]) * upgradedic["trans"]);
-                float gripincrse = (float.Parse(Stat_list[2]) * upgradedic["trans"]);
-                float diameterincrse = (float.Parse(Stat_list[3]) * upgradedic["trans"]);
-                float speedincrse = (float.Parse(Stat_list[4]) * upgradedic["trans"]);
+                float powerincrse = (float.Parse(Stat_list[1], CultureInfo.InvariantCulture) * upgradedic["trans"]);
+                float gripincrse = (float.Parse(Stat_list[2], CultureInfo.InvariantCulture) * upgradedic["trans"]);
+                float diameterincrse = (float.Parse(Stat_list[3], CultureInfo.InvariantCulture) * upgradedic["trans"]);
+                float speedincrse = (float.Parse(Stat_list[4], CultureInfo.InvariantCulture) * upgradedic["trans"]);
                 _weight += powerincrse;
                 _grip += gripincrse;
                 _wheelDiameter += diameterincrse;
@@ -185,10 +186,10 @@ namespace DragRacing {
                 string engine = ("el" + upgradedic["ecu"]);
                 string upgrade_stat = node.Attributes.GetNamedItem(engine).Value;
                 string[] Stat_list = upgrade_stat.Split(',');
-                float powerincrse = (float.Parse(Stat_list[1]) * upgradedic["ecu"]);
-                float gripincrse = (float.Parse(Stat_list[2]) * upgradedic["ecu"]);
-                float diameterincrse = (float.Parse(Stat_list[3]) * upgradedic["ecu"]);
-                float speedincrse = (float.Parse(Stat_list[4]) * upgradedic["ecu"]);
+                float powerincrse = (float.Parse(Stat_list[1], CultureInfo.InvariantCulture) * upgradedic["ecu"]);
+                float gripincrse = (float.Parse(Stat_list[2], CultureInfo.InvariantCulture) * upgradedic["ecu"]);
+                float diameterincrse = (float.Parse(Stat_list[3], CultureInfo.InvariantCulture) * upgradedic["ecu"]);
+                float speedincrse = (float.Parse(Stat_list[4], CultureInfo.InvariantCulture) * upgradedic["ecu"]);
                 _weight += powerincrse;
                 _grip += gripincrse;
                 _wheelDiameter += diameterincrse;
@@ -198,10 +199,10 @@ namespace DragRacing {
                 string engine = ("n" + upgradedic["nitro"]);
                 string upgrade_stat = node.Attributes.GetNamedItem(engine).Value;
                 string[] Stat_list = upgrade_stat.Split(',');
-                float powerincrse = (float.Parse(Stat_list[1]) * upgradedic["nitro"]);
-                float gripincrse = (float.Parse(Stat_list[2]) * upgradedic["nitro"]);
-                float diameterincrse = (float.Parse(Stat_list[3]) * upgradedic["nitro"]);
-                float speedincrse = (float.Parse(Stat_list[4]) * upgradedic["nitro"]);
+                float powerincrse = (float.Parse(Stat_list[1], CultureInfo.InvariantCulture) * upgradedic["nitro"]);
+                float gripincrse = (float.Parse(Stat_list[2], CultureInfo.InvariantCulture) * upgradedic["nitro"]);
+                float diameterincrse = (float.Parse(Stat_list[3], CultureInfo.InvariantCulture) * upgradedic["nitro"]);
+                float speedincrse = (float.Parse(Stat_list[4], CultureInfo.InvariantCulture) * upgradedic["nitro"]);
                 _weight += powerincrse;
                 _grip += gripincrse;
                 _wheelDiameter += diameterincrse;
@@ -214,10 +215,10 @@ namespace DragRacing {
                 string engine = ("w" + upgradedic["wheels"]);
                 string upgrade_stat = node.Attributes.GetNamedItem(engine).Value;
                 string[] Stat_list = upgrade_stat.Split(',');
-                float powerincrse = (float.Parse(Stat_list[1]) * upgradedic["wheels"]);
-                float gripincrse = (float.Parse(Stat_list[2]) * upgradedic["wheels"]);
-                float diameterincrse = (float.Parse(Stat_list[3]) * upgradedic["wheels"]);
-                float speedincrse = (float.Parse(Stat_list[4]) * upgradedic["wheels"]);
+                float powerincrse = (float.Parse(Stat_list[1], CultureInfo.InvariantCulture) * upgradedic["wheels"]);
+                float gripincrse = (float.Parse(Stat_list[2], CultureInfo.InvariantCulture) * upgradedic["wheels"]);
+                float diameterincrse = (float.Parse(Stat_list[3], CultureInfo.InvariantCulture) * upgradedic["wheels"]);
+                float speedincrse = (float.Parse(Stat_list[4], CultureInfo.InvariantCulture) * upgradedic["wheels"]);
                 _weight += powerincrse;
                 _grip += gripincrse;
                 _wheelDiameter += diameterincrse;
@@ -227,10 +228,10 @@ namespace DragRacing {
                 string engine = ("f" + upgradedic["frame"]);
                 string upgrade_stat = node.Attributes.GetNamedItem(engine).Value;
                 string[] Stat_list = upgrade_stat.Split(',');
-                float powerincrse = (float.Parse(Stat_list[1]) * upgradedic["frame"]);
-                float gripincrse = (float.Parse(Stat_list[2]) * upgradedic["frame"]);
-                float diameterincrse = (float.Parse(Stat_list[3]) * upgradedic["frame"]);
-                float speedincrse = (float.Parse(Stat_list[4]) * upgradedic["frame"]);
+                float powerincrse = (float.Parse(Stat_list[1], CultureInfo.InvariantCulture) * upgradedic["frame"]);
+                float gripincrse = (float.Parse(Stat_list[2], CultureInfo.InvariantCulture) * upgradedic["frame"]);
+                float diameterincrse = (float.Parse(Stat_list[3], CultureInfo.InvariantCulture) * upgradedic["frame"]);
+                float speedincrse = (float.Parse(Stat_list[4], CultureInfo.InvariantCulture) * upgradedic["frame"]);
                 _weight += powerincrse;
                 _grip += gripincrse;
                 _wheelDiameter += diameterincrse;
