@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 using Privador;
@@ -75,22 +76,20 @@ namespace DragRacing
                     el.order = int.Parse(node.Attributes.GetNamedItem("order").Value);
                     el.isClone = int.Parse(node.Attributes.GetNamedItem("isClone").Value);
 
-                    float posx = float.Parse(node.Attributes.GetNamedItem("x").Value);
-                    float posy = float.Parse(node.Attributes.GetNamedItem("y").Value);
-                    float posz = float.Parse(node.Attributes.GetNamedItem("z").Value);
+                    float posx = float.Parse(node.Attributes.GetNamedItem("x").Value, CultureInfo.InvariantCulture);
+                    float posy = float.Parse(node.Attributes.GetNamedItem("y").Value, CultureInfo.InvariantCulture);
+                    float posz = float.Parse(node.Attributes.GetNamedItem("z").Value, CultureInfo.InvariantCulture);
 
                     el.screenPos = new Vector3(posx, posy, posz);
 
-                    float kx = float.Parse(node.Attributes.GetNamedItem("w").Value);
-                    float ky = float.Parse(node.Attributes.GetNamedItem("h").Value);
+                    float kx = float.Parse(node.Attributes.GetNamedItem("w").Value, CultureInfo.InvariantCulture);
+                    float ky = float.Parse(node.Attributes.GetNamedItem("h").Value, CultureInfo.InvariantCulture);
 
                     el.screenScale = new Vector3(kx, ky, 1.0f);
 
                     elementList.Add(el);
 
                     objectList.Add(GameObject.Find(el.name));
-
-                    Destroy(el);
 
                     el = null;
                 }
@@ -104,6 +103,7 @@ namespace DragRacing
 
         public static void readOverviewStats()
         {
+            overviewStats.Clear();
             string overviewStatsTemp = PlayerPrefs.GetString("overview");
             string[] statString = overviewStatsTemp.Split(',');
             for (int i = 0; i < statString.Length; i++)
@@ -134,6 +134,7 @@ namespace DragRacing
 
         public static void readCurrBikeStats(string bikeName)
         {
+            currBikeStats.Clear();
             string currBikeStatsTemp = PlayerPrefs.GetString(bikeName + "Stats");
             string[] statString = currBikeStatsTemp.Split(',');
             for (int i = 0; i < statString.Length; i++)
