@@ -86,7 +86,7 @@ namespace DragRacing
                     int activeRace;
                     activeStage = PlayerPrefs.GetInt("activeStage");
                     activeRace = PlayerPrefs.GetInt("activeRace");
-                    if (activeRace < 10 && activeStage < 10)
+                    if (activeRace < 10 && activeStage <= 10)
                     {
                         activeRace++;
                     }
