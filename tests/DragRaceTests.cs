@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using DragRacing;
@@ -377,6 +378,38 @@ public class DragRaceTests : IDisposable
         Assert.Equal((400 / 5 + bonus).ToString(), PlayerPrefs.GetString("winPrize"));
         Assert.Contains("tVict#0", PlayerPrefs.GetString("overview"));
         Assert.Equal(0, PlayerPrefs.GetInt("streak"));
+    }
+
+    [Fact]
+    public void OnACommaDecimalDeviceTheRiderRacesAsTheFilesSayAndTheBestTimeIsTheFastest()
+    {
+        CultureInfo device = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            GameWorld.NewStart();
+            PickCareerRace();
+            BuildRace();
+            Launch();
+            Assert.True(RaceToTheResultScreen());
+            Assert.Equal(IGameManager.RACERESULT.LOSE, IGameManager.igameManager._raceResult);
+
+            // The same race again, now shifting on the green zone: the faster time is the best one.
+            GameWorld.Restart();
+            PickCareerRace();
+            BuildRace();
+            Launch();
+            ShiftOnTheGreenZone();
+            Assert.True(RaceToTheResultScreen());
+            Assert.Equal(IGameManager.RACERESULT.WIN, IGameManager.igameManager._raceResult);
+            Assert.Contains("tRaces#2", PlayerPrefs.GetString("overview"));
+            Assert.Contains("fHalf#" + John._timer.ToString(CultureInfo.InvariantCulture) + ",", PlayerPrefs.GetString("overview"));
+            Assert.Contains("fHalf#" + John._timer.ToString(CultureInfo.InvariantCulture) + ",", PlayerPrefs.GetString("bike1Stats"));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = device;
+        }
     }
 
     [Fact]

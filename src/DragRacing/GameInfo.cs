@@ -111,7 +111,7 @@ namespace DragRacing
                 string[] statString2 = statString[i].Split('#');
                 if (!overviewStats.ContainsKey(statString2[0]))
                 {
-                    overviewStats.Add(statString2[0], float.Parse(statString2[1]));
+                    overviewStats.Add(statString2[0], float.Parse(statString2[1], CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -122,7 +122,7 @@ namespace DragRacing
 
             foreach (KeyValuePair<string, float> entry in overviewStats)
             {
-                string currPair = entry.Key + "#" + entry.Value;
+                string currPair = entry.Key + "#" + entry.Value.ToString(CultureInfo.InvariantCulture);
                 txt = txt + currPair + ",";
             }
             txt = txt.Substring(0, txt.Length - 1);
@@ -142,7 +142,7 @@ namespace DragRacing
                 string[] statString2 = statString[i].Split('#');
                 if (!currBikeStats.ContainsKey(statString2[0]))
                 {
-                    currBikeStats.Add(statString2[0], float.Parse(statString2[1]));
+                    currBikeStats.Add(statString2[0], float.Parse(statString2[1], CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -153,7 +153,7 @@ namespace DragRacing
 
             foreach (KeyValuePair<string, float> entry in currBikeStats)
             {
-                string currPair = entry.Key + "#" + entry.Value;
+                string currPair = entry.Key + "#" + entry.Value.ToString(CultureInfo.InvariantCulture);
                 txt = txt + currPair + ",";
             }
             txt = txt.Substring(0, txt.Length - 1);

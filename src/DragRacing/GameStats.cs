@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 namespace DragRacing
 {
@@ -14,6 +15,11 @@ namespace DragRacing
         public Dictionary<string, float> bikestat = new Dictionary<string, float>();
         private bool register;
         private string bikeStat;
+
+        private static string Inv(float v)
+        {
+            return v.ToString(CultureInfo.InvariantCulture);
+        }
 
         void Start () 
         {
@@ -49,7 +55,7 @@ namespace DragRacing
             foreach (string q in qt)
             {
                 string[] http_url = q.Split('#');
-                overviewstat.Add(http_url[0], float.Parse(http_url[1]));
+                overviewstat.Add(http_url[0], float.Parse(http_url[1], CultureInfo.InvariantCulture));
             }
         }
         void bikestatsreader()
@@ -63,7 +69,7 @@ namespace DragRacing
             foreach (string q in qt)
             {
                 string[] http_url = q.Split('#');
-                bikestat.Add(http_url[0], float.Parse(http_url[1]));
+                bikestat.Add(http_url[0], float.Parse(http_url[1], CultureInfo.InvariantCulture));
             }
         }
         void overviewupdate()
@@ -80,22 +86,22 @@ namespace DragRacing
             switch(IGameManager.igameManager._tracks)
             {
                 case IGameManager.TRACKS.HALFMILE:
-                    // The stored time is kept when it is larger, so fHalf, fQuad and fOct keep the
-                    // longest time, not the shortest.
-                    if (overviewstat["fHalf"] < JohnPlayer.johnPlayer._timer)
+                    // The stored time is replaced only by a smaller one, so fHalf, fQuad and fOct
+                    // keep the shortest time; 0 means no time yet.
+                    if (overviewstat["fHalf"] == 0 || overviewstat["fHalf"] > JohnPlayer.johnPlayer._timer)
                     {
                         overviewstat["fHalf"] = JohnPlayer.johnPlayer._timer;
                     }
                     break;
             case IGameManager.TRACKS.QUADMILE:
-                    if (overviewstat["fQuad"] < JohnPlayer.johnPlayer._timer)
+                    if (overviewstat["fQuad"] == 0 || overviewstat["fQuad"] > JohnPlayer.johnPlayer._timer)
                     {
                         overviewstat["fQuad"] = JohnPlayer.johnPlayer._timer;
                     }
                     break;
             case IGameManager.TRACKS.MILE:
                     // MILE results are stored under "fOct".
-                    if (overviewstat["fOct"] < JohnPlayer.johnPlayer._timer)
+                    if (overviewstat["fOct"] == 0 || overviewstat["fOct"] > JohnPlayer.johnPlayer._timer)
                     {
                         overviewstat["fOct"] = JohnPlayer.johnPlayer._timer;
                     }
@@ -117,8 +123,8 @@ namespace DragRacing
         {
             // The writer must name every key the reader expects; tBikes and tCash are written back
             // unchanged, and any key not listed is lost on save.
-            string _write = "tSpeed#" + overviewstat["tSpeed"] + ",tBikes#" + overviewstat["tBikes"] + ",tDist#" + overviewstat["tDist"] + ",tCash#" + overviewstat["tCash"] +
-                            ",fHalf#" + overviewstat["fHalf"] + ",fQuad#" + overviewstat["fQuad"] + ",fOct#" + overviewstat["fOct"] + ",tRaces#" + overviewstat["tRaces"] + ",tVict#" + overviewstat["tVict"]
+            string _write = "tSpeed#" + Inv(overviewstat["tSpeed"]) + ",tBikes#" + Inv(overviewstat["tBikes"]) + ",tDist#" + Inv(overviewstat["tDist"]) + ",tCash#" + Inv(overviewstat["tCash"]) +
+                            ",fHalf#" + Inv(overviewstat["fHalf"]) + ",fQuad#" + Inv(overviewstat["fQuad"]) + ",fOct#" + Inv(overviewstat["fOct"]) + ",tRaces#" + Inv(overviewstat["tRaces"]) + ",tVict#" + Inv(overviewstat["tVict"])
                             ;
             PlayerPrefs.SetString("overview", _write);
             PlayerPrefs.Save();
@@ -137,19 +143,19 @@ namespace DragRacing
             switch (IGameManager.igameManager._tracks)
             {
                 case IGameManager.TRACKS.HALFMILE:
-                    if (bikestat["fHalf"] < JohnPlayer.johnPlayer._timer)
+                    if (bikestat["fHalf"] == 0 || bikestat["fHalf"] > JohnPlayer.johnPlayer._timer)
                     {
                         bikestat["fHalf"] = JohnPlayer.johnPlayer._timer;
                     }
                     break;
                 case IGameManager.TRACKS.QUADMILE:
-                    if (bikestat["fQuad"] < JohnPlayer.johnPlayer._timer)
+                    if (bikestat["fQuad"] == 0 || bikestat["fQuad"] > JohnPlayer.johnPlayer._timer)
                     {
                         bikestat["fQuad"] = JohnPlayer.johnPlayer._timer;
                     }
                     break;
                 case IGameManager.TRACKS.MILE:
-                    if (bikestat["fOct"] < JohnPlayer.johnPlayer._timer)
+                    if (bikestat["fOct"] == 0 || bikestat["fOct"] > JohnPlayer.johnPlayer._timer)
                     {
                         bikestat["fOct"] = JohnPlayer.johnPlayer._timer;
                     }
@@ -165,9 +171,9 @@ namespace DragRacing
         }
         void bikestatswriter()
         {
-            string _write = "tLevel#" + bikestat["tLevel"] + ",tSpeed#" + bikestat["tSpeed"] + 
-                            ",fHalf#" + bikestat["fHalf"] + ",fQuad#" + bikestat["fQuad"] + ",fOct#" + bikestat["fOct"] +
-                            ",tDist#" + bikestat["tDist"] +  ",tVict#" + bikestat["tVict"]
+            string _write = "tLevel#" + Inv(bikestat["tLevel"]) + ",tSpeed#" + Inv(bikestat["tSpeed"]) + 
+                            ",fHalf#" + Inv(bikestat["fHalf"]) + ",fQuad#" + Inv(bikestat["fQuad"]) + ",fOct#" + Inv(bikestat["fOct"]) +
+                            ",tDist#" + Inv(bikestat["tDist"]) +  ",tVict#" + Inv(bikestat["tVict"])
                             ;
 
             // The key is looked up again at save time, so a change of "currBike" mid-race writes
