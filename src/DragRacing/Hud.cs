@@ -160,16 +160,13 @@ namespace DragRacing
                 shifttextmesh.text = string.Empty;
             }
 
-            // With vibration off, everything below is skipped: shake, shift and nitro button
-            // textures, and the time text.
-            if (IGameInfo.igameInfo._vibration == IGameInfo.VIBRATION.OFF)
-            {
-                return;
-            }
-
+            // With vibration off, the handset does not vibrate.
             if(vibrate_once)
             {
-                Handheld.Vibrate();
+                if (IGameInfo.igameInfo._vibration != IGameInfo.VIBRATION.OFF)
+                {
+                    Handheld.Vibrate();
+                }
 
                 vibrate_once = false;
             }
@@ -177,8 +174,11 @@ namespace DragRacing
             if (JohnPlayer.johnPlayer._gameState == JohnPlayer.GAMESTATES.ONGAME)
             {
                 // A small random step each frame while racing; it is never undone, so the HUD
-                // wanders until the IDLE or WINLINE lerp pulls it back.
-                mytransfrom.localPosition += Random.insideUnitSphere * Time.deltaTime * 0.01f;
+                // wanders until the IDLE or WINLINE lerp pulls it back. With vibration off it stays.
+                if (IGameInfo.igameInfo._vibration != IGameInfo.VIBRATION.OFF)
+                {
+                    mytransfrom.localPosition += Random.insideUnitSphere * Time.deltaTime * 0.01f;
+                }
 
                 if (accelerator.active)
                 {
