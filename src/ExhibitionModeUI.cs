@@ -772,13 +772,13 @@ public class ExhibitionModeUI : MonoBehaviour
 
         Toggle t = null;
 
-        Nation _team = DataManager.Instance.GetNation(_teamName);
+        Nation _team = (Nation)index;
 
-        if (t.name.Contains("Player"))
+        if (isPlayer)
         {
             GameManager.Instance.TeamA = _team;
         }
-        else if (t.name.Contains("Opp"))
+        else
         {
             GameManager.Instance.TeamB = _team;
         }
