@@ -108,7 +108,7 @@ public class Exibition : UIScreen
         {
             switch (t.name)
             {
-                // Stadium types follow toggle names, 0 to 10; Play only checks for type 1.
+                // Stadium types follow toggle names, 0 to 10; Play only checks for type 1, or 3 in beach mode.
                 case "Stadium_1":
                     SingleTon<GameManager>.Instance.stadiumType = 0;
                     break;
@@ -190,9 +190,9 @@ public class Exibition : UIScreen
                     SingleTon<GameManager>.Instance.GameMode = Enums.GameMode.Exibition;
                     if (SingleTon<GameManager>.Instance.IsBeachMode)
                     {
-                        // Type 1 picks the beach or day scene; every other type picks the city or
-                        // night scene.
-                        if (SingleTon<GameManager>.Instance.stadiumType == 1)
+                        // Type 3 (Stadium_4) picks the beach scene and type 1 the day scene; every
+                        // other type picks the city or night scene.
+                        if (SingleTon<GameManager>.Instance.stadiumType == 3)
                         {
                             SingleTon<GameManager>.Instance.LoadLevel(Enums.Scenes.InGameStadium_Beach);
                         }
