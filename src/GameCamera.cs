@@ -740,8 +740,8 @@ public class GameCamera : MonoBehaviour
                 bool isFace = false;
                 if (ballState == BallMovement.BallState.BAT_HIT || curState == BallMovement.BallState.DEFLECTED || curState == BallMovement.BallState.KEEPER_MISSED)
                 {
-                    float dist = Vector3.Distance(PlayerManagement.Instance.SelectedPlayer.FieldingTarget, ScoreManager.Instance.scoringCenter.position);
-                    bool far = dist > ScoreManager.Instance.doubleRadius;
+                    float dist = PlayerManagement.Instance.SelectedPlayer != null ? Vector3.Distance(PlayerManagement.Instance.SelectedPlayer.FieldingTarget, ScoreManager.Instance.scoringCenter.position) : 0f;
+                    bool far = PlayerManagement.Instance.SelectedPlayer != null && dist > ScoreManager.Instance.doubleRadius;
 
                     if (PlayerManagement.Instance.SelectedPlayer && transformFielding == null && PlayerManagement.Instance.SelectedPlayer)
                     {
@@ -811,7 +811,7 @@ public class GameCamera : MonoBehaviour
 
                         // Auto-fit FOV is used only for far shots in flight before the first
                         // bounce that are neither a face view nor a boundary.
-                        if (!isFace && !PlayerManagement.Instance.SelectedPlayer.IsBoundary && far && !GameMechanics.Instance._ballMovementScriptObj.IsFirstBounce)
+                        if (!isFace && far && !PlayerManagement.Instance.SelectedPlayer.IsBoundary && !GameMechanics.Instance._ballMovementScriptObj.IsFirstBounce)
                         {
                             float offsetFov = GetFieldOfView(_followObject.position, CameraManager.Instance.fovOuterCircle + 5);
                             cam.fieldOfView = Mathf.Lerp(cam.fieldOfView, offsetFov, (Time.deltaTime * 2));
