@@ -1635,8 +1635,8 @@ public class GameComplete : UIScreen
     }
 
     /// <summary>
-    /// Coin rewards go through AddCoins. Item rewards are parsed from the current story challenge's
-    /// reward item string; Enum.Parse throws when that string is not a member name.
+    /// Coin rewards go through AddCoins. Item rewards are parsed from the current story or series
+    /// challenge's reward item string; Enum.Parse throws when that string is not a member name.
     /// </summary>
     void ClaimReward()
     {
@@ -1648,7 +1648,7 @@ public class GameComplete : UIScreen
         {
             string rewardItem = string.Empty;
 
-            rewardItem = SingleTon<StoryModeManager>.Instance.currentStoryChallenge.rewardItem;
+            rewardItem = GetCurrentRewardItem();
 
             switch (gameEndRewardType)
             {
@@ -1703,9 +1703,9 @@ public class GameComplete : UIScreen
         {
             case GameEndRewardType.Coins:
                 int reward = -1;
-                // The coin amount is read from the story challenge. An item that is not a number
-                // leaves the current reward as it was.
-                if (int.TryParse(SingleTon<StoryModeManager>.Instance.currentStoryChallenge.rewardItem, out reward))
+                // The coin amount is read from the story or series challenge. An item that is not
+                // a number leaves the current reward as it was.
+                if (int.TryParse(GetCurrentRewardItem(), out reward))
                     _rewardsToAdd = reward;
                 break;
             case GameEndRewardType.OverPack:
@@ -1717,6 +1717,13 @@ public class GameComplete : UIScreen
             default:
                 break;
         }
+    }
+
+    string GetCurrentRewardItem()
+    {
+        if (SingleTon<GameManager>.Instance.GameMode == GameMode.Series)
+            return SingleTon<SeriesModeManager>.Instance.currentSeriesChallenges.rewardItem;
+        return SingleTon<StoryModeManager>.Instance.currentStoryChallenge.rewardItem;
     }
 
     enum GameEndRewardType { Coins, OverPack, Stadium, Player, None };
