@@ -75,9 +75,10 @@ public class HUDControllerTutorial : MonoBehaviour
     }
     public void ResetAll()
     {
-            // Stopping the coroutine leaves _isSetupMoving true, so HighlightSetup(false) below is
-            // then skipped and the panel stays where it stopped.
+            // Stopping the coroutine leaves _isSetupMoving true, so it is cleared here to let
+            // HighlightSetup(false) below move the panel home.
             StopCoroutine("MoveSetupToCenter");
+            _isSetupMoving = false;
         HighlightSetup(false);
         ShowText(false);
     }
