@@ -1242,7 +1242,7 @@ public class InGameStateImp
             }
             else 
             {
-                if(_inGameManager.isShowPlayerIntro == 0 && _inGameManager.isBatsmanCelebration)
+                if(_inGameManager.isShowPlayerIntro == 0 && !_inGameManager.isBatsmanCelebration)
                 {
                     CameraManager.Instance.currentCamera.StartBowlingIdleAnim(1, PlayerManagement.Instance.currentBowler.BowlerCurrentSide);
                 }
