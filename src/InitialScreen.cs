@@ -9,6 +9,7 @@ using UnityEngine.UI;
 public class InitialScreen : UIScreen
 {
 	// Text to display the target score for current selections
+	[SerializeField]
 	private Text _objectiveInfo;
 	PlayerStats playerstats = new PlayerStats ();
 	string challenge_noOfRuns;
@@ -129,8 +130,8 @@ public class InitialScreen : UIScreen
 	/// </summary>
 	private void DisplayObjective ()
 	{
-		// _objectiveInfo is never assigned in this class, so the text is set only if it becomes
-		// non-null elsewhere.
+		// _objectiveInfo is assigned in the inspector, so the text is set only if it has been
+		// assigned there.
 		if (_objectiveInfo != null)
 			TextUtils.Set (_objectiveInfo, Locale.OBJECTIVE_INFO, SingleTon<GameManager>.Instance.TartgetScore);
 	}
