@@ -48,6 +48,7 @@ public class ListItem : MonoBehaviour
         {
             _selectedItems[i] = items[i];
         }
+        currentindex = GetSelectedIndex();
         ValidateForNextButton();
     }
 

@@ -90,7 +90,7 @@ public class MatchSidesTests
         Assert.False(players.currentBowler.IsAIPlayer());
         Assert.True(InGameManager.Instance.ScreensToDisplay.ContainsKey(Privador.UI.UIEnums.UIScreenID.BowlerSelection));
 
-        // The user picks India's player 10 from the list and goes on.
+        // The screen preselects a bowler: the user unticks him, picks India's player 10 from the list and goes on.
         BowlerSelectionUI screen = BowlerScreen();
         screen.gameObject.SetActive(true);
         GameWorld.Frames(1);
@@ -98,6 +98,7 @@ public class MatchSidesTests
         Assert.Equal(Locale.SELECT_BOWLER, screen.BowlerSelectionText.text);
         Transform pick = list.parentPanel.transform.Find("10");
         Assert.True(pick.GetComponent<Toggle>().interactable);
+        foreach (Toggle row in list.parentPanel.GetComponentsInChildren<Toggle>()) row.isOn = false;
         pick.GetComponent<Toggle>().isOn = true;
         Assert.Equal(new[] { 10 }, list.SelectedItems);
         screen.OnClick(list.next);
