@@ -221,7 +221,6 @@ public class MPRequestsUI : UIScreen
                 {
                     GameManager.Instance.LoadLevel(Scenes.InGameStadiumA_NIGHT);
                 }
-                GameManager.Instance.LoadLevel(Scenes.Demo);
 
                 break;
             

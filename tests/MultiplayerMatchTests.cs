@@ -217,6 +217,18 @@ public class MultiplayerMatchTests
         FB.LogOut();
     }
 
+    [Fact]
+    public void PlayOnTheChallengesScreenStartsTheMatchInStadiumA()
+    {
+        GameWorld.NewStart();
+        Program.Run(300);
+        MPRequestsUI screen = BuildRequestsScreen();
+        int before = Program.ScenesReached.Count;
+        Find<Button>(screen.gameObject, "Play").onClick.Invoke();
+        GameWorld.Frames(30);
+        Assert.Contains(Program.ScenesReached.Skip(before + 1).First(), new[] { "InGameStadiumA_DAY", "InGameStadiumA_NIGHT" });
+    }
+
     /// <summary>The contest score board screen as the stadium holds it: eleven rows and the two tabs.</summary>
     static ContestHighScoresUI BuildContestScreen()
     {
