@@ -109,8 +109,8 @@ public class MailBoxUI : UIScreen {
                 GlobalHelper.FindChildGameObject(playerObject.transform, "Name", true).GetComponent<Text>().text = ud.displayName + " has sent an invitation";
                 var rejectedTxt = GlobalHelper.FindChildGameObject(playerObject.transform, "Rejected", true);
                 var accBtn = GlobalHelper.FindChildGameObject(playerObject.transform, "Accept", true).GetComponent<Button>();
-                // The visibility calls below run in sequence, and the net result is only the
-                // "Rejected" label shown, set to "ONLINE", with no Accept, Reject or Send buttons.
+                // The visibility calls below run in sequence, and the net result is the Accept and
+                // Reject buttons shown, with no Send button and no "Rejected" label.
                 if (accBtn != null)
                     accBtn.gameObject.SetActive(false);
 
@@ -123,16 +123,16 @@ public class MailBoxUI : UIScreen {
                     sendBtn.gameObject.SetActive(false);
 
                 if (accBtn != null)
-                    accBtn.gameObject.SetActive(false);
+                    accBtn.gameObject.SetActive(true);
 
                 if (rejBtn != null)
-                    rejBtn.gameObject.SetActive(false);
+                    rejBtn.gameObject.SetActive(true);
 
                 if (sendBtn != null)
                     sendBtn.gameObject.SetActive(true);
 
                 if (rejectedTxt != null)
-                    rejectedTxt.SetActive(true);
+                    rejectedTxt.SetActive(false);
 
                 // rejectedTxt is used unguarded here, so every template needs a "Rejected" child.
                 rejectedTxt.GetComponentInChildren<Text>().text = "ONLINE";

@@ -138,6 +138,8 @@ public class MultiplayerTests
         MailBoxUI mailBox = BuildMailBox();
         GameObject row = GlobalHelper.FindChildGameObject(mailBox.transform, other.MyDetails.serverId, true);
         Assert.Equal("Player has sent an invitation", Find<Text>(row, "Name").text);
+        Assert.True(Find<Button>(row, "Accept").gameObject.activeSelf);
+        Assert.True(Find<Button>(row, "Reject").gameObject.activeSelf);
 
         mailBox.OnClick(Find<Button>(row, "Accept"));
         GameWorld.Frames(2);
