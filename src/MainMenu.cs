@@ -86,7 +86,7 @@ public class MainMenu : Privador.UI.UIScreen {
 	public override void Awake()
 	{
 		Debug.Log("Inside MainMenu OnAwake >>>>>>>>>>>>>>>>>>>>>>>>>>>>>> OnAwake");
-		if (!SingleTon<DataManager>.Instance)
+		if (SingleTon<DataManager>.Instance)
 		{
 			SingleTon<DataManager>.Instance.LoadStoreData();
 		}
