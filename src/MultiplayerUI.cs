@@ -229,8 +229,8 @@ public class MultiplayerUI : Privador.UI.UIScreen
 	/// <returns><c>true</c>, if user image was animated, <c>false</c> otherwise.</returns>
 	bool AnimateUserImage()
 	{
-		// userTimer is never reset in the code shown, so the animation runs only once for each
-		// instance of this screen.
+		// userTimer is reset in OnDisable, so the animation runs once each time this screen is
+		// enabled.
 		userTimer += Time.deltaTime;
 		if (userTimer < 3) 
 		{
@@ -708,6 +708,7 @@ public class MultiplayerUI : Privador.UI.UIScreen
 		}
 		selectedUser.gameObject.SetActive (false);
 		animateUserImage = false;
+		userTimer = 0f;
 		SetOpponentText (string.Empty);
 	}
 	/// <summary>
