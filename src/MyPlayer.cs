@@ -624,7 +624,7 @@ public class MyPlayer : MonoBehaviour
             if (nation != Nation.Generic_Player && data != null) {
                 // Sri Lankan batsmen, keepers and runners swap to a separate helmet model, and the
                 // shared helmet is hidden. SetPlayerType hides that separate helmet again.
-                if (nation == Nation.SriLanka && (_player == PlayerType.PT_Batsman || _player == PlayerType.PT_Keeper || _player == PlayerType.PT_Runner)) {
+                if (nation == Nation.SriLanka && (_playerType == PlayerType.PT_Batsman || _playerType == PlayerType.PT_Keeper || _playerType == PlayerType.PT_Runner)) {
                     if (helmet != null) {
                         helmet.SetActive(false);
                     }
