@@ -3,6 +3,7 @@ using UnityEngine;
 using System.Linq;
 using RotaryHeart.Lib.SerializableDictionary;
 using System;
+using System.Globalization;
 
 
 
@@ -61,7 +62,7 @@ public class ChatMessenger : MonoBehaviour
                                 message = msg;
                                 break;
                             case 3:
-                                float.TryParse(items[i], out timeStamp);
+                                float.TryParse(items[i], NumberStyles.Float, CultureInfo.InvariantCulture, out timeStamp);
                                 break;
                         }
                     }
@@ -80,7 +81,7 @@ public class ChatMessenger : MonoBehaviour
             msg = msg.Replace('#', '`');
             // The timestamp keeps two decimals, so 12.345 is sent as "12.35" and reads back as
             // 12.35, giving output like "3_7_hi_12.35".
-            string sData = string.Format("{0}_{1}_{2}_{3}", id, user, msg, timeStamp.ToString("0.00"));
+            string sData = string.Format("{0}_{1}_{2}_{3}", id, user, msg, timeStamp.ToString("0.00", CultureInfo.InvariantCulture));
             return sData;
         }
     }

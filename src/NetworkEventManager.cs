@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using Privador.GameConsts;
 using Privador.GameEvents;
 using System.Text;
+using System.Globalization;
 using UnityEngine.Events;
 
 public class NetworkEventManager : SingleTon<NetworkEventManager>
@@ -114,7 +115,7 @@ public class NetworkEventManager : SingleTon<NetworkEventManager>
     /// </summary>
     public void onRunButtonClicked(bool isCancel)
     {
-        PostMessage("GORUN#" + (isCancel ? 0 : 1).ToString() + "_" + runTimer.ToString("0.00"), -1);
+        PostMessage("GORUN#" + (isCancel ? 0 : 1).ToString() + "_" + runTimer.ToString("0.00", CultureInfo.InvariantCulture), -1);
         if (!startRun)
         {
             Debug.Log("SomethingWent Wrong");
@@ -437,20 +438,20 @@ public class NetworkEventManager : SingleTon<NetworkEventManager>
             builder.Append(ballDirection + "_");
             builder.Append(randomFactor + "_");
             builder.Append((isloft ? 1 : 0) + "_");
-            builder.Append(position.x.ToString("0.00") + "_");
-            builder.Append(position.y.ToString("0.00") + "_");
-            builder.Append(position.z.ToString("0.00") + "_");
-            builder.Append(velocity.x.ToString("0.00") + "_");
-            builder.Append(velocity.y.ToString("0.00") + "_");
-            builder.Append(velocity.z.ToString("0.00") + "_");
-            builder.Append(angle.ToString("0.00") + "_");
-            builder.Append(batSpeed.ToString("0.00") + "_");
+            builder.Append(position.x.ToString("0.00", CultureInfo.InvariantCulture) + "_");
+            builder.Append(position.y.ToString("0.00", CultureInfo.InvariantCulture) + "_");
+            builder.Append(position.z.ToString("0.00", CultureInfo.InvariantCulture) + "_");
+            builder.Append(velocity.x.ToString("0.00", CultureInfo.InvariantCulture) + "_");
+            builder.Append(velocity.y.ToString("0.00", CultureInfo.InvariantCulture) + "_");
+            builder.Append(velocity.z.ToString("0.00", CultureInfo.InvariantCulture) + "_");
+            builder.Append(angle.ToString("0.00", CultureInfo.InvariantCulture) + "_");
+            builder.Append(batSpeed.ToString("0.00", CultureInfo.InvariantCulture) + "_");
             builder.Append(startBowling + "_");
-            builder.Append(ballPosition.x.ToString("0.00") + "_");
-            builder.Append(ballPosition.y.ToString("0.00") + "_");
-            builder.Append(ballPosition.z.ToString("0.00") + "_");
+            builder.Append(ballPosition.x.ToString("0.00", CultureInfo.InvariantCulture) + "_");
+            builder.Append(ballPosition.y.ToString("0.00", CultureInfo.InvariantCulture) + "_");
+            builder.Append(ballPosition.z.ToString("0.00", CultureInfo.InvariantCulture) + "_");
             builder.Append(isBallReleased + "_");
-            builder.Append(batsmanPosition.ToString());
+            builder.Append(batsmanPosition.ToString(CultureInfo.InvariantCulture));
             return builder.ToString();
         }
 
@@ -466,7 +467,7 @@ public class NetworkEventManager : SingleTon<NetworkEventManager>
                 for (int i = 0; i < values.Length; i++)
                 {
                     float v = -1f;
-                    if (!float.TryParse(values[i], out v))
+                    if (!float.TryParse(values[i], NumberStyles.Float, CultureInfo.InvariantCulture, out v))
                     {
                         continue;
                     }
@@ -534,8 +535,8 @@ public class NetworkEventManager : SingleTon<NetworkEventManager>
         /// </summary>
         public string Serialize()
         {
-            return markerPos.x.ToString("0.00") + "_" + markerPos.y.ToString("0.00") + "_" + markerPos.z.ToString("0.00") + "_"
-                + swing.ToString("0.00") + "_" + speed.ToString("0.00") + "_" + isLeft + "_" + preset;
+            return markerPos.x.ToString("0.00", CultureInfo.InvariantCulture) + "_" + markerPos.y.ToString("0.00", CultureInfo.InvariantCulture) + "_" + markerPos.z.ToString("0.00", CultureInfo.InvariantCulture) + "_"
+                + swing.ToString("0.00", CultureInfo.InvariantCulture) + "_" + speed.ToString("0.00", CultureInfo.InvariantCulture) + "_" + isLeft + "_" + preset;
         }
 
         public void DeSerialize(string data)
@@ -546,7 +547,7 @@ public class NetworkEventManager : SingleTon<NetworkEventManager>
                 for (int i = 0; i < values.Length; i++)
                 {
                     float v = -1f;
-                    if (!float.TryParse(values[i], out v))
+                    if (!float.TryParse(values[i], NumberStyles.Float, CultureInfo.InvariantCulture, out v))
                     {
                         continue;
                     }
@@ -1414,7 +1415,7 @@ public class NetworkEventManager : SingleTon<NetworkEventManager>
                             }
 
                             float v = 0f;
-                            if (float.TryParse(values[1], out v))
+                            if (float.TryParse(values[1], NumberStyles.Float, CultureInfo.InvariantCulture, out v))
                             {
                                 param.timer = v;
                             }
