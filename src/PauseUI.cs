@@ -205,7 +205,7 @@ public class PauseUI : UIScreen
             case "CLoseScreen":
 
                 Resume();
-                // Audio resumes here only, not in the escape-key path, which calls Resume alone.
+                // Audio resumes here and in the escape-key path, after Resume.
                 AudioManager.Instance.UnPauseAudio();
                 break;
 
@@ -415,6 +415,7 @@ public class PauseUI : UIScreen
             if (WindowPanels[0].activeInHierarchy)
             {
                 Resume();
+                AudioManager.Instance.UnPauseAudio();
             }
             else
             {
