@@ -1283,6 +1283,7 @@ public class PlayerManagement : MonoBehaviour {
 		ConePos = currentBatsman.transform.position;
 		ConeDir = currentMoveOffset;
 		currentMoveOffset = currentMoveOffset.normalized;
+		activePlayers.Remove(keeper);
 		for(int i=0; i<currentPlayers.Length; i++)
 		{
             MyPlayer player = currentPlayers[i];
@@ -1305,7 +1306,7 @@ public class PlayerManagement : MonoBehaviour {
 			// A player becomes active when they lie within their own fielding range, measured in
 			// degrees, of the ball's flat direction of travel from the batsman.
 			float angle = Vector3.Angle (currentMoveOffset, player.FielderDirection);
-			if (angle < player.GetFeilderRange()) {
+			if (angle < player.GetFeilderRange() && !activePlayers.Contains(player)) {
 				player.SetCullingMode(true);
 				activePlayers.Add (player);
 			}
