@@ -88,6 +88,7 @@ namespace Privador.Network
                     return;
 
                 // Listeners are added before Connect so the CONNECTION event is not missed.
+                UnregisterEvents();
                 RegisterEvents();
 
                 ConfigData cfg = new ConfigData();
@@ -137,7 +138,14 @@ namespace Privador.Network
         public void DisconnectServer()
         {
             if (IsConnected)
+            {
+                UnregisterEvents();
                 smartfox.Disconnect();
+                IsLoggedIn = false;
+                StopCoroutine("CheckConnection");
+                if (OnConnectionLost_Callback != null)
+                    OnConnectionLost_Callback(ClientDisconnectionReason.MANUAL);
+            }
 
             smartfox = null;
         }
@@ -270,13 +278,13 @@ namespace Privador.Network
         #region SFS CALLBACKS
         private void OnConnection(BaseEvent evt)
         {
-            // The callback always receives true, even when the connection failed. Only the ping
+            // The callback receives the success flag. Only the ping
             // loop is gated on success.
             bool success = (bool)evt.Params["success"];
             Debug.Log("Sfs Server Connnected - " + smartfox.IsConnected);
 
             if (OnConnection_Callback != null)
-                OnConnection_Callback(true);
+                OnConnection_Callback(success);
 
             if (success)
                 StartCoroutine("CheckConnection");
