@@ -60,9 +60,29 @@ namespace Privador.UI
 		{
 			if (button != null && visual != null)
 			{
-				// Runs on the button's own MonoBehaviour. If the button is deactivated
-				// mid-countdown, the coroutine stops and the button stays non-interactable.
-				button.StartCoroutine(button.CoolDown(duration, visual, true, true));
+				// Runs on a shared runner, so deactivating the button mid-countdown
+				// does not stop the coroutine.
+				Runner.StartCoroutine(button.CoolDown(duration, visual, true, true));
+			}
+		}
+
+		private sealed class CoolDownRunner : MonoBehaviour
+		{
+		}
+
+		private static CoolDownRunner runner;
+
+		private static CoolDownRunner Runner
+		{
+			get
+			{
+				if (runner == null)
+				{
+					GameObject go = new GameObject("UIUtilCoolDownRunner");
+					UnityEngine.Object.DontDestroyOnLoad(go);
+					runner = go.AddComponent<CoolDownRunner>();
+				}
+				return runner;
 			}
 		}
 
@@ -101,7 +121,10 @@ namespace Privador.UI
 				yield return null;
 			}
 			b.SetInteractability(true);
-			visual.SetActive(false);
+			if (visual != null)
+			{
+				visual.SetActive(false);
+			}
 			yield break;
 		}
 
