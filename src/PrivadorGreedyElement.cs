@@ -172,16 +172,7 @@ public class PrivadorGreedyElement : MonoBehaviour
         }
         else
         {
-            Debug.Log("Disabling game object Greedy unitID" + unitID);
-            if (isInvokeRepeating)
-            {
-                CancelInvoke("CheckGreedyTexture");
-                isInvokeRepeating = false;
-            }
-            if (disableGameObject)
-            {
-                this.gameObject.SetActive(false);
-            }
+            Debug.Log("No ad entry yet, still waiting for Greedy unitID" + unitID);
         }
     }
 
@@ -248,9 +239,9 @@ public class PrivadorGreedyElement : MonoBehaviour
                 Button bttn = transform.GetComponent<Button>();
                 if (bttn != null)
                 {
-                    // Adds a new listener on every call, so repeated ad updates make one tap open
-                    // the window several times.
-                    bttn.onClick.AddListener(() => { OnFloatUnitClick(); });
+                    // Removes the earlier listener before adding, so one tap opens the window once.
+                    bttn.onClick.RemoveListener(OnFloatUnitClick);
+                    bttn.onClick.AddListener(OnFloatUnitClick);
                 }
             }
         }
