@@ -46,8 +46,14 @@ public class ServerTimerGetter : MonoBehaviour
         }
 
 		Debug.Log ("ServerTimerGetter - " + response);
-        ServerTimerInfo.Instance.SetServerTimer_Data(response);
-        ServerTimerInfo.Instance.IsTimeGettingDone = true;
+        try
+        {
+            ServerTimerInfo.Instance.SetServerTimer_Data(response);
+        }
+        finally
+        {
+            ServerTimerInfo.Instance.IsTimeGettingDone = true;
+        }
     }
 
     public void RefreshServerTime()
