@@ -45,7 +45,7 @@ public class ServerTimerInfo
         string datetimeStamp = GetCountDownTimers(CountDownTimers.ServerTimeStamp);
         // Throws FormatException when the stamp is missing or off-format. The expected form is a
         // two-digit day, a one-or-more-digit month, a four-digit year, "==", then 24-hour time.
-        ServerDateTimeAtLaunch = DateTime.ParseExact(datetimeStamp, "dd/M/yyyy==HH:mm:ss", null);
+        ServerDateTimeAtLaunch = DateTime.ParseExact(datetimeStamp, "dd/M/yyyy==HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public string GetCountDownTimers(CountDownTimers countDownElement)

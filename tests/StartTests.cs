@@ -31,6 +31,7 @@ public class StartTests
 
     [Theory]
     [InlineData("fr-FR")]   // decimal comma: the build's version "1.0" is no number there
+    [InlineData("th-TH")]   // Buddhist calendar: the server's year is read 543 years early
     public void TheStartReachesTheMenuWithTheServerTimeOnADeviceOfAnotherLocale(string locale)
     {
         CultureInfo culture = CultureInfo.CurrentCulture;
