@@ -899,11 +899,11 @@ public class SessionManager : SingleTon<SessionManager>
         {
             // TartgetScore is nullable. When it is null, both comparisons are false and the result
             // is "DRAW".
-            if (GameManager.Instance.TartgetScore != null && _currentBattingTeamSession.RunsScored > GameManager.Instance.TartgetScore)
+            if (GameManager.Instance.TartgetScore != null && _currentBattingTeamSession.RunsScored >= GameManager.Instance.TartgetScore)
             {
                 return "India";
             }
-            else if (GameManager.Instance.TartgetScore != null && _currentBattingTeamSession.RunsScored < GameManager.Instance.TartgetScore)
+            else if (GameManager.Instance.TartgetScore != null && _currentBattingTeamSession.RunsScored < GameManager.Instance.TartgetScore - 1)
             {
                 return "Australia";
             }
