@@ -361,7 +361,7 @@ public class Sessions
                     {
                         // Runner is OUT
                         runnerSession.WicketInfo = data.WicketInfo.GetDescription();
-                        runnerSession.EndSession(SessionType.Batting);
+                        runnerSession.EndSession(SessionType.Batting, _wicketsFallen < _maxNumberOfWickets);
 
                         if (GetAvailablePlayers(SessionType.Batting).Count > 0)
                         {
