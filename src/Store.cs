@@ -1124,8 +1124,8 @@ public class Store : UIScreen
     {
         if (Loading.activeSelf)
             return;
-        // Escape leaves a sub-store for the main store or its caller, and otherwise goes to the
-        // main menu, then closes any open popup.
+        // Escape leaves a sub-store for the main store or its caller, and from the main store goes
+        // to the main menu, then closes any open popup.
         if(_activeStore != StoreITemType.MAINSTORE && !Loading.activeSelf && !storeWindow[1].activeInHierarchy && !storeWindow[3].activeInHierarchy && !storeWindow[4].activeInHierarchy)
         {
             if(isDirectlyGoingToRequiredStore)
@@ -1134,7 +1134,7 @@ public class Store : UIScreen
             }
             else
                 EnableStore(StoreITemType.MAINSTORE);
-        } else
+        } else if (_activeStore == StoreITemType.MAINSTORE)
 			UIScreenManager.Instance.GoToScreen(UIEnums.UIScreenID.MainMenu, true);
         if (storeWindow[1].activeInHierarchy || storeWindow[2].activeInHierarchy)
         {
