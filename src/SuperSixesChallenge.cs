@@ -128,7 +128,7 @@ public class SuperSixesChallenge
         _challengeTextSet = false;
 
         // The manager can already be gone during teardown, so it is null-checked here.
-        // StopListnening below does not check it.
+        // StopListnening above checks it as well.
         if (SuperSixesModeManager.Instance != null)
             SuperSixesModeManager.Instance.EarnChances = 0;
 
@@ -232,8 +232,8 @@ public class SuperSixesChallenge
 			{
 				if (IsAchieved() && _ballHitGround)
 				{
-					// While the condition holds, this can start a coroutine every frame until the
-					// delayed stop changes the status.
+					// Updates pause once the delayed stop is scheduled, so only one coroutine starts.
+					isChallengeStarted = false;
 					SingleTon<SuperSixesModeManager>.Instance.StartCoroutine(StopChallengeAfterSomeDelay(ChallengeStatus.Completed, 1.0f));
 				}
 			}
@@ -396,7 +396,8 @@ public class SuperSixesChallenge
             EventManager.Instance.RemoveListener<BallCompleted>(OnBallCompleted);
         }
 
-        SuperSixesModeManager.Instance.HitSixerBallHitTheGround -= HitSixerBallHitTheGround;
+        if (SuperSixesModeManager.Instance != null)
+            SuperSixesModeManager.Instance.HitSixerBallHitTheGround -= HitSixerBallHitTheGround;
     }
 
     private bool commentryPlayed = false, sirenPlayed = false;
@@ -428,6 +429,8 @@ public class SuperSixesChallenge
 
     private void HitSixerBallHitTheGround()
     {
+        if (!_ballHitGround && challengeConditions.targetDistance > -1 && Dist >= challengeConditions.targetDistance)
+            _noOfTimeToAchieve += 1;
         _ballHitGround = true;
         HUD.Instance.SetAchievedDistanceMarkerUI(Dist);
     }
@@ -462,12 +465,11 @@ public class SuperSixesChallenge
 
         if (challengeConditions.noOftimeToAchieve > -1)
         {
-            // Each call with the distance reached adds to the count, so calling this more than
-            // once for the same hit inflates it. When the distance is missed, no entry is added at
+            // The count is taken once per landing in HitSixerBallHitTheGround. When the distance
+            // is missed, no entry is added at
             // all.
             if (isDistAchieved)
             {
-                _noOfTimeToAchieve += 1;
                 if (_noOfTimeToAchieve >= challengeConditions.noOftimeToAchieve)
                     list.Add(1);
                 else

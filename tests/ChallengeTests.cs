@@ -219,11 +219,11 @@ public class ChallengeTests
         Assert.Equal(5, sixes.challengeProgressTracker.noOfSixes);
     }
 
-    internal static SuperSixesChallenge StartSuperSixes()
+    internal static SuperSixesChallenge StartSuperSixes(int index = 0)
     {
         FreshStart();
         SuperSixesModeManager manager = SingleTon<SuperSixesModeManager>.Instance;
-        manager.CurrentChallengeindex = 0;
+        manager.CurrentChallengeindex = index;
         manager.StartSuperSixesMode();
         GameManager game = SingleTon<GameManager>.Instance;
         Assert.Equal(GameMode.HitSixer, game.GameMode);
@@ -267,6 +267,30 @@ public class ChallengeTests
         GameWorld.Frames(40);                                       // the win is called a second after landing
         Assert.Equal(ChallengeStatus.Completed, challenge.challengeStatus);
         Assert.True(SuperSixesModeManager.Instance.IsBonusAvalilable());
+    }
+
+    [Fact]
+    public void ASuperSixesChallengeOfTwoLongHitsIsNotWonByOne()
+    {
+        SuperSixesChallenge challenge = StartSuperSixes(1);         // 2 hits of 85 m in 8 balls
+        GameObject ball = GameMechanics.Instance.bowlingBallObj;
+        ball.tag = "FAKEBALL";
+        ball.AddComponent<HitSixerModeBattingBall>();
+        PlayerManagement.Instance.currentBatsman.transform.position = Vector3.zero;
+        for (int hit = 1; hit <= 2; hit++)
+        {
+            GameMechanics.Instance._ballMovementScriptObj.curBallState = BallMovement.BallState.BAT_HIT;
+            ball.SetActive(false); ball.SetActive(true);            // a new delivery
+            foreach (Vector3 at in new[] { new Vector3(0, 20, 50), new Vector3(0, 30, 70), new Vector3(0, 0, 90) })
+            {
+                ball.transform.position = at;
+                GameWorld.Frames(1);
+            }
+            GameWorld.Frames(40);
+            Assert.Equal(hit == 1 ? ChallengeStatus.InProgress : ChallengeStatus.Completed, challenge.challengeStatus);
+            GameMechanics.Instance._ballMovementScriptObj.curBallState = BallMovement.BallState.NONE;
+            GameWorld.Frames(1);                                    // the ball is done with
+        }
     }
 
     [Fact]
