@@ -15,6 +15,9 @@ public class TextureScaler
         Texture2D result = new Texture2D(width, height, TextureFormat.ARGB32, true);
         result.Resize(width, height);
         result.ReadPixels(texR, 0, 0, true);
+        RenderTexture rtt = RenderTexture.active;
+        RenderTexture.active = null;
+        RenderTexture.ReleaseTemporary(rtt);
         return result;
     }
 
@@ -26,6 +29,9 @@ public class TextureScaler
         // texture from the scaled render target.
         tex.Resize(width, height);
         tex.ReadPixels(texR, 0, 0, true);
+        RenderTexture rtt = RenderTexture.active;
+        RenderTexture.active = null;
+        RenderTexture.ReleaseTemporary(rtt);
         tex.Apply(true);
     }
 
@@ -36,7 +42,7 @@ public class TextureScaler
         // mode.
         src.Apply(true);
 
-        RenderTexture rtt = new RenderTexture(width, height, 32);
+        RenderTexture rtt = RenderTexture.GetTemporary(width, height, 32);
 
         //Set the render texture as render target
         Graphics.SetRenderTarget(rtt);

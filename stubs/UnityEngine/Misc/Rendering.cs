@@ -10,6 +10,17 @@ namespace UnityEngine
             this.width = width;
             this.height = height;
         }
+
+        public static RenderTexture active { get; set; }
+
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer)
+        {
+            return new RenderTexture(width, height, depthBuffer);
+        }
+
+        public static void ReleaseTemporary(RenderTexture temp)
+        {
+        }
     }
 
     public class Shader : Object
@@ -286,6 +297,7 @@ namespace UnityEngine
     {
         public static void SetRenderTarget(RenderTexture target)
         {
+            RenderTexture.active = target;
         }
 
         public static void DrawTexture(Rect screenRect, Texture texture)
