@@ -248,7 +248,8 @@ public class TossUI : UIScreen
 						SetControlsType(BattingControlsType.Tap);
 					}
 
-					InGameManager.Instance.OnTossSelected(_playerDecission == 1);
+					if (inputcontrol != 1 && inputcontrol != 2)
+						InGameManager.Instance.OnTossSelected(_playerDecission == 1);
 				}
 				else if (battingcontrol == 0)
 				{
