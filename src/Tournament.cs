@@ -719,8 +719,8 @@ public class Tournament : UIScreen
             if (i == index)
             {
                 teamCopy = item.Value;
-                // Toggle names have the form "Player_<nation>", so element 1 is the nation name.
-                check = item.Value.name.Split('_')[1];
+                // The key is the nation, matching the name part of the "Player_<nation>" toggles.
+                check = item.Key.ToString();
                 break;
             }
             i++;
