@@ -43,6 +43,7 @@ public class Tournament_PointsTableUI : UIScreen
             // escape goes back. With a result, Back is hidden and Next continues the tournament.
             if (InGameManager.Instance.worldCupMatchResult == null)
             {
+                GlobalHelper.FindChildGameObject(transform, "Back", true).gameObject.SetActive(true);
                 GlobalHelper.FindChildGameObject(transform, "Next", true).gameObject.SetActive(false);
 
                 onEscape = delegate { UIScreenManager.Instance.GoBack(); };
