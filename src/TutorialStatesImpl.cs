@@ -620,6 +620,7 @@ public class TutorialStatesImpl
     public class TutorialComplete : FSMState
     {
         private TutorialManager _tutorialMgr;
+        private bool _isPowershotDescriptionShown;
         public TutorialComplete(TutorialManager tutorialMgr)
         {
             _tutorialMgr = tutorialMgr;
@@ -637,6 +638,7 @@ public class TutorialStatesImpl
                 HUD.Instance.HudController.SwipeControlSetup.SetIntractable(true);
             }
 
+            _isPowershotDescriptionShown = false;
             InputManager.Instance.canTakeInput = true;
         }
 
@@ -645,7 +647,11 @@ public class TutorialStatesImpl
             // The wrap-up waits for the bowler to be idle so it does not happen during a delivery.
             if (PlayerManagement.Instance.currentBowler.CurrentPlayerAction == MyPlayer.PlayerAction.PA_BowlingIdle )
             {
-                HUD.Instance.HudController.EnablePowershotDescription(true);
+                if (!_isPowershotDescriptionShown)
+                {
+                    HUD.Instance.HudController.EnablePowershotDescription(true);
+                    _isPowershotDescriptionShown = true;
+                }
                 // The completion message, saved status and restored HUD wait until the power shot
                 // description is closed; until then this check repeats each frame.
                 if (! HUD.Instance.HudController.IsPwerShotDescriptionEnabled())
