@@ -472,44 +472,44 @@ namespace DragRacing
             /// </summary>
             void Install_Animations()
             {
-                _Acceleration = (int)_basicBikeTypes == 0 ? "B_Accel" : "B_R_Accel";
-                _Burnout = (int)_basicBikeTypes == 0 ? "B_burnout" : "B_R_Burnout";
-                _GearShift = (int)_basicBikeTypes == 0 ? "B_GearShift" : "B_R_GearShift";
-                _IdleV01 = (int)_basicBikeTypes == 0 ? "B_IdleV01" : "B_R_IdleV01";
-                _IdleV02 = (int)_basicBikeTypes == 0 ? "B_IdleV02" : "B_R_IdleV02";
-                _Loose = (int)_basicBikeTypes == 0 ? "B_Loose" : "B_R_loose";                
-                _PrelaunchWearHelmet = (int)_basicBikeTypes == 0 ? "B_PrelaunchWearHelmet" : "B_R_prelaunch+WearHelmet";
-                _StartIdle = (int)_basicBikeTypes == 0 ? "B_StartIdle" : "B_R_StartIdle";
-                _StartJerk = (int)_basicBikeTypes == 0 ? "B_StartJerk" : "B_R_StartJerk";
-                _Stoppie = (int)_basicBikeTypes == 0 ? "B_Stoppie" : "B_R_Stop";
-                _Wheelie = (int)_basicBikeTypes == 0 ? "B_Wheelie" : "B_R_IdleV01";
-                _removeWin = (int)_basicBikeTypes == 0 ? "B_Remove+win" : "B_R_removeHelmet+Win";
-                _deAcceleration = (int)_basicBikeTypes == 0 ? "B_DeAccel" : "B_R_Deaccel";
-                _nitro = (int)_basicBikeTypes == 0 ? "B_Nitro" : "B_R_Nitro";
-                _prelaunchidle1 = (int)_basicBikeTypes == 0 ? "B_PrelaunchIdle" : "B_R_PrelaunchIdle01";
-                _prelaunchidle2 = (int)_basicBikeTypes == 0 ? "B_PrelaunchIdle02" : "B_R_PrelaunchIdle02";
+                _Acceleration = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_Accel" : "B_R_Accel";
+                _Burnout = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_burnout" : "B_R_Burnout";
+                _GearShift = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_GearShift" : "B_R_GearShift";
+                _IdleV01 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_IdleV01" : "B_R_IdleV01";
+                _IdleV02 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_IdleV02" : "B_R_IdleV02";
+                _Loose = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_Loose" : "B_R_loose";                
+                _PrelaunchWearHelmet = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_PrelaunchWearHelmet" : "B_R_prelaunch+WearHelmet";
+                _StartIdle = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_StartIdle" : "B_R_StartIdle";
+                _StartJerk = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_StartJerk" : "B_R_StartJerk";
+                _Stoppie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_Stoppie" : "B_R_Stop";
+                _Wheelie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_Wheelie" : "B_R_IdleV01";
+                _removeWin = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_Remove+win" : "B_R_removeHelmet+Win";
+                _deAcceleration = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_DeAccel" : "B_R_Deaccel";
+                _nitro = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_Nitro" : "B_R_Nitro";
+                _prelaunchidle1 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_PrelaunchIdle" : "B_R_PrelaunchIdle01";
+                _prelaunchidle2 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_PrelaunchIdle02" : "B_R_PrelaunchIdle02";
 
-                _JAcceleration = (int)_basicBikeTypes == 0 ? "C_Accel" : "C_R_Accel";
-                _JBurnout = (int)_basicBikeTypes == 0 ? "C_burnout" : "C_R_Burnout";
-                _JGearShift = (int)_basicBikeTypes == 0 ? "C_GearShift" : "C_R_GearShift";
-                _JHalfWheelie = (int)_basicBikeTypes == 0 ? "C_HalfWheelie" : "C_R_IdleV01";
-                _JIdleV01 = (int)_basicBikeTypes == 0 ? "C_IdleV01" : "C_R_IdleV01";
-                _JIdleV02 = (int)_basicBikeTypes == 0 ? "C_IdleV02" : "C_R_IdleV02";
-                _JLoose = (int)_basicBikeTypes == 0 ? "C_Loose" : "C_R_loose";
-                _JPrelaunchWearHelmet = (int)_basicBikeTypes == 0 ? "C_PrelaunchWearHelmet" : "C_R_prelaunch+WearHelmet";
-                _JStartIdle = (int)_basicBikeTypes == 0 ? "C_StartIdle" : "C_R_StartIdle";
-                _JStartJerk = (int)_basicBikeTypes == 0 ? "C_StartJerk" : "C_R_StartJerk";
-                _JStoppie = (int)_basicBikeTypes == 0 ? "C_Stoppie" : "C_R_Stop";
-                _JWheelie = (int)_basicBikeTypes == 0 ? "C_Wheelie" : "C_R_IdleV01";
-                _JremoveWin = (int)_basicBikeTypes == 0 ? "C_Remove+win" : "C_R_removeHelmet+Win";
-                _Jnitro = (int)_basicBikeTypes == 0 ? "C_Nitro" : "C_R_Nitro";
-                _JdeAcceleration = (int)_basicBikeTypes == 0 ? "B_DeAccel" : "C_R_Deaccel";
-                _Jprelaunchidle1 = (int)_basicBikeTypes == 0 ? "C_PrelaunchIdle" : "C_R_PrelaunchIdle01";
-                _Jprelaunchidle2 = (int)_basicBikeTypes == 0 ? "C_PrelaunchIdle02" : "C_R_PrelaunchIdle02";
+                _JAcceleration = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Accel" : "C_R_Accel";
+                _JBurnout = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_burnout" : "C_R_Burnout";
+                _JGearShift = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_GearShift" : "C_R_GearShift";
+                _JHalfWheelie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_HalfWheelie" : "C_R_IdleV01";
+                _JIdleV01 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_IdleV01" : "C_R_IdleV01";
+                _JIdleV02 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_IdleV02" : "C_R_IdleV02";
+                _JLoose = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Loose" : "C_R_loose";
+                _JPrelaunchWearHelmet = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchWearHelmet" : "C_R_prelaunch+WearHelmet";
+                _JStartIdle = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_StartIdle" : "C_R_StartIdle";
+                _JStartJerk = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_StartJerk" : "C_R_StartJerk";
+                _JStoppie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Stoppie" : "C_R_Stop";
+                _JWheelie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Wheelie" : "C_R_IdleV01";
+                _JremoveWin = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Remove+win" : "C_R_removeHelmet+Win";
+                _Jnitro = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Nitro" : "C_R_Nitro";
+                _JdeAcceleration = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_DeAccel" : "C_R_Deaccel";
+                _Jprelaunchidle1 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchIdle" : "C_R_PrelaunchIdle01";
+                _Jprelaunchidle2 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchIdle02" : "C_R_PrelaunchIdle02";
 
-                _Helmetwear = (int)_basicBikeTypes == 0 ? "H_PrelaunchWearHelmet" : "H_R_prelaunch+WearHelmet";
-                _Helmetremove = (int)_basicBikeTypes == 0 ? "H_Remove+win" : "H_R_removeHelmet+Win";
-                _Helmetmove = (int)_basicBikeTypes == 0 ? "H_PrelaunchIdle02" : "H_R_PrelaunchIdle02";
+                _Helmetwear = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_PrelaunchWearHelmet" : "H_R_prelaunch+WearHelmet";
+                _Helmetremove = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_Remove+win" : "H_R_removeHelmet+Win";
+                _Helmetmove = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_PrelaunchIdle02" : "H_R_PrelaunchIdle02";
             }
 
             /// <summary>
@@ -1131,27 +1131,27 @@ namespace DragRacing
                 _prelaunchidle1 = "B_PrelaunchIdle";
                 _prelaunchidle2 = "B_PrelaunchIdle02";
 
-                _JAcceleration = (int)_basicBikeTypes == 0 ? "C_Accel" : "C_R_Accel";
-                _JBurnout = (int)_basicBikeTypes == 0 ? "C_burnout" : "C_R_Burnout";
-                _JGearShift = (int)_basicBikeTypes == 0 ? "C_GearShift" : "C_R_GearShift";
-                _JHalfWheelie = (int)_basicBikeTypes == 0 ? "C_HalfWheelie" : "C_R_IdleV01";
-                _JIdleV01 = (int)_basicBikeTypes == 0 ? "C_IdleV01" : "C_R_IdleV01";
-                _JIdleV02 = (int)_basicBikeTypes == 0 ? "C_IdleV02" : "C_R_IdleV02";
-                _JLoose = (int)_basicBikeTypes == 0 ? "C_Loose" : "C_R_loose";
-                _JPrelaunchWearHelmet = (int)_basicBikeTypes == 0 ? "C_PrelaunchWearHelmet" : "C_R_prelaunch+WearHelmet";
-                _JStartIdle = (int)_basicBikeTypes == 0 ? "C_StartIdle" : "C_R_StartIdle";
-                _JStartJerk = (int)_basicBikeTypes == 0 ? "C_StartJerk" : "C_R_StartJerk";
-                _JStoppie = (int)_basicBikeTypes == 0 ? "C_Stoppie" : "C_R_Stop";
-                _JWheelie = (int)_basicBikeTypes == 0 ? "C_Wheelie" : "C_R_IdleV01";
-                _JremoveWin = (int)_basicBikeTypes == 0 ? "C_Remove+win" : "C_R_removeHelmet+Win";
-                _Jnitro = (int)_basicBikeTypes == 0 ? "C_Nitro" : "C_R_Nitro";
-                _JdeAcceleration = (int)_basicBikeTypes == 0 ? "B_DeAccel" : "C_R_Deaccel";
-                _Jprelaunchidle1 = (int)_basicBikeTypes == 0 ? "C_PrelaunchIdle" : "C_R_PrelaunchIdle01";
-                _Jprelaunchidle2 = (int)_basicBikeTypes == 0 ? "C_PrelaunchIdle02" : "C_R_PrelaunchIdle02";
+                _JAcceleration = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Accel" : "C_R_Accel";
+                _JBurnout = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_burnout" : "C_R_Burnout";
+                _JGearShift = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_GearShift" : "C_R_GearShift";
+                _JHalfWheelie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_HalfWheelie" : "C_R_IdleV01";
+                _JIdleV01 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_IdleV01" : "C_R_IdleV01";
+                _JIdleV02 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_IdleV02" : "C_R_IdleV02";
+                _JLoose = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Loose" : "C_R_loose";
+                _JPrelaunchWearHelmet = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchWearHelmet" : "C_R_prelaunch+WearHelmet";
+                _JStartIdle = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_StartIdle" : "C_R_StartIdle";
+                _JStartJerk = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_StartJerk" : "C_R_StartJerk";
+                _JStoppie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Stoppie" : "C_R_Stop";
+                _JWheelie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Wheelie" : "C_R_IdleV01";
+                _JremoveWin = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Remove+win" : "C_R_removeHelmet+Win";
+                _Jnitro = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Nitro" : "C_R_Nitro";
+                _JdeAcceleration = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_DeAccel" : "C_R_Deaccel";
+                _Jprelaunchidle1 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchIdle" : "C_R_PrelaunchIdle01";
+                _Jprelaunchidle2 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchIdle02" : "C_R_PrelaunchIdle02";
 
-                _Helmetwear = (int)_basicBikeTypes == 0 ? "H_PrelaunchWearHelmet" : "H_R_prelaunch+WearHelmet";
-                _Helmetremove = (int)_basicBikeTypes == 0 ? "H_Remove+win" : "H_R_removeHelmet+Win";
-                _Helmetmove = (int)_basicBikeTypes == 0 ? "H_PrelaunchIdle02" : "H_R_PrelaunchIdle02";
+                _Helmetwear = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_PrelaunchWearHelmet" : "H_R_prelaunch+WearHelmet";
+                _Helmetremove = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_Remove+win" : "H_R_removeHelmet+Win";
+                _Helmetmove = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_PrelaunchIdle02" : "H_R_PrelaunchIdle02";
             }
 
             public void Install_Animations_VMAX()
@@ -1174,27 +1174,27 @@ namespace DragRacing
                 _prelaunchidle1 = "B_V_PrelaunchIlde01";
                 _prelaunchidle2 = "B_V_PrelaunchIdle02";
 
-                _JAcceleration = (int)_basicBikeTypes == 0 ? "C_Accel" : "C_R_Accel";
-                _JBurnout = (int)_basicBikeTypes == 0 ? "C_burnout" : "C_R_Burnout";
-                _JGearShift = (int)_basicBikeTypes == 0 ? "C_GearShift" : "C_R_GearShift";
-                _JHalfWheelie = (int)_basicBikeTypes == 0 ? "C_HalfWheelie" : "C_R_IdleV01";
-                _JIdleV01 = (int)_basicBikeTypes == 0 ? "C_IdleV01" : "C_R_IdleV01";
-                _JIdleV02 = (int)_basicBikeTypes == 0 ? "C_IdleV02" : "C_R_IdleV02";
-                _JLoose = (int)_basicBikeTypes == 0 ? "C_Loose" : "C_R_loose";
-                _JPrelaunchWearHelmet = (int)_basicBikeTypes == 0 ? "C_PrelaunchWearHelmet" : "C_R_prelaunch+WearHelmet";
-                _JStartIdle = (int)_basicBikeTypes == 0 ? "C_StartIdle" : "C_R_StartIdle";
-                _JStartJerk = (int)_basicBikeTypes == 0 ? "C_StartJerk" : "C_R_StartJerk";
-                _JStoppie = (int)_basicBikeTypes == 0 ? "C_Stoppie" : "C_R_Stop";
-                _JWheelie = (int)_basicBikeTypes == 0 ? "C_Wheelie" : "C_R_IdleV01";
-                _JremoveWin = (int)_basicBikeTypes == 0 ? "C_Remove+win" : "C_R_removeHelmet+Win";
-                _Jnitro = (int)_basicBikeTypes == 0 ? "C_Nitro" : "C_R_Nitro";
-                _JdeAcceleration = (int)_basicBikeTypes == 0 ? "B_DeAccel" : "C_R_Deaccel";
-                _Jprelaunchidle1 = (int)_basicBikeTypes == 0 ? "C_PrelaunchIdle" : "C_R_PrelaunchIdle01";
-                _Jprelaunchidle2 = (int)_basicBikeTypes == 0 ? "C_PrelaunchIdle02" : "C_R_PrelaunchIdle02";
+                _JAcceleration = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Accel" : "C_R_Accel";
+                _JBurnout = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_burnout" : "C_R_Burnout";
+                _JGearShift = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_GearShift" : "C_R_GearShift";
+                _JHalfWheelie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_HalfWheelie" : "C_R_IdleV01";
+                _JIdleV01 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_IdleV01" : "C_R_IdleV01";
+                _JIdleV02 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_IdleV02" : "C_R_IdleV02";
+                _JLoose = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Loose" : "C_R_loose";
+                _JPrelaunchWearHelmet = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchWearHelmet" : "C_R_prelaunch+WearHelmet";
+                _JStartIdle = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_StartIdle" : "C_R_StartIdle";
+                _JStartJerk = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_StartJerk" : "C_R_StartJerk";
+                _JStoppie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Stoppie" : "C_R_Stop";
+                _JWheelie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Wheelie" : "C_R_IdleV01";
+                _JremoveWin = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Remove+win" : "C_R_removeHelmet+Win";
+                _Jnitro = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Nitro" : "C_R_Nitro";
+                _JdeAcceleration = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_DeAccel" : "C_R_Deaccel";
+                _Jprelaunchidle1 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchIdle" : "C_R_PrelaunchIdle01";
+                _Jprelaunchidle2 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchIdle02" : "C_R_PrelaunchIdle02";
 
-                _Helmetwear = (int)_basicBikeTypes == 0 ? "H_PrelaunchWearHelmet" : "H_R_prelaunch+WearHelmet";
-                _Helmetremove = (int)_basicBikeTypes == 0 ? "H_Remove+win" : "H_R_removeHelmet+Win";
-                _Helmetmove = (int)_basicBikeTypes == 0 ? "H_PrelaunchIdle02" : "H_R_PrelaunchIdle02";
+                _Helmetwear = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_PrelaunchWearHelmet" : "H_R_prelaunch+WearHelmet";
+                _Helmetremove = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_Remove+win" : "H_R_removeHelmet+Win";
+                _Helmetmove = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_PrelaunchIdle02" : "H_R_PrelaunchIdle02";
             }
 
             public void Install_Animations_RAJPUTANA_SHORT()
@@ -1218,27 +1218,27 @@ namespace DragRacing
                 _prelaunchidle2 = "B_RS_PrelaunchIdle02";
 
 
-                _JAcceleration = (int)_basicBikeTypes == 0 ? "C_Accel" : "C_R_Accel";
-                _JBurnout = (int)_basicBikeTypes == 0 ? "C_burnout" : "C_R_Burnout";
-                _JGearShift = (int)_basicBikeTypes == 0 ? "C_GearShift" : "C_R_GearShift";
-                _JHalfWheelie = (int)_basicBikeTypes == 0 ? "C_HalfWheelie" : "C_R_IdleV01";
-                _JIdleV01 = (int)_basicBikeTypes == 0 ? "C_IdleV01" : "C_R_IdleV01";
-                _JIdleV02 = (int)_basicBikeTypes == 0 ? "C_IdleV02" : "C_R_IdleV02";
-                _JLoose = (int)_basicBikeTypes == 0 ? "C_Loose" : "C_R_loose";
-                _JPrelaunchWearHelmet = (int)_basicBikeTypes == 0 ? "C_PrelaunchWearHelmet" : "C_R_prelaunch+WearHelmet";
-                _JStartIdle = (int)_basicBikeTypes == 0 ? "C_StartIdle" : "C_R_StartIdle";
-                _JStartJerk = (int)_basicBikeTypes == 0 ? "C_StartJerk" : "C_R_StartJerk";
-                _JStoppie = (int)_basicBikeTypes == 0 ? "C_Stoppie" : "C_R_Stop";
-                _JWheelie = (int)_basicBikeTypes == 0 ? "C_Wheelie" : "C_R_IdleV01";
-                _JremoveWin = (int)_basicBikeTypes == 0 ? "C_Remove+win" : "C_R_removeHelmet+Win";
-                _Jnitro = (int)_basicBikeTypes == 0 ? "C_Nitro" : "C_R_Nitro";
-                _JdeAcceleration = (int)_basicBikeTypes == 0 ? "B_DeAccel" : "C_R_Deaccel";
-                _Jprelaunchidle1 = (int)_basicBikeTypes == 0 ? "C_PrelaunchIdle" : "C_R_PrelaunchIdle01";
-                _Jprelaunchidle2 = (int)_basicBikeTypes == 0 ? "C_PrelaunchIdle02" : "C_R_PrelaunchIdle02";
+                _JAcceleration = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Accel" : "C_R_Accel";
+                _JBurnout = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_burnout" : "C_R_Burnout";
+                _JGearShift = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_GearShift" : "C_R_GearShift";
+                _JHalfWheelie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_HalfWheelie" : "C_R_IdleV01";
+                _JIdleV01 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_IdleV01" : "C_R_IdleV01";
+                _JIdleV02 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_IdleV02" : "C_R_IdleV02";
+                _JLoose = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Loose" : "C_R_loose";
+                _JPrelaunchWearHelmet = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchWearHelmet" : "C_R_prelaunch+WearHelmet";
+                _JStartIdle = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_StartIdle" : "C_R_StartIdle";
+                _JStartJerk = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_StartJerk" : "C_R_StartJerk";
+                _JStoppie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Stoppie" : "C_R_Stop";
+                _JWheelie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Wheelie" : "C_R_IdleV01";
+                _JremoveWin = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Remove+win" : "C_R_removeHelmet+Win";
+                _Jnitro = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Nitro" : "C_R_Nitro";
+                _JdeAcceleration = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_DeAccel" : "C_R_Deaccel";
+                _Jprelaunchidle1 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchIdle" : "C_R_PrelaunchIdle01";
+                _Jprelaunchidle2 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchIdle02" : "C_R_PrelaunchIdle02";
 
-                _Helmetwear = (int)_basicBikeTypes == 0 ? "H_PrelaunchWearHelmet" : "H_R_prelaunch+WearHelmet";
-                _Helmetremove = (int)_basicBikeTypes == 0 ? "H_Remove+win" : "H_R_removeHelmet+Win";
-                _Helmetmove = (int)_basicBikeTypes == 0 ? "H_PrelaunchIdle02" : "H_R_PrelaunchIdle02";
+                _Helmetwear = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_PrelaunchWearHelmet" : "H_R_prelaunch+WearHelmet";
+                _Helmetremove = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_Remove+win" : "H_R_removeHelmet+Win";
+                _Helmetmove = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_PrelaunchIdle02" : "H_R_PrelaunchIdle02";
             }
             public void Install_Animations_RAJPUTANA_MID()
             {
@@ -1259,27 +1259,27 @@ namespace DragRacing
                 _prelaunchidle1 = "B_R_PrelaunchIdle01";
                 _prelaunchidle2 = "B_R_PrelaunchIdle02";
 
-                _JAcceleration = (int)_basicBikeTypes == 0 ? "C_Accel" : "C_R_Accel";
-                _JBurnout = (int)_basicBikeTypes == 0 ? "C_burnout" : "C_R_Burnout";
-                _JGearShift = (int)_basicBikeTypes == 0 ? "C_GearShift" : "C_R_GearShift";
-                _JHalfWheelie = (int)_basicBikeTypes == 0 ? "C_HalfWheelie" : "C_R_IdleV01";
-                _JIdleV01 = (int)_basicBikeTypes == 0 ? "C_IdleV01" : "C_R_IdleV01";
-                _JIdleV02 = (int)_basicBikeTypes == 0 ? "C_IdleV02" : "C_R_IdleV02";
-                _JLoose = (int)_basicBikeTypes == 0 ? "C_Loose" : "C_R_loose";
-                _JPrelaunchWearHelmet = (int)_basicBikeTypes == 0 ? "C_PrelaunchWearHelmet" : "C_R_prelaunch+WearHelmet";
-                _JStartIdle = (int)_basicBikeTypes == 0 ? "C_StartIdle" : "C_R_StartIdle";
-                _JStartJerk = (int)_basicBikeTypes == 0 ? "C_StartJerk" : "C_R_StartJerk";
-                _JStoppie = (int)_basicBikeTypes == 0 ? "C_Stoppie" : "C_R_Stop";
-                _JWheelie = (int)_basicBikeTypes == 0 ? "C_Wheelie" : "C_R_IdleV01";
-                _JremoveWin = (int)_basicBikeTypes == 0 ? "C_Remove+win" : "C_R_removeHelmet+Win";
-                _Jnitro = (int)_basicBikeTypes == 0 ? "C_Nitro" : "C_R_Nitro";
-                _JdeAcceleration = (int)_basicBikeTypes == 0 ? "C_DeAccel" : "C_R_Deaccel";
-                _Jprelaunchidle1 = (int)_basicBikeTypes == 0 ? "C_PrelaunchIdle" : "C_R_PrelaunchIdle01";
-                _Jprelaunchidle2 = (int)_basicBikeTypes == 0 ? "C_PrelaunchIdle02" : "C_R_PrelaunchIdle02";
+                _JAcceleration = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Accel" : "C_R_Accel";
+                _JBurnout = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_burnout" : "C_R_Burnout";
+                _JGearShift = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_GearShift" : "C_R_GearShift";
+                _JHalfWheelie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_HalfWheelie" : "C_R_IdleV01";
+                _JIdleV01 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_IdleV01" : "C_R_IdleV01";
+                _JIdleV02 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_IdleV02" : "C_R_IdleV02";
+                _JLoose = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Loose" : "C_R_loose";
+                _JPrelaunchWearHelmet = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchWearHelmet" : "C_R_prelaunch+WearHelmet";
+                _JStartIdle = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_StartIdle" : "C_R_StartIdle";
+                _JStartJerk = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_StartJerk" : "C_R_StartJerk";
+                _JStoppie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Stoppie" : "C_R_Stop";
+                _JWheelie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Wheelie" : "C_R_IdleV01";
+                _JremoveWin = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Remove+win" : "C_R_removeHelmet+Win";
+                _Jnitro = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Nitro" : "C_R_Nitro";
+                _JdeAcceleration = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_DeAccel" : "C_R_Deaccel";
+                _Jprelaunchidle1 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchIdle" : "C_R_PrelaunchIdle01";
+                _Jprelaunchidle2 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchIdle02" : "C_R_PrelaunchIdle02";
 
-                _Helmetwear = (int)_basicBikeTypes == 0 ? "H_PrelaunchWearHelmet" : "H_R_prelaunch+WearHelmet";
-                _Helmetremove = (int)_basicBikeTypes == 0 ? "H_Remove+win" : "H_R_removeHelmet+Win";
-                _Helmetmove = (int)_basicBikeTypes == 0 ? "H_PrelaunchIdle02" : "H_R_PrelaunchIdle02";
+                _Helmetwear = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_PrelaunchWearHelmet" : "H_R_prelaunch+WearHelmet";
+                _Helmetremove = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_Remove+win" : "H_R_removeHelmet+Win";
+                _Helmetmove = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_PrelaunchIdle02" : "H_R_PrelaunchIdle02";
                 _animationState = ANIMATIONSTATES.BURNOUT;
             }
 
@@ -1303,28 +1303,28 @@ namespace DragRacing
                 _prelaunchidle1 = "B_RL_PrelaunchIdle01";
                 _prelaunchidle2 = "B_RL_PrelaunchIdle02";
 
-                _JAcceleration = (int)_basicBikeTypes == 0 ? "C_Accel" : "C_R_Accel";
-                _JBurnout = (int)_basicBikeTypes == 0 ? "C_burnout" : "C_R_Burnout";
-                _JGearShift = (int)_basicBikeTypes == 0 ? "C_GearShift" : "C_R_GearShift";
-                _JHalfWheelie = (int)_basicBikeTypes == 0 ? "C_HalfWheelie" : "C_R_IdleV01";
-                _JIdleV01 = (int)_basicBikeTypes == 0 ? "C_IdleV01" : "C_R_IdleV01";
-                _JIdleV02 = (int)_basicBikeTypes == 0 ? "C_IdleV02" : "C_R_IdleV02";
-                _JLoose = (int)_basicBikeTypes == 0 ? "C_Loose" : "C_R_loose";
-                _JPrelaunchWearHelmet = (int)_basicBikeTypes == 0 ? "C_PrelaunchWearHelmet" : "C_R_prelaunch+WearHelmet";
-                _JStartIdle = (int)_basicBikeTypes == 0 ? "C_StartIdle" : "C_R_StartIdle";
-                _JStartJerk = (int)_basicBikeTypes == 0 ? "C_StartJerk" : "C_R_StartJerk";
-                _JStoppie = (int)_basicBikeTypes == 0 ? "C_Stoppie" : "C_R_Stop";
-                _JWheelie = (int)_basicBikeTypes == 0 ? "C_Wheelie" : "C_R_IdleV01";
-                _JremoveWin = (int)_basicBikeTypes == 0 ? "C_Remove+win" : "C_R_removeHelmet+Win";
-                _Jnitro = (int)_basicBikeTypes == 0 ? "C_Nitro" : "C_R_Nitro";
-                _JdeAcceleration = (int)_basicBikeTypes == 0 ? "B_DeAccel" : "C_R_Deaccel";
-                _Jprelaunchidle1 = (int)_basicBikeTypes == 0 ? "C_PrelaunchIdle" : "C_R_PrelaunchIdle01";
-                _Jprelaunchidle2 = (int)_basicBikeTypes == 0 ? "C_PrelaunchIdle02" : "C_R_PrelaunchIdle02";
+                _JAcceleration = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Accel" : "C_R_Accel";
+                _JBurnout = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_burnout" : "C_R_Burnout";
+                _JGearShift = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_GearShift" : "C_R_GearShift";
+                _JHalfWheelie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_HalfWheelie" : "C_R_IdleV01";
+                _JIdleV01 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_IdleV01" : "C_R_IdleV01";
+                _JIdleV02 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_IdleV02" : "C_R_IdleV02";
+                _JLoose = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Loose" : "C_R_loose";
+                _JPrelaunchWearHelmet = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchWearHelmet" : "C_R_prelaunch+WearHelmet";
+                _JStartIdle = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_StartIdle" : "C_R_StartIdle";
+                _JStartJerk = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_StartJerk" : "C_R_StartJerk";
+                _JStoppie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Stoppie" : "C_R_Stop";
+                _JWheelie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Wheelie" : "C_R_IdleV01";
+                _JremoveWin = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Remove+win" : "C_R_removeHelmet+Win";
+                _Jnitro = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Nitro" : "C_R_Nitro";
+                _JdeAcceleration = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_DeAccel" : "C_R_Deaccel";
+                _Jprelaunchidle1 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchIdle" : "C_R_PrelaunchIdle01";
+                _Jprelaunchidle2 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchIdle02" : "C_R_PrelaunchIdle02";
 
 
-                _Helmetwear = (int)_basicBikeTypes == 0 ? "H_PrelaunchWearHelmet" : "H_R_prelaunch+WearHelmet";
-                _Helmetremove = (int)_basicBikeTypes == 0 ? "H_Remove+win" : "H_R_removeHelmet+Win";
-                _Helmetmove = (int)_basicBikeTypes == 0 ? "H_PrelaunchIdle02" : "H_R_PrelaunchIdle02";
+                _Helmetwear = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_PrelaunchWearHelmet" : "H_R_prelaunch+WearHelmet";
+                _Helmetremove = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_Remove+win" : "H_R_removeHelmet+Win";
+                _Helmetmove = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_PrelaunchIdle02" : "H_R_PrelaunchIdle02";
             }
 
             /// <summary>
@@ -1351,27 +1351,27 @@ namespace DragRacing
                 _prelaunchidle2 = "B_PrelaunchIdle02";
 
 
-                _JAcceleration = (int)_basicBikeTypes == 0 ? "C_Accel" : "C_R_Accel";
-                _JBurnout = (int)_basicBikeTypes == 0 ? "C_burnout" : "C_R_Burnout";
-                _JGearShift = (int)_basicBikeTypes == 0 ? "C_GearShift" : "C_R_GearShift";
-                _JHalfWheelie = (int)_basicBikeTypes == 0 ? "C_HalfWheelie" : "C_R_IdleV01";
-                _JIdleV01 = (int)_basicBikeTypes == 0 ? "C_IdleV01" : "C_R_IdleV01";
-                _JIdleV02 = (int)_basicBikeTypes == 0 ? "C_IdleV02" : "C_R_IdleV02";
-                _JLoose = (int)_basicBikeTypes == 0 ? "C_Loose" : "C_R_loose";
-                _JPrelaunchWearHelmet = (int)_basicBikeTypes == 0 ? "C_PrelaunchWearHelmet" : "C_R_prelaunch+WearHelmet";
-                _JStartIdle = (int)_basicBikeTypes == 0 ? "C_StartIdle" : "C_R_StartIdle";
-                _JStartJerk = (int)_basicBikeTypes == 0 ? "C_StartJerk" : "C_R_StartJerk";
-                _JStoppie = (int)_basicBikeTypes == 0 ? "C_Stoppie" : "C_R_Stop";
-                _JWheelie = (int)_basicBikeTypes == 0 ? "C_Wheelie" : "C_R_IdleV01";
-                _JremoveWin = (int)_basicBikeTypes == 0 ? "C_Remove+win" : "C_R_removeHelmet+Win";
-                _Jnitro = (int)_basicBikeTypes == 0 ? "C_Nitro" : "C_R_Nitro";
-                _JdeAcceleration = (int)_basicBikeTypes == 0 ? "B_DeAccel" : "C_R_Deaccel";
-                _Jprelaunchidle1 = (int)_basicBikeTypes == 0 ? "C_PrelaunchIdle" : "C_R_PrelaunchIdle01";
-                _Jprelaunchidle2 = (int)_basicBikeTypes == 0 ? "C_PrelaunchIdle02" : "C_R_PrelaunchIdle02";
+                _JAcceleration = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Accel" : "C_R_Accel";
+                _JBurnout = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_burnout" : "C_R_Burnout";
+                _JGearShift = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_GearShift" : "C_R_GearShift";
+                _JHalfWheelie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_HalfWheelie" : "C_R_IdleV01";
+                _JIdleV01 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_IdleV01" : "C_R_IdleV01";
+                _JIdleV02 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_IdleV02" : "C_R_IdleV02";
+                _JLoose = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Loose" : "C_R_loose";
+                _JPrelaunchWearHelmet = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchWearHelmet" : "C_R_prelaunch+WearHelmet";
+                _JStartIdle = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_StartIdle" : "C_R_StartIdle";
+                _JStartJerk = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_StartJerk" : "C_R_StartJerk";
+                _JStoppie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Stoppie" : "C_R_Stop";
+                _JWheelie = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Wheelie" : "C_R_IdleV01";
+                _JremoveWin = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Remove+win" : "C_R_removeHelmet+Win";
+                _Jnitro = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_Nitro" : "C_R_Nitro";
+                _JdeAcceleration = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "B_DeAccel" : "C_R_Deaccel";
+                _Jprelaunchidle1 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchIdle" : "C_R_PrelaunchIdle01";
+                _Jprelaunchidle2 = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "C_PrelaunchIdle02" : "C_R_PrelaunchIdle02";
 
-                _Helmetwear = (int)_basicBikeTypes == 0 ? "H_PrelaunchWearHelmet" : "H_R_prelaunch+WearHelmet";
-                _Helmetremove = (int)_basicBikeTypes == 0 ? "H_Remove+win" : "H_R_removeHelmet+Win";
-                _Helmetmove = (int)_basicBikeTypes == 0 ? "H_PrelaunchIdle02" : "H_R_PrelaunchIdle02";
+                _Helmetwear = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_PrelaunchWearHelmet" : "H_R_prelaunch+WearHelmet";
+                _Helmetremove = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_Remove+win" : "H_R_removeHelmet+Win";
+                _Helmetmove = _basicBikeTypes == BASIC_BIKE_TYPES.SPORTS ? "H_PrelaunchIdle02" : "H_R_PrelaunchIdle02";
             }
 
             /// <summary>
