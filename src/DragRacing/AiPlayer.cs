@@ -214,24 +214,24 @@ namespace DragRacing {
 		/// A value of 0 is SPORTS. Any other basic type takes the second name in each pair.
 		/// </summary>
 		private void Install_Animations(){
-				_Acceleration = ((int)_basicBikeTypes == 0) ? Bike_Acceleration : "AI_R_B_Acceleration";
-				_GearShift = ((int)_basicBikeTypes == 0) ? Bike_GearShift : "B_V1_A03";
-				_IdleV01 = ((int)_basicBikeTypes == 0) ? Bike_IdleV01 : "AI_R_B_prelaunch01";
-				_IdleV02 = ((int)_basicBikeTypes == 0) ? Bike_IdleV02 : "AI_R_B_StartIdle";
-				_Loose = ((int)_basicBikeTypes == 0) ? Bike_Loose : "AI_R_B_Winning";
-				_StartIdle = ((int)_basicBikeTypes == 0) ? Bike_StartIdle : "B_V1_A14";
-				_StartJerk = ((int)_basicBikeTypes == 0) ? Bike_StartJerk : "B_V1_A02";
-				_Wheelie = ((int)_basicBikeTypes == 0) ? Bike_Wheelie : "AI_R_B_Acceleration";
+				_Acceleration = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Bike_Acceleration : "AI_R_B_Acceleration";
+				_GearShift = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Bike_GearShift : "B_V1_A03";
+				_IdleV01 = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Bike_IdleV01 : "AI_R_B_prelaunch01";
+				_IdleV02 = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Bike_IdleV02 : "AI_R_B_StartIdle";
+				_Loose = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Bike_Loose : "AI_R_B_Winning";
+				_StartIdle = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Bike_StartIdle : "B_V1_A14";
+				_StartJerk = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Bike_StartJerk : "B_V1_A02";
+				_Wheelie = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Bike_Wheelie : "AI_R_B_Acceleration";
 
-				_aAcceleration = ((int)_basicBikeTypes == 0) ? Player_Acceleration : "AI_R_C_Acceleration";
-				_aGearShift = ((int)_basicBikeTypes == 0) ? Player_GearShift : "C_B2_A03";
-				_aHalfWheelie = ((int)_basicBikeTypes == 0) ? Player_HalfWheelie : "AI_R_C_Acceleration";
-				_aIdleV01 = ((int)_basicBikeTypes == 0) ? Player_IdleV01 : "AI_R_C_prelaunch01";
-				_aIdleV02 =((int)_basicBikeTypes == 0) ? Player_IdleV02 : "AI_R_C_StartIdle";
-				_aLoose =((int)_basicBikeTypes == 0) ? Player_Loose : "AI_R_C_Winning";
-				_aStartIdle = ((int)_basicBikeTypes == 0) ? Player_StartIdle : "C_B2_A14";
-				_aStartJerk = ((int)_basicBikeTypes == 0) ? Player_StartJerk : "C_B2_A02";
-				_aWheelie = ((int)_basicBikeTypes == 0) ? Player_Wheelie : "AI_R_C_Acceleration";
+				_aAcceleration = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Acceleration : "AI_R_C_Acceleration";
+				_aGearShift = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_GearShift : "C_B2_A03";
+				_aHalfWheelie = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_HalfWheelie : "AI_R_C_Acceleration";
+				_aIdleV01 = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_IdleV01 : "AI_R_C_prelaunch01";
+				_aIdleV02 =(_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_IdleV02 : "AI_R_C_StartIdle";
+				_aLoose =(_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Loose : "AI_R_C_Winning";
+				_aStartIdle = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_StartIdle : "C_B2_A14";
+				_aStartJerk = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_StartJerk : "C_B2_A02";
+				_aWheelie = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Wheelie : "AI_R_C_Acceleration";
 		}
 
 		private void Animations_Calls(ANIMATIONSTATES state){
@@ -679,15 +679,15 @@ namespace DragRacing {
 			_StartJerk = "B_StartJerk";
 			_Wheelie = "B_Wheelie";
 			
-			_aAcceleration = ((int)_basicBikeTypes == 0) ? Player_Acceleration : "AI_R_C_Acceleration";
-			_aGearShift = ((int)_basicBikeTypes == 0) ? Player_GearShift : "C_B2_A03";
-			_aHalfWheelie = ((int)_basicBikeTypes == 0) ? Player_HalfWheelie : "AI_R_C_Acceleration";
-			_aIdleV01 = ((int)_basicBikeTypes == 0) ? Player_IdleV01 : "AI_R_C_prelaunch01";			
-			_aIdleV02 = ((int)_basicBikeTypes == 0) ? Player_IdleV02 : "AI_R_C_StartIdle";			
-			_aLoose = ((int)_basicBikeTypes == 0) ? Player_Loose : "AI_R_C_Winning";			
-			_aStartIdle = ((int)_basicBikeTypes == 0) ? Player_StartIdle : "C_B2_A14";			
-			_aStartJerk = ((int)_basicBikeTypes == 0) ? Player_StartJerk : "C_B2_A02";			
-			_aWheelie = ((int)_basicBikeTypes == 0) ? Player_Wheelie : "AI_R_C_Acceleration";	
+			_aAcceleration = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Acceleration : "AI_R_C_Acceleration";
+			_aGearShift = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_GearShift : "C_B2_A03";
+			_aHalfWheelie = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_HalfWheelie : "AI_R_C_Acceleration";
+			_aIdleV01 = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_IdleV01 : "AI_R_C_prelaunch01";			
+			_aIdleV02 = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_IdleV02 : "AI_R_C_StartIdle";			
+			_aLoose = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Loose : "AI_R_C_Winning";			
+			_aStartIdle = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_StartIdle : "C_B2_A14";			
+			_aStartJerk = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_StartJerk : "C_B2_A02";			
+			_aWheelie = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Wheelie : "AI_R_C_Acceleration";	
 			
 		}
 		
@@ -701,15 +701,15 @@ namespace DragRacing {
 			_StartJerk = "B_V_StartJerk";
 			_Wheelie = "B_V_Wheelie";
 			
-			_aAcceleration = ((int)_basicBikeTypes == 0) ? Player_Acceleration : "AI_R_C_Acceleration";
-			_aGearShift = ((int)_basicBikeTypes == 0) ? Player_GearShift : "C_B2_A03";
-			_aHalfWheelie = ((int)_basicBikeTypes == 0) ? Player_HalfWheelie : "AI_R_C_Acceleration";
-			_aIdleV01 = ((int)_basicBikeTypes == 0) ? Player_IdleV01 : "AI_R_C_prelaunch01";			
-			_aIdleV02 = ((int)_basicBikeTypes == 0) ? Player_IdleV02 : "AI_R_C_StartIdle";			
-			_aLoose = ((int)_basicBikeTypes == 0) ? Player_Loose : "AI_R_C_Winning";			
-			_aStartIdle = ((int)_basicBikeTypes == 0) ? Player_StartIdle : "C_B2_A14";			
-			_aStartJerk = ((int)_basicBikeTypes == 0) ? Player_StartJerk : "C_B2_A02";			
-			_aWheelie = ((int)_basicBikeTypes == 0) ? Player_Wheelie : "AI_R_C_Acceleration";				
+			_aAcceleration = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Acceleration : "AI_R_C_Acceleration";
+			_aGearShift = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_GearShift : "C_B2_A03";
+			_aHalfWheelie = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_HalfWheelie : "AI_R_C_Acceleration";
+			_aIdleV01 = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_IdleV01 : "AI_R_C_prelaunch01";			
+			_aIdleV02 = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_IdleV02 : "AI_R_C_StartIdle";			
+			_aLoose = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Loose : "AI_R_C_Winning";			
+			_aStartIdle = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_StartIdle : "C_B2_A14";			
+			_aStartJerk = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_StartJerk : "C_B2_A02";			
+			_aWheelie = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Wheelie : "AI_R_C_Acceleration";				
 			
 			
 		}
@@ -723,15 +723,15 @@ namespace DragRacing {
 			_StartIdle = "B_RS_StartIdle";
 			_StartJerk = "B_RS_StartJerk";
 			
-			_aAcceleration = ((int)_basicBikeTypes == 0) ? Player_Acceleration : "AI_R_C_Acceleration";
-			_aGearShift = ((int)_basicBikeTypes == 0) ? Player_GearShift : "C_B2_A03";
-			_aHalfWheelie = ((int)_basicBikeTypes == 0) ? Player_HalfWheelie : "AI_R_C_Acceleration";
-			_aIdleV01 = ((int)_basicBikeTypes == 0) ? Player_IdleV01 : "AI_R_C_prelaunch01";			
-			_aIdleV02 = ((int)_basicBikeTypes == 0) ? Player_IdleV02 : "AI_R_C_StartIdle";			
-			_aLoose = ((int)_basicBikeTypes == 0) ? Player_Loose : "AI_R_C_Winning";			
-			_aStartIdle = ((int)_basicBikeTypes == 0) ? Player_StartIdle : "C_B2_A14";			
-			_aStartJerk = ((int)_basicBikeTypes == 0) ? Player_StartJerk : "C_B2_A02";			
-			_aWheelie = ((int)_basicBikeTypes == 0) ? Player_Wheelie : "AI_R_C_Acceleration";
+			_aAcceleration = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Acceleration : "AI_R_C_Acceleration";
+			_aGearShift = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_GearShift : "C_B2_A03";
+			_aHalfWheelie = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_HalfWheelie : "AI_R_C_Acceleration";
+			_aIdleV01 = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_IdleV01 : "AI_R_C_prelaunch01";			
+			_aIdleV02 = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_IdleV02 : "AI_R_C_StartIdle";			
+			_aLoose = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Loose : "AI_R_C_Winning";			
+			_aStartIdle = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_StartIdle : "C_B2_A14";			
+			_aStartJerk = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_StartJerk : "C_B2_A02";			
+			_aWheelie = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Wheelie : "AI_R_C_Acceleration";
 
 			
 		}
@@ -747,15 +747,15 @@ namespace DragRacing {
 
 			_Wheelie = "B_R_IdleV01";
 
-			_aAcceleration = ((int)_basicBikeTypes == 0) ? Player_Acceleration : "AI_R_C_Acceleration";
-			_aGearShift = ((int)_basicBikeTypes == 0) ? Player_GearShift : "C_B2_A03";
-			_aHalfWheelie = ((int)_basicBikeTypes == 0) ? Player_HalfWheelie : "AI_R_C_Acceleration";
-			_aIdleV01 = ((int)_basicBikeTypes == 0) ? Player_IdleV01 : "AI_R_C_prelaunch01";			
-			_aIdleV02 = ((int)_basicBikeTypes == 0) ? Player_IdleV02 : "AI_R_C_StartIdle";			
-			_aLoose = ((int)_basicBikeTypes == 0) ? Player_Loose : "AI_R_C_Winning";			
-			_aStartIdle = ((int)_basicBikeTypes == 0) ? Player_StartIdle : "C_B2_A14";			
-			_aStartJerk = ((int)_basicBikeTypes == 0) ? Player_StartJerk : "C_B2_A02";			
-			_aWheelie = ((int)_basicBikeTypes == 0) ? Player_Wheelie : "AI_R_C_Acceleration";			
+			_aAcceleration = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Acceleration : "AI_R_C_Acceleration";
+			_aGearShift = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_GearShift : "C_B2_A03";
+			_aHalfWheelie = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_HalfWheelie : "AI_R_C_Acceleration";
+			_aIdleV01 = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_IdleV01 : "AI_R_C_prelaunch01";			
+			_aIdleV02 = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_IdleV02 : "AI_R_C_StartIdle";			
+			_aLoose = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Loose : "AI_R_C_Winning";			
+			_aStartIdle = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_StartIdle : "C_B2_A14";			
+			_aStartJerk = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_StartJerk : "C_B2_A02";			
+			_aWheelie = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Wheelie : "AI_R_C_Acceleration";			
 			
 			
 		}
@@ -770,15 +770,15 @@ namespace DragRacing {
 			_StartJerk = "B_RL_StartJerk";
 			_Wheelie = "B_RL_IdleV01";
 
-			_aAcceleration = ((int)_basicBikeTypes == 0) ? Player_Acceleration : "AI_R_C_Acceleration";
-			_aGearShift = ((int)_basicBikeTypes == 0) ? Player_GearShift : "C_B2_A03";
-			_aHalfWheelie = ((int)_basicBikeTypes == 0) ? Player_HalfWheelie : "AI_R_C_Acceleration";
-			_aIdleV01 = ((int)_basicBikeTypes == 0) ? Player_IdleV01 : "AI_R_C_prelaunch01";			
-			_aIdleV02 = ((int)_basicBikeTypes == 0) ? Player_IdleV02 : "AI_R_C_StartIdle";			
-			_aLoose = ((int)_basicBikeTypes == 0) ? Player_Loose : "AI_R_C_Winning";			
-			_aStartIdle = ((int)_basicBikeTypes == 0) ? Player_StartIdle : "C_B2_A14";			
-			_aStartJerk = ((int)_basicBikeTypes == 0) ? Player_StartJerk : "C_B2_A02";			
-			_aWheelie = ((int)_basicBikeTypes == 0) ? Player_Wheelie : "AI_R_C_Acceleration";		
+			_aAcceleration = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Acceleration : "AI_R_C_Acceleration";
+			_aGearShift = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_GearShift : "C_B2_A03";
+			_aHalfWheelie = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_HalfWheelie : "AI_R_C_Acceleration";
+			_aIdleV01 = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_IdleV01 : "AI_R_C_prelaunch01";			
+			_aIdleV02 = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_IdleV02 : "AI_R_C_StartIdle";			
+			_aLoose = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Loose : "AI_R_C_Winning";			
+			_aStartIdle = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_StartIdle : "C_B2_A14";			
+			_aStartJerk = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_StartJerk : "C_B2_A02";			
+			_aWheelie = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Wheelie : "AI_R_C_Acceleration";		
 		}
 
 		public void Install_Animations_CBR(){
@@ -790,15 +790,15 @@ namespace DragRacing {
 			_StartIdle = "B_StartIdle";
 			_StartJerk = "B_StartJerk";
 			_Wheelie = "B_Wheelie";
-			_aAcceleration = ((int)_basicBikeTypes == 0) ? Player_Acceleration : "AI_R_C_Acceleration";
-			_aGearShift = ((int)_basicBikeTypes == 0) ? Player_GearShift : "C_B2_A03";
-			_aHalfWheelie = ((int)_basicBikeTypes == 0) ? Player_HalfWheelie : "AI_R_C_Acceleration";
-			_aIdleV01 = ((int)_basicBikeTypes == 0) ? Player_IdleV01 : "AI_R_C_prelaunch01";			
-			_aIdleV02 = ((int)_basicBikeTypes == 0) ? Player_IdleV02 : "AI_R_C_StartIdle";			
-			_aLoose = ((int)_basicBikeTypes == 0) ? Player_Loose : "AI_R_C_Winning";			
-			_aStartIdle = ((int)_basicBikeTypes == 0) ? Player_StartIdle : "C_B2_A14";			
-			_aStartJerk = ((int)_basicBikeTypes == 0) ? Player_StartJerk : "C_B2_A02";			
-			_aWheelie = ((int)_basicBikeTypes == 0) ? Player_Wheelie : "AI_R_C_Acceleration";				
+			_aAcceleration = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Acceleration : "AI_R_C_Acceleration";
+			_aGearShift = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_GearShift : "C_B2_A03";
+			_aHalfWheelie = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_HalfWheelie : "AI_R_C_Acceleration";
+			_aIdleV01 = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_IdleV01 : "AI_R_C_prelaunch01";			
+			_aIdleV02 = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_IdleV02 : "AI_R_C_StartIdle";			
+			_aLoose = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Loose : "AI_R_C_Winning";			
+			_aStartIdle = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_StartIdle : "C_B2_A14";			
+			_aStartJerk = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_StartJerk : "C_B2_A02";			
+			_aWheelie = (_basicBikeTypes == BASIC_BIKE_TYPES.SPORTS) ? Player_Wheelie : "AI_R_C_Acceleration";				
 		}
 			
 
