@@ -41,13 +41,13 @@ public class worldcupUIScreen : UIScreen
             switch (WorldCup.Instance.CurrentState)
             {
                 case WorldCup.Stage.Leauges:
-                    GameMechanics.Instance.RewardCoins = 200;
+                    GameMechanics.Instance.RewardCoins = GameConsts.Consts.tournametLeagueReward;
                     break;
                 case WorldCup.Stage.SemiFinals:
-                    GameMechanics.Instance.RewardCoins = 500;
+                    GameMechanics.Instance.RewardCoins = GameConsts.Consts.tournametSemiReward;
                     break;
                 case WorldCup.Stage.Finals:
-                    GameMechanics.Instance.RewardCoins = 1000;
+                    GameMechanics.Instance.RewardCoins = GameConsts.Consts.tournametFinalReward;
                     break;
             }
             RewardText.text = GameMechanics.Instance.RewardCoins.ToString();
