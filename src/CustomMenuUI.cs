@@ -1641,7 +1641,7 @@ public class CustomMenuUI : UIScreen
     void UpdateTeamMemberIcon(GameObject itemGo, TeamMaker.PlayerStat stat)
     {
         Image typeImage = GlobalHelper.FindChildGameObject(itemGo.transform, "Type", true).GetComponent<Image>();
-        if ((int)stat.playerData.nation != 0 && GlobalHelper.FindChildGameObject(itemGo.transform, "Flag", true) != null)
+        if (stat.playerData.nation != Enums.Nation.None && GlobalHelper.FindChildGameObject(itemGo.transform, "Flag", true) != null)
         {
             GlobalHelper.FindChildGameObject(itemGo.transform, "Flag", true).GetComponent<Image>().sprite = _ResourceItem.GetComponent<ResourceItems>().TeamImages_Edge[((int)stat.playerData.nation) - 1];
         }
@@ -2037,7 +2037,7 @@ public class CustomMenuUI : UIScreen
                 {
                     // Nation 0 gets no flag. Any other value is used minus one as an index into
                     // TeamImages_Edge.
-                    if ((int)stat.playerData.nation != 0 && _ResourceItem.GetComponent<ResourceItems>().TeamImages_Edge.Length > 0 && GlobalHelper.FindChildGameObject(go.transform, "Flag", true) != null)
+                    if (stat.playerData.nation != Enums.Nation.None && _ResourceItem.GetComponent<ResourceItems>().TeamImages_Edge.Length > 0 && GlobalHelper.FindChildGameObject(go.transform, "Flag", true) != null)
                     {
                         GlobalHelper.FindChildGameObject(go.transform, "Flag", true).GetComponent<Image>().sprite = _ResourceItem.GetComponent<ResourceItems>().TeamImages_Edge[((int)stat.playerData.nation) - 1];
                     }

@@ -157,9 +157,9 @@ public class InGameStateImp
                     SetUpTournamentMode();
                     break;
                 case GameConsts.Enums.GameMode.MultiPlayerChallenge:
-                    // A challenge type of 0 means the user bats; any other value means the user
+                    // The Batting challenge type means the user bats; Bowling means the user
                     // bowls.
-                    _inGameMgr.OnTossSelected((int)GameManager.Instance.multiPlayerChallengeType == 0 ? true : false, true);
+                    _inGameMgr.OnTossSelected(GameManager.Instance.multiPlayerChallengeType == Enums.MultiplayerChallengeType.Batting, true);
                     ChallengeManager.Instance.currentChallenge.StartChallenge();
                     break;
                 case GameConsts.Enums.GameMode.Story:

@@ -87,7 +87,7 @@ public class MatchScreenUI : UIScreen
 
         // Flag sprites are indexed from nation value 1, so nation 3 uses TeamImages_Edge[2]; value
         // 0 has no flag and keeps whatever sprite is already there.
-        if ((int)nation != 0)
+        if (nation != Enums.Nation.None)
         {
             if (_ResourceItem.GetComponent<ResourceItems>().TeamImages_Edge.Length > 0)
             {
