@@ -13,7 +13,7 @@ public class BattingBall : MonoBehaviour {
     {
         // Copies only the first arrayValToConsider recorded points; duration keeps its previous
         // value unless more than one point is copied.
-        int loopVal = (int)GameMechanics.Instance.arrayValToConsider;
+        int loopVal = GameMechanics.Instance.arrayValToConsider;
         timeArray = new float[loopVal];
         posArray = new Vector3[loopVal];
 

@@ -176,7 +176,7 @@ public class CircularScroll : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 		{
 			GameObject temp2 = Instantiate(go);
 			temp2.name = temp2.name.Replace("(Clone)", string.Empty);
-			temp2.transform.SetParent(contentRect.transform as Transform);
+			temp2.transform.SetParent(contentRect.transform);
 			UnityEngine.UI.Button btn = temp2.GetComponent<UnityEngine.UI.Button>();
 
 			if (btn != null)
@@ -197,7 +197,7 @@ public class CircularScroll : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 			{
 				GameObject temp2 = Instantiate(go);
 				temp2.name = temp2.name.Replace("(Clone)", string.Empty);
-				temp2.transform.SetParent(contentRect.transform as Transform);
+				temp2.transform.SetParent(contentRect.transform);
 				UnityEngine.UI.Button btn = temp2.GetComponent<UnityEngine.UI.Button>();
 				if (btn != null)
 				{

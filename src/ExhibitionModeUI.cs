@@ -184,7 +184,7 @@ public class ExhibitionModeUI : MonoBehaviour
                 }
                 for (int i = 0; i < finishedList.Count; i++)
                 {
-                    int test = (int)finishedList[i];
+                    int test = finishedList[i];
                     // The values 0 and 11 are skipped here and in UpdatePlayerTeam's non-beach
                     // branch. Both skip rules must stay identical, or the opponent buttons get
                     // bound to the wrong nations.
@@ -405,7 +405,7 @@ public class ExhibitionModeUI : MonoBehaviour
             {
                 for (int i = 0; i < finishedList.Count; i++)
                 {
-                    int test = (int)finishedList[i];
+                    int test = finishedList[i];
                     if (test == 0 || test == 11)
                         continue;
                     UpdateTeamToggle((Nation)test, TeamObj[count2++], false);

@@ -61,7 +61,7 @@ public class GameOverScreen : UIScreen
         LeaderbaordsBTN = GlobalHelper.FindChildGameObject(transform, "LeaderbaordsBTN", true);
 
        
-        _gpgsLeadeBoard = (Image)LeaderbaordsBTN.GetComponent<Image>();
+        _gpgsLeadeBoard = LeaderbaordsBTN.GetComponent<Image>();
         // The button visibility must be set before the leaderboard sprite is updated, because the
         // sprite belongs to one of these buttons.
         CheckNetConnectivy();

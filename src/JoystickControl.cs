@@ -111,8 +111,7 @@ public class JoystickControl : MonoBehaviour
 		// changes to PlayerManagement's Fielders are not seen here.
 		System.Array.Resize<MyPlayer> (ref fielders, 11);
 		fielders [9] = PlayerManagement.Instance.keeper;
-		// If currentBowler is not a MyPlayer, slot 10 is null and ResetUIFielders throws on it.
-		fielders [10] = PlayerManagement.Instance.currentBowler as MyPlayer;
+		fielders [10] = PlayerManagement.Instance.currentBowler;
 			
 		// Round-tripping through the name maps the current preset to its PresetType integer, which
 		// is the index CallPreset steps through.

@@ -148,7 +148,7 @@ public class MainMenu : Privador.UI.UIScreen {
 		ActivateModePanel(SingleTon<GameManager>.Instance.MainMenuMode);
 		// A stored value of 0, or a missing key, means the player is not in a contest. Any other
 		// value means they are.
-		if (PlayerPrefs.GetInt(SingleTon<Privador.GameManager>.Instance.prefContest) == (int)0)
+		if (PlayerPrefs.GetInt(SingleTon<Privador.GameManager>.Instance.prefContest) == 0)
 		{
 			SingleTon<GameManager>.Instance.isInContest = false;
 		}

@@ -212,7 +212,7 @@ public class SessionManager : SingleTon<SessionManager>
 
                     if (SingleTon<LeaderboardTracker>.Instance)
                     {
-                        PluginController.CallLeaderBoardID(LeaderboardNames.Wins, (int)PlayerStats.TotalNoOfWins);
+                        PluginController.CallLeaderBoardID(LeaderboardNames.Wins, PlayerStats.TotalNoOfWins);
                     }
                     if (SingleTon<AchievementTracker>.Instance)
                     {
@@ -867,7 +867,7 @@ public class SessionManager : SingleTon<SessionManager>
                 // Counts the days after the current one, up to day 5, at the full daily over
                 // limit, plus the overs left today. For example, day 2 with 90 overs a day and 30
                 // left today gives 5 - 2 - 1 = 2 days, so 2 × 90 + 30 = 210 overs, or 1260 balls.
-                int nDaysLeft = (int)5 - (int)TestMatchData.Instance.Day - 1;
+                int nDaysLeft = 5 - TestMatchData.Instance.Day - 1;
                 int nOvers = (nDaysLeft * TestMatchData.Instance.OversLimitPerDay) + TestMatchData.Instance.OversLeftForThisDay;
                 int balls = nOvers * 6;
                 return balls;
