@@ -1,5 +1,5 @@
 using UnityEngine;
-using SFS2X.Core;
+using Sfs2X.Core;
 using System;
 
 public class FakeClient : MonoBehaviour

@@ -6,11 +6,3 @@ namespace SmartFoxClientAPI.Data
     {
     }
 }
-
-namespace SFS2X.Core
-{
-    // FakeClient imports this namespace and uses nothing from it.
-    internal static class NamespaceMarker
-    {
-    }
-}
