@@ -238,8 +238,7 @@ public class DailyRewardManager : SingleTon<DailyRewardManager> {
         int x = -1;
         // Stores the last claimed day, so 0 on first run gives day 1.
         x = PlayerPrefs.GetInt(PlayerPref_lastDay, 0);
-        int currDay = x + 1;
-        return currDay;
+        return x + 1;
     }
 
     bool IsCurrentRewardItemLocked(DailyRewardType rewardType, string rewardItm)

@@ -768,9 +768,6 @@ public class ExhibitionModeUI : MonoBehaviour
     public void SetTeam(int index, bool isPlayer)
     {
         Debug.Log(index + string.Empty + isPlayer);
-        string _teamName = string.Empty;
-
-        Toggle t = null;
 
         Nation _team = (Nation)index;
 

@@ -21,8 +21,7 @@ public class FakeClient : MonoBehaviour
     /// </summary>
     string[] ValidatePacket(string text)
     {
-        string[] data = text.Split('#');
-        return data;
+        return text.Split('#');
     }
     public void OnMessage(string data)
     {

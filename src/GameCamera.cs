@@ -74,8 +74,7 @@ public class GameCamera : MonoBehaviour
     {
         get
         {
-            Animator temp = GetComponentInParent<Animator>();
-            return temp;
+            return GetComponentInParent<Animator>();
         }
     }
 

@@ -1464,8 +1464,7 @@ public class PlayerManagement : MonoBehaviour {
 			Color p = tex [j] * mainColor;
 			if (txture_2[j].a > 0)
 			{
-				Color p2 = patterColor;
-				tex[j] = p2;
+				tex[j] = patterColor;
 			}
 			else
 			{

@@ -75,8 +75,7 @@ public class RoamingCamera : MonoBehaviour
     {
         get
         {
-            Animator a = GetComponentInParent<Animator>();
-            return a;
+            return GetComponentInParent<Animator>();
         }
     }
 

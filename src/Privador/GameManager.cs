@@ -627,8 +627,7 @@ namespace Privador
             int index = (int)SceneToLoad;
             index = index + 1;
 
-            Scenes tobeLoadedScene = (Scenes)(index);
-            return tobeLoadedScene;
+            return (Scenes)index;
         }
 
         public void DownloadAssetBundle(string link, int version, string callBackKey, Action<string, string, float> OnDownloading = null)
