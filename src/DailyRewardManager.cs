@@ -78,8 +78,9 @@ public class DailyRewardManager : SingleTon<DailyRewardManager> {
         int currentDayIndex = GetCurrentDayIndex();
 
         string cycleSummary = string.Empty;
-        // Example: day 29 gives 29 / 29 = 1 set; day 28 still gives 0.
-        int noOfSets        = currentDayIndex / (cycleLength + 1);
+        // Example: day 29 gives 28 / 28 = 1 set; day 28 still gives 0. Day 29 then reads day 1.
+        int noOfSets        = (currentDayIndex - 1) / cycleLength;
+        currentDayIndex    -= noOfSets * cycleLength;
 
         Dictionary<string, string> _todayReward = new Dictionary<string, string>();
 

@@ -231,6 +231,16 @@ public class EconomyTests
         daily = SingleTon<DailyRewardManager>.Instance;
         daily.Init();
         Assert.Equal(2, daily.GetTodayReward.day);
+
+        // The day after day 28 is claimed, the calendar starts again at day 1.
+        PlayerPrefs.SetInt("DailyR3ward", 28);
+        GameWorld.Restart();
+        Program.Run(300);
+        ServerTime("09/3/2024==11:00:00");
+        SingleTon<DataManager>.Instance.LoadStoreData();
+        daily = SingleTon<DailyRewardManager>.Instance;
+        daily.Init();
+        Assert.Equal(1, daily.GetTodayReward.day);
     }
 
     [Fact]
