@@ -210,16 +210,16 @@ public class DailyTaskManager : SingleTon<DailyTaskManager> {
 
         GameManager.Instance.GameMode = GameMode.DailyChallenge;
         ChallengeType tempChallengeType = ChallengeType.None;
-        currentTask = challenge;
         if (currentTask != null)
         {
             tempChallengeType = currentTask.challengeType;
         }
+        currentTask = challenge;
         ChallengeManager.Instance.currentChallenge = challenge;
 		GameManager.Instance.TeamA = GameManager.Instance.ConvertToNationEnums(currentTask.playerNation);
 		GameManager.Instance.TeamB = GameManager.Instance.ConvertToNationEnums(currentTask.opponentNation);
         // A running level is restarted only when the call comes from inside a game and the
-        // challenge has a type. Otherwise a new scene is loaded: the keeper scene for Keeping
+        // previous task had the same type. Otherwise a new scene is loaded: the keeper scene for Keeping
         // challenges, and a random stadium for every other type.
         if (tempChallengeType == currentTask.challengeType && isInGame== true && tempChallengeType != ChallengeType.None)
         {

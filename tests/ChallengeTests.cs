@@ -192,7 +192,11 @@ public class ChallengeTests
         Assert.Equal(ChallengeStatus.InProgress, today.challengeStatus);
         Ball(6);
         Assert.Equal(ChallengeStatus.Completed, today.challengeStatus);
-        tasks.OnFinishChallenge();                                   // the game-complete screen on a win
+        GameWorld.Frames(2);
+        GameComplete over = GameOverScreen();                        // records the win
+        over.OnClick(Btn("Next"));                                   // the series' next task is a keeper's
+        Assert.Equal(102, tasks.currentTask.challengeID);
+        Assert.Equal(Privador.GameConsts.Enums.Scenes.KeeperMode, game.SceneToLoad);
 
         NextStart();
         Assert.True(SingleTon<DailyTaskManager>.Instance.IsChallengeComplete(101));
