@@ -38,6 +38,7 @@ public class ChallengeInfo : UIScreen
         _challengeStarInfo = GlobalHelper.FindChildGameObject(transform,"StarDescription",true).GetComponent<Text>();
         _challengeRewardInfo = GlobalHelper.FindChildGameObject(transform,"RewardsTxt", true).GetComponent<Text>();
         _challengeIDTxt = GlobalHelper.FindChildGameObject(transform,"ChallengeIDTxt",true).GetComponent<Text>();
+        _challengeTypeImg = GlobalHelper.FindChildGameObject(transform,"ChallengeTypeImg",true).GetComponent<Image>();
         _storyDescTxt = GlobalHelper.FindChildGameObject(transform,"StoryDesc",true).GetComponent<Text>();
         _storyGameplayTxt = GlobalHelper.FindChildGameObject(transform,"StoryGamePlayTxt",true).GetComponent<Text>();
         _storyModeInfo = GlobalHelper.FindChildGameObject(transform, "StoryModeInfo", true);

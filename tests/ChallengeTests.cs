@@ -86,6 +86,22 @@ public class ChallengeTests
         Assert.Equal("300", picker.RewardText.text);
 
         game.GameMode = GameMode.Challenge;
+        // The briefing before play shows the challenge's number and its batting sprite.
+        GameObject brief = new GameObject("ChallengeInfo");
+        brief.SetActive(false);
+        foreach (string t in new[] { "Title", "ChallengeDesc", "StarDescription", "RewardsTxt", "ChallengeIDTxt", "StoryDesc", "StoryGamePlayTxt" }) Child(brief, t).AddComponent<Text>();
+        GameObject story = Child(brief, "StoryModeInfo");
+        foreach (string n in new[] { "SeriesImage", "Image" }) Child(story, n);
+        GameObject stars = Child(brief, "ChallengeInfo");
+        for (int i = 1; i <= 3; i++) Child(stars, "Star" + i).AddComponent<Toggle>();
+        Image type = Child(brief, "ChallengeTypeImg").AddComponent<Image>();
+        ChallengeInfo info = brief.AddComponent<ChallengeInfo>();
+        info.battingChallengeSprite = Sprite.Create(null, new Rect(), Vector2.zero);
+        info.bowlingChallengeSprite = Sprite.Create(null, new Rect(), Vector2.zero);
+        brief.SetActive(true);
+        Assert.Equal("01", GlobalHelper.FindChildGameObject(brief.transform, "ChallengeIDTxt", true).GetComponent<Text>().text);
+        Assert.Same(info.battingChallengeSprite, type.sprite);
+
         Stadium();
         first.StartChallenge();
         Ball(6); Ball(6); Ball(4);
