@@ -442,8 +442,7 @@ public class MultiplayerUI : Privador.UI.UIScreen
 			friendsView.SetActive (false);
 			globalView.SetActive (true);
 			GlobalHelper.FindChildGameObject (globalView.transform, "userText").GetComponent<Text> ().text = MatchMaker.Instance.MyDetails.displayName;
-			// The wins slot is passed TotalNoOfFours, not a wins value.
-			UpdatePlayerStats ("UserInfo",Privador.PlayerStats.TotalNoOfFours,Privador.PlayerStats.TotalNoOfFours,Privador.PlayerStats.TotalNoOfSixes,
+			UpdatePlayerStats ("UserInfo",Privador.PlayerStats.TotalNoOfWins,Privador.PlayerStats.TotalNoOfFours,Privador.PlayerStats.TotalNoOfSixes,
 				Privador.PlayerStats.TotalNoOfWickets,Privador.PlayerStats.TotalNoOfRuns);
 			matchMaker.GetGlobalList (OnUserUpdated);
 			if (matchMaker.profilePic == null) {

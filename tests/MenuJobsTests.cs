@@ -170,6 +170,10 @@ public class MenuJobsTests
         GameObject holder = Child(Child(global, "Users"), "randomUserHolder");
         Part<Image>(holder.transform.parent.gameObject, "selectedUser");
         Part<Text>(global, "oppText");
+        Part<Text>(global, "userText");
+        Part<RawImage>(global, "UserImage");
+        GameObject stats = Child(global, "UserInfo");
+        foreach (string name in new[] { "Wins_Text", "FoursTxt", "WicketsTxt", "SixesTxt", "RunsScoredTxt" }) Part<Text>(stats, name);
         Part<Toggle>(invites, "Friends");
         Part<Toggle>(invites, "Global");
         foreach (string name in new[] { "requestPanel", "LoadingBar", "LoginScreen", "errorScreen", "ReadyScreen", "FBInvite" }) Child(go, name);
@@ -207,6 +211,14 @@ public class MenuJobsTests
         Assert.Equal(friend.MyDetails.serverId, me.Opponentdetails.serverId);
         Assert.Equal(MatchMaker.MMState.STARTGAME, friend.currentState);
         Assert.Equal(me.MyDetails.serverId, friend.Opponentdetails.serverId);
+
+        // The Global view shows this player's own wins and fours.
+        PlayerStats.TotalNoOfWins = 7;
+        PlayerStats.TotalNoOfFours = 12;
+        screen.defaultProfilePic = Sprite.Create(null, new Rect(), Vector2.zero);
+        screen.OnValueChange(GlobalHelper.FindChildGameObject(invites.transform, "Global").GetComponent<Toggle>(), true);
+        Assert.Equal(new[] { "7", "12" }, stats.GetComponentsInChildren<Text>().Take(2).Select(t => t.text));
+        PlayerStats.TotalNoOfWins = PlayerStats.TotalNoOfFours = 0;
     }
 
     static string[] SceneLoads(System.Action click)
