@@ -91,11 +91,11 @@ public class batsmanSelectList : MonoBehaviour {
 
                 if (kvp.Value.battingStyle == GameConsts.Enums.BattingStyle.LeftHand)
                 {
-                    GlobalHelper.FindChildGameObject(BallManList.transform, "Item3", true).GetComponent<Text>().text = "RH";
+                    GlobalHelper.FindChildGameObject(BallManList.transform, "Item3", true).GetComponent<Text>().text = "LH";
                 }
                 if (kvp.Value.battingStyle == GameConsts.Enums.BattingStyle.RightHand)
                 {
-                    GlobalHelper.FindChildGameObject(BallManList.transform, "Item3", true).GetComponent<Text>().text = "LH";
+                    GlobalHelper.FindChildGameObject(BallManList.transform, "Item3", true).GetComponent<Text>().text = "RH";
                 }
 
                 if (kvp.Value.playerType == GameConsts.Enums.PlayerType.BatsMan)

@@ -158,4 +158,25 @@ public class SquadsTests
         Assert.Equal(GameMode.Tournament, game.GameMode);
         AssertTwoElevens(Nation.MumbaiBlasters, opponent);
     }
+
+    [Fact]
+    public void TheBattingOrderListShowsEachBatsmansHand()
+    {
+        GameWorld.NewStart();
+        GameObject row = new GameObject("Row", typeof(Toggle), typeof(RectTransform));
+        foreach (string name in new[] { "Item0", "Item1", "Item3", "Item4" }) Stadium.Child(row, name).AddComponent<Text>();
+        Stadium.Child(Stadium.Child(row, "Item2"), "Icon").AddComponent<Image>();
+        GameObject panel = new GameObject("BatsmanOrder");
+        panel.SetActive(false);
+        Stadium.Child(panel, "BatsManList").AddComponent<ToggleGroup>();
+        batsmanSelectList list = panel.AddComponent<batsmanSelectList>();
+        list.PlayerTemplate = row;
+        list.PlayerType = new Sprite[3];
+        list.Play = Stadium.Child(panel, "Play");
+        list.Play.AddComponent<Button>();
+        panel.SetActive(true);
+        list.CreateBatsmanList(Nation.India);
+        string Hand(string id) => GlobalHelper.FindChildGameObject(GlobalHelper.FindChildGameObject(panel.transform, id).transform, "Item3").GetComponent<Text>().text;
+        Assert.Equal(new[] { "RH", "LH" }, new[] { Hand("1"), Hand("2") });   // PlayerProps: 1 right-handed, 2 left-handed
+    }
 }
