@@ -110,12 +110,13 @@ public class GPGSScreen :  UIScreen
             if (UnityEngine.Application.internetReachability == UnityEngine.NetworkReachability.NotReachable)
             {
                 EnableOptions(false);
+                TextUtils.Set(infoTxtGo, Locale.CHECK_INTERNET);
                 overlay.SetActive(true);
             }
             else
             {
                 EnableOptions(false);
-                TextUtils.Set(infoTxtGo, Locale.CHECK_INTERNET);
+                infoTxtGo.text = string.Empty;
                 overlay.SetActive(false);
             }
         }

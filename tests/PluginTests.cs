@@ -200,14 +200,17 @@ public class PluginTests : IDisposable
         Text info = GlobalHelper.FindChildGameObject(screen.transform, "gpgsInfoMessage", true).GetComponent<Text>();
         Button achievements = GlobalHelper.FindChildGameObject(screen.transform, "AchievementsBtn", true).GetComponent<Button>();
         GameWorld.Frames(1);
-        Assert.Equal(Locale.CHECK_INTERNET, info.text);
+        Assert.Equal(string.Empty, info.text);
         Assert.Same(screen.buttonDisabled, achievements.image.sprite);
 
-        // Offline, the screen covers itself with its overlay.
+        // Offline, the screen covers itself with its overlay and asks to check the connection.
         Application.internetReachability = NetworkReachability.NotReachable;
         GameWorld.Frames(1);
         Assert.True(GlobalHelper.FindChildGameObject(screen.transform, "Overlay", true).activeSelf);
+        Assert.Equal(Locale.CHECK_INTERNET, info.text);
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        GameWorld.Frames(1);
+        Assert.Equal(string.Empty, info.text);
 
         PlayGamesPlatform.SignInSucceeds = true;
         screen.OnClick(achievements);
