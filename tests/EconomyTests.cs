@@ -200,47 +200,37 @@ public class EconomyTests
         ServerTimerInfo.Instance.SetServerTimer_Data("ServerTimeStamp#" + stamp);
     }
 
+    /// <summary>A start of the game at the given server time, as far as the menu's daily reward check.</summary>
+    static DailyRewardManager StartAt(string stamp)
+    {
+        GameWorld.Restart();
+        Program.Run(300);
+        ServerTime(stamp);
+        SingleTon<DataManager>.Instance.LoadStoreData();
+        DailyRewardManager daily = SingleTon<DailyRewardManager>.Instance;
+        daily.Init();
+        return daily;
+    }
+
     [Fact]
     public void TodaysDailyRewardIsClaimedOnceAndTheNextDayAdvancesTheStreak()
     {
         GameWorld.NewStart();
-        Program.Run(300);
-        ServerTime("05/3/2024==10:00:00");
-        SingleTon<DataManager>.Instance.LoadStoreData();
-        DailyRewardManager daily = SingleTon<DailyRewardManager>.Instance;
-        daily.Init();
+        DailyRewardManager daily = StartAt("05/3/2024==10:00:00");
         Assert.Equal(1, daily.GetTodayReward.day);
         Assert.Equal(DailyRewardManager.DailyRewardType.Coins, daily.GetTodayReward.rewardType);
         daily.ClaimDailyReward();
         Assert.Equal(int.Parse(daily.GetTodayReward.rewardItem), SingleTon<StoreManager>.Instance.GetCoins());
 
         // Later the same day nothing is due.
-        GameWorld.Restart();
-        Program.Run(300);
-        ServerTime("05/3/2024==22:00:00");
-        SingleTon<DataManager>.Instance.LoadStoreData();
-        daily = SingleTon<DailyRewardManager>.Instance;
-        daily.Init();
-        Assert.True(daily.IsRewardsScreenDisplayed);
+        Assert.True(StartAt("05/3/2024==22:00:00").IsRewardsScreenDisplayed);
 
         // Three days on, the streak goes on at day 2: missed days do not reset it.
-        GameWorld.Restart();
-        Program.Run(300);
-        ServerTime("08/3/2024==11:00:00");
-        SingleTon<DataManager>.Instance.LoadStoreData();
-        daily = SingleTon<DailyRewardManager>.Instance;
-        daily.Init();
-        Assert.Equal(2, daily.GetTodayReward.day);
+        Assert.Equal(2, StartAt("08/3/2024==11:00:00").GetTodayReward.day);
 
         // The day after day 28 is claimed, the calendar starts again at day 1.
         PlayerPrefs.SetInt("DailyR3ward", 28);
-        GameWorld.Restart();
-        Program.Run(300);
-        ServerTime("09/3/2024==11:00:00");
-        SingleTon<DataManager>.Instance.LoadStoreData();
-        daily = SingleTon<DailyRewardManager>.Instance;
-        daily.Init();
-        Assert.Equal(1, daily.GetTodayReward.day);
+        Assert.Equal(1, StartAt("09/3/2024==11:00:00").GetTodayReward.day);
     }
 
     [Fact]
